@@ -1,0 +1,19 @@
+using Polymer;
+using UnityEngine;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class testAb : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+       
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}

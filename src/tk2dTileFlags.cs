@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// Flags occupy the top bits so a tile index fits in the low 24.
+/// </summary>
+[Flags]
+public enum tk2dTileFlags
+{
+    None = 0,
+    FlipX = 0x01000000,
+    FlipY = 0x02000000,
+    Rot90 = 0x04000000,
+}
