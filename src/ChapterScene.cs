@@ -51,20 +51,20 @@ public class ChapterScene : SceneCtrl
 
     void InitLoopPool()
     {
-        LoopScrollManager.Start(LSR_Chapter, ChapterCount, LSR_OnSpawn: (obj, index) =>
+        LoopScrollManager.Start(LSR_Chapter, ChapterCount, callBack: (obj, index) =>
         {
             obj.transform.AttachTo(LSR_Chapter.content.transform, true);
             var spawn = obj.GetComponent<Chapter>();
             // Scroll indices are 0-based and chapter numbers are 1-based.
             spawn.Set(index + 1);
-        }, LSR_OnDespawn: (item, index) =>
+        }, despawnCall: (item, index) =>
         {
             Chapter temp = item.GetComponent<Chapter>();
             // Clears the cell's level state before it goes back to the pool, so a reused cell
             // shows nothing stale.
             temp.RecoveryLevelImmediately();
             PoolManagerUtils.PushPrefab( PoolManagerUtils.PoolKey.ImageRoot, item.gameObject);
-        },LSR_OnCreateItem:()=>
+        },spawnCall:()=>
 		{
 			return PoolManagerUtils.PopPrefab(PoolManagerUtils.PoolKey.ImageRoot);
 		});

@@ -43,7 +43,7 @@ public class FreeGoldTipScene : SceneCtrl
         Tran_Board.DOScale(ScreenHelper.size, 0.2f).SetUpdate(true).SetEase(Ease.OutBack);
         // Shows the configured random coin amount as the offer. SetDowble overwrites this text for
         // double offers.
-        coinText.text = NormetiaAbtConfig<RewardVideoAbt>.Get("freeCoin_video").randomCoins.ToString();
+        coinText.text = HolaAbtConfig<RewardVideoAbt>.Get("freeCoin_video").randomCoins.ToString();
     }
 
     public override void CloseScene()
@@ -88,7 +88,7 @@ public class FreeGoldTipScene : SceneCtrl
         {
             _gold = doubleCoin;
         }
-        TJGA.T0G("FreeCoins", _gold);
+        TJGA.T0G("FreeCoins", _gold, 0);
         RE.ShowAnim(_gold);
         GameManager.Gold += _gold;
         // The popup waits for the reward animation to finish before it closes.
@@ -134,24 +134,24 @@ public class FreeGoldTipScene : SceneCtrl
         {
             if (isdwnld)
             {
-                NormetiaAbtConfig<RewardVideoAbt>.Get("dwnldFreeCoin_video").CheckAndShow(placemntName);
+                HolaAbtConfig<RewardVideoAbt>.Get("dwnldFreeCoin_video").CheckAndShow(placemntName);
             }
             else
             {
-                NormetiaAbtConfig<RewardVideoAbt>.Get("freeCoin_video").CheckAndShow(placemntName);
+                HolaAbtConfig<RewardVideoAbt>.Get("freeCoin_video").CheckAndShow(placemntName);
             }
         }
         else if(isdaily)
         {
-            NormetiaAbtConfig<RewardVideoAbt>.Get("dailyDouble_video").CheckAndShowSpinDouble("DailyDouble", null);
+            HolaAbtConfig<RewardVideoAbt>.Get("dailyDouble_video").CheckAndShowSpinDouble("DailyDouble", null);
         }
         else if(isChallengeDouble)
         {
-            NormetiaAbtConfig<RewardVideoAbt>.Get("challengeDouble_video").CheckAndShowSpinDouble("ChallengeDouble", null);
+            HolaAbtConfig<RewardVideoAbt>.Get("challengeDouble_video").CheckAndShowSpinDouble("ChallengeDouble", null);
         }
         else
         {
-            NormetiaAbtConfig<RewardVideoAbt>.Get("doubleCoin_video").CheckAndShowSpinDouble("SpinDouble", null);
+            HolaAbtConfig<RewardVideoAbt>.Get("doubleCoin_video").CheckAndShowSpinDouble("SpinDouble", null);
         }
     }
 

@@ -85,7 +85,7 @@ public class FreeTipTipScene : SceneCtrl
         }
         TJGA.Event("FreeItem_Watch");
         AudioManager.PlaySound(0, false);
-        NormetiaAbtConfig<RewardVideoAbt>.Get("freeHint_video").CheckAndShow("FreeItem_Watch");
+        HolaAbtConfig<RewardVideoAbt>.Get("freeHint_video").CheckAndShow("FreeItem_Watch");
         // Clears the first-free-tip flag as soon as the video is requested, before the reward
         // callback runs.
         GameScene.instance.b_firstFreeTip = false;

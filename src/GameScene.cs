@@ -976,7 +976,7 @@ public class GameScene : SceneCtrl {
             return;
         }
         AudioManager.PlaySound(5, false);
-        if (!NormetiaAbtConfig<RewardVideoAbt>.Get("freeCoin_video").CheckTime()) {
+        if (!HolaAbtConfig<RewardVideoAbt>.Get("freeCoin_video").CheckTime()) {
             ShowTip("No more free coins today.");
             return;
         }
@@ -1125,8 +1125,8 @@ public class GameScene : SceneCtrl {
         reorderCount++;
         // The coin offer only shows on the third shuffle of a level; reorderCount is reset in
         // Build.
-        if (reorderCount == 3 && NormetiaAbtConfig<RewardVideoAbt>.Get("dwnldFreeCoin_video").CheckdwnldMaxTimes() && AudioManager.VideoADs) {
-            if (NormetiaAbtConfig<RewardVideoAbt>.Get("dwnldFreeCoin_video").Checkdwnld()) {
+        if (reorderCount == 3 && HolaAbtConfig<RewardVideoAbt>.Get("dwnldFreeCoin_video").CheckdwnldMaxTimes() && AudioManager.VideoADs) {
+            if (HolaAbtConfig<RewardVideoAbt>.Get("dwnldFreeCoin_video").Checkdwnld()) {
                 SceneManager.instance.OpenScene(SceneManager.SceneName.ClickGoldTip);
             } else {
                 FreeGoldTipScene.isdwnld = true;

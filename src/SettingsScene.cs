@@ -5,6 +5,7 @@ using Polymer;
 using VELMENEX;
 using VELMENEX.DevKit;
 using VELMENEX.DevKit.PlayerSetting;
+using IAP = VELMENEX.DevKit.PlayerSetting.IAP;
 using DG.Tweening;
 
 /// <summary>

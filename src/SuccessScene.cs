@@ -123,7 +123,7 @@ public class SuccessScene : SceneCtrl
             DD.gameObject.SetActive(false);
             if (PlayerPrefs.GetInt("Chapter7", 0) == 5 && GameScene.CurrentLevel.Equals("7_5"))
             {
-                SoundManager.MusicState = true;
+                AudioManager.MusicSwitch = true;
             }
             CheckChapter();
         }

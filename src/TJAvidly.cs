@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Polymer;
+using UPConstant = Polymer.UPConstant;
 
 
 /// <summary>

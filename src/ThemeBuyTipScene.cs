@@ -100,7 +100,7 @@ public class ThemeBuyTipScene : SceneCtrl
             return;
         var call = new VELMENEX.DevKit.CallbackInfo();
         
-        NormetiaAbtConfig<RewardVideoAbt>.Get("skinSteamPunk_video").CheckAndShowTryTheme("SkinSteamPunkVideo", () =>
+        HolaAbtConfig<RewardVideoAbt>.Get("skinSteamPunk_video").CheckAndShowTryTheme("SkinSteamPunkVideo", () =>
         {
             var count = PlayerPrefs.GetInt("watchCount", 0);
             count++;
@@ -108,7 +108,7 @@ public class ThemeBuyTipScene : SceneCtrl
 
             // Watches add up across sessions. With needCount 3, the third finished video starts
             // the trial, stores its start ticks and records the theme in use before switching.
-            if (count >= NormetiaAbtConfig<RewardVideoAbt>.Get("skinSteamPunk_video").needCount)
+            if (count >= HolaAbtConfig<RewardVideoAbt>.Get("skinSteamPunk_video").needCount)
             {
                 PlayerPrefs.SetString("TryTime", DateTime.Now.Ticks.ToString());
                 PlayerPrefs.SetInt("beforeChapter", GameManager.ThemeID);
@@ -144,6 +144,6 @@ public class ThemeBuyTipScene : SceneCtrl
         var count = PlayerPrefs.GetInt("watchCount", 0);
         // The remaining count is needCount minus watchCount. With needCount 3 and 1 watched, the
         // text shows 2.
-        videoTip.text = "Watch <color=green>" + (NormetiaAbtConfig<RewardVideoAbt>.Get("skinSteamPunk_video").needCount - count) + "</color> Video to try it free in 3 days";
+        videoTip.text = "Watch <color=green>" + (HolaAbtConfig<RewardVideoAbt>.Get("skinSteamPunk_video").needCount - count) + "</color> Video to try it free in 3 days";
     }
 }

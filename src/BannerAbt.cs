@@ -1,0 +1,29 @@
+/// <summary>
+/// Config of the banner placement; no banner shows with no ads.
+/// </summary>
+public class BannerAbt : HolaAbtConfig<BannerAbt>
+{
+    bool top;
+
+    protected override void Apply()
+    {
+        top = Bool("top", false);
+    }
+
+    public void CheckAndShow()
+    {
+        if (GameManager.Bo_NoAdv)
+        {
+            return;
+        }
+        TJAvidly.ShowBanner(true, id, top);
+    }
+
+    /// <summary>
+    /// Removes the banner shown last; does nothing when none is shown.
+    /// </summary>
+    public static void Close()
+    {
+        TJAvidly.ShowBanner(false);
+    }
+}

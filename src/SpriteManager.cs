@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Loads sprites from Resources by file path ("Theme1/Letters/a.png") and keeps them, so each
+/// picture is loaded once.
+/// </summary>
+public static class SpriteManager
+{
+    static Dictionary<string, Sprite> Dic_Sprite = new Dictionary<string, Sprite>();
+
+    /// <summary>
+    /// The extension is dropped for Resources.Load. A missing sprite returns null (and is not
+    /// kept), so callers can try another extension.
+    /// </summary>
+    public static Sprite Load(string path)
+    {
+        if (string.IsNullOrEmpty(path))
+        {
+            return null;
+        }
+        Sprite _sp;
+        // A cached sprite that has since been destroyed compares equal to null and is loaded again.
+        if (Dic_Sprite.TryGetValue(path, out _sp) && _sp != null)
+        {
+            return _sp;
+        }
+        string _resPath = path;
+        int _dot = path.LastIndexOf('.');
+        if (_dot > path.LastIndexOf('/'))
+        {
+            _resPath = path.Substring(0, _dot);
+        }
+        _sp = Resources.Load<Sprite>(_resPath);
+        if (_sp == null)
+        {
+            Dic_Sprite.Remove(path);
+            return null;
+        }
+        Dic_Sprite[path] = _sp;
+        return _sp;
+    }
+}

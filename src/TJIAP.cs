@@ -1,0 +1,81 @@
+using UnityEngine;
+using VELMENEX.DevKit;
+using IAP = VELMENEX.DevKit.PlayerSetting.IAP;
+using Product = VELMENEX.DataManager.Product;
+
+/// <summary>
+/// In-app purchases through the devkit's store. The store answers on the caller's CallbackInfo:
+/// 成功 when paid, and for Restore 结束 with the list of products it found.
+/// </summary>
+public static class TJIAP
+{
+    public enum PurchaseType
+    {
+        noADs,
+        礼包,
+        _240coins,
+        _720coins,
+        _1320coins,
+        _2880coins,
+        _6240coins,
+        _18000coins,
+        theme5,
+        theme5nosale,
+    }
+
+    public static void Purchase(PurchaseType type, CallbackInfo cbi)
+    {
+        IAP.Param param = new IAP.Param();
+        param.data = GetProduct(type);
+        // Coins can be bought again; no ads and the themes are owned for good.
+        param.consume = type != PurchaseType.noADs && type != PurchaseType.theme5 && type != PurchaseType.theme5nosale;
+        if (cbi != null)
+        {
+            param.cbi = cbi;
+        }
+        Debug.Log("TJIAP Purchase = " + type + " (" + param.data.id + ")");
+        TJDK.GetComponent<APurchase>().Purchase(param);
+    }
+
+    /// <summary>
+    /// Asks the store for everything already bought; owned products are kept, not consumed.
+    /// </summary>
+    public static void Restore(CallbackInfo cbi)
+    {
+        IAP.Param param = new IAP.Param();
+        param.consume = false;
+        if (cbi != null)
+        {
+            param.cbi = cbi;
+        }
+        Debug.Log("TJIAP Restore");
+        TJDK.GetComponent<AQueryAll>().QueryAll(param);
+    }
+
+    static IAP.Data GetProduct(PurchaseType type)
+    {
+        switch (type)
+        {
+            case PurchaseType.礼包:
+                return Product._Sale_Package;
+            case PurchaseType._240coins:
+                return Product._Package_Coins_A;
+            case PurchaseType._720coins:
+                return Product._Package_Coins_B;
+            case PurchaseType._1320coins:
+                return Product._Package_Coins_C;
+            case PurchaseType._2880coins:
+                return Product._Package_Coins_D;
+            case PurchaseType._6240coins:
+                return Product._Package_Coins_E;
+            case PurchaseType._18000coins:
+                return Product._Package_Coins_F;
+            case PurchaseType.theme5:
+                return Product._theme_gift;
+            case PurchaseType.theme5nosale:
+                return Product._theme_steam_punk;
+            default:
+                return Product._Remove_Ads;
+        }
+    }
+}

@@ -1,0 +1,80 @@
+// Stand-in for the Facebook SDK (Facebook.Unity.FB): no Facebook app and nobody logged in; every dialog is cancelled.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public interface IResult
+    {
+        string Error { get; }
+        string RawResult { get; }
+        bool Cancelled { get; }
+    }
+
+    public interface IShareResult : IResult
+    {
+    }
+
+    public interface ILoginResult : IResult
+    {
+    }
+
+    public interface IPayResult : IResult
+    {
+    }
+
+    // The one answer the stand-in gives: no error, cancelled by the user.
+    internal class CancelledResult : IShareResult, ILoginResult, IPayResult
+    {
+        public string Error { get { return null; } }
+        public string RawResult { get { return "{\"cancelled\":true}"; } }
+        public bool Cancelled { get { return true; } }
+    }
+
+    public sealed class FB
+    {
+        public static bool IsInitialized { get; private set; }
+        public static bool IsLoggedIn { get { return false; } }
+
+        public static void Init()
+        {
+            IsInitialized = true;
+        }
+
+        public static void ShareLink(Uri url = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+        {
+            Debug.Log("FB.ShareLink " + url + ": cancelled");
+            if (callback != null)
+            {
+                callback(new CancelledResult());
+            }
+        }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        {
+            if (callback != null)
+            {
+                callback(new CancelledResult());
+            }
+        }
+
+        public sealed class Canvas
+        {
+            public static void Pay(string product, string action = "purchaseitem", int quantity = 1, int? quantityMin = null, int? quantityMax = null, string requestId = null, string pricepointId = null, string testCurrency = null, FacebookDelegate<IPayResult> callback = null)
+            {
+                if (callback != null)
+                {
+                    callback(new CancelledResult());
+                }
+            }
+        }
+    }
+}
+
+// Pay.cs imports this namespace; nothing from it is used.
+namespace Facebook.Unity.Canvas
+{
+}

@@ -1,0 +1,70 @@
+// Stand-in for the Facebook SDK example menu base (Facebook.Unity.Example.MenuBase): no GUI is drawn.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Facebook.Unity.Example
+{
+    public abstract class MenuBase : MonoBehaviour
+    {
+        public string LastResponse = string.Empty;
+        // There is no immediate-mode GUI: Press runs one GetGui pass in which the button with that
+        // label is pressed and text fields take the values typed with Type (by label).
+        string pressed;
+        Dictionary<string, string> typed = new Dictionary<string, string>();
+
+        public void Type(string label, string text)
+        {
+            typed[label] = text;
+        }
+
+        public void Press(string buttonLabel)
+        {
+            pressed = buttonLabel;
+            try
+            {
+                GetGui();
+            }
+            finally
+            {
+                pressed = null;
+            }
+        }
+
+        protected abstract void GetGui();
+
+        protected bool Button(string label)
+        {
+            return label == pressed;
+        }
+
+        protected void LabelAndTextField(string label, ref string text)
+        {
+            string value;
+            if (typed.TryGetValue(label, out value))
+            {
+                text = value;
+            }
+        }
+
+        protected void HandleResult(IResult result)
+        {
+            if (result == null)
+            {
+                LastResponse = "Null Response";
+            }
+            else if (!string.IsNullOrEmpty(result.Error))
+            {
+                LastResponse = "Error Response: " + result.Error;
+            }
+            else if (result.Cancelled)
+            {
+                LastResponse = "Cancelled Response: " + result.RawResult;
+            }
+            else
+            {
+                LastResponse = "Success Response: " + result.RawResult;
+            }
+            Debug.Log(LastResponse);
+        }
+    }
+}

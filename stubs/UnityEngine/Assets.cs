@@ -1,0 +1,169 @@
+// Stand-in for the Unity engine's assets and stores (UnityEngine.PlayerPrefs, Resources, TextAsset, Sprite, AudioClip, AnimationCurve, Camera).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    /// <summary>Key-value store; in memory, or saved to Engine.PrefsFile (one "type TAB key TAB value" line per key, escaped).</summary>
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, (char type, string value)> data = new Dictionary<string, (char, string)>();
+        internal static string file;
+
+        internal static void Open(string path)
+        {
+            file = path;
+            if (path == null) return;
+            data.Clear();
+            if (!File.Exists(path)) return;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] f = line.Split('\t');
+                if (f.Length == 3 && f[0].Length == 1) data[Unescape(f[1])] = (f[0][0], Unescape(f[2]));
+            }
+        }
+
+        public static void Save()
+        {
+            if (file == null) return;
+            var sb = new StringBuilder();
+            foreach (var kv in data) sb.Append(kv.Value.type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value.value)).Append('\n');
+            File.WriteAllText(file, sb.ToString());
+        }
+
+        static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
+
+        static string Unescape(string s) => System.Text.RegularExpressions.Regex.Unescape(s);
+
+        static string Get(string key, char type) => data.TryGetValue(key, out var v) && v.type == type ? v.value : null;
+
+        static void Set(string key, char type, string value)
+        {
+            data[key] = (type, value);
+            Save();
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
+        public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
+        public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
+        public static void SetString(string key, string value) => Set(key, 's', value ?? "");
+        public static bool HasKey(string key) => data.ContainsKey(key);
+
+        public static void DeleteKey(string key)
+        {
+            data.Remove(key);
+            Save();
+        }
+
+        public static void DeleteAll()
+        {
+            data.Clear();
+            Save();
+        }
+    }
+
+    /// <summary>Registered assets (Engine.RegisterResource), text files under &lt;app&gt;/Resources, or blank placeholders.</summary>
+    public static class Resources
+    {
+        internal static readonly Dictionary<(Type, string), Object> cache = new Dictionary<(Type, string), Object>();
+
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path) => Load(path, typeof(Object));
+
+        public static Object Load(string path, Type type)
+        {
+            Object reg = Engine.Resource(path);
+            if (reg != null) return type.IsInstanceOfType(reg) ? reg : null;
+            if (cache.TryGetValue((type, path), out Object o)) return o;
+            if (type == typeof(TextAsset) || type == typeof(Object))
+            {
+                foreach (string ext in new[] { ".txt", ".xml", ".json", ".bytes" })
+                {
+                    string f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+                    if (File.Exists(f)) o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
+                }
+            }
+            else if (type == typeof(Sprite) || type == typeof(AudioClip))
+            {
+                o = (Object)Activator.CreateInstance(type);
+                o.name = path;
+            }
+            if (o != null) cache[(type, path)] = o;
+            return o;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] bytes) { data = bytes; }
+        public byte[] bytes => (byte[])data.Clone();
+        public string text => new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd();
+    }
+
+    /// <summary>A blank placeholder for missing art.</summary>
+    public class Sprite : Object { }
+
+    /// <summary>A silent placeholder for missing sound.</summary>
+    public class AudioClip : Object { }
+
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value) : this(time, value, 0, 0) { }
+        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+    }
+
+    /// <summary>Hermite curve through its keys. Deviation: a curve with no keys evaluates as the identity (t).</summary>
+    [Serializable]
+    public class AnimationCurve
+    {
+        [SerializeField] Keyframe[] m_Keys = new Keyframe[0];
+        public AnimationCurve() { }
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = (Keyframe[])value.Clone(); Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); } }
+        public int length => m_Keys.Length;
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { float s = (v1 - v0) / (t1 - t0); return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0)); }
+
+        public float Evaluate(float t)
+        {
+            Keyframe[] k = m_Keys;
+            if (k.Length == 0) return t;
+            if (t <= k[0].time) return k[0].value;
+            if (t >= k[k.Length - 1].time) return k[k.Length - 1].value;
+            int i = 1;
+            while (k[i].time < t) i++;
+            Keyframe a = k[i - 1], b = k[i];
+            float d = b.time - a.time, s = (t - a.time) / d, s2 = s * s, s3 = s2 * s;
+            return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * d * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * d * b.inTangent;
+        }
+    }
+
+    /// <summary>No rendering: screen and world points map one to one (x, y; z passes through).</summary>
+    public class Camera : Behaviour
+    {
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in Engine.SceneObjects(false))
+                {
+                    Camera c = go.GetComponent<Camera>();
+                    if (c != null && c.enabled) return c;
+                }
+                return null;
+            }
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+        public Vector3 WorldToScreenPoint(Vector3 position) => position;
+    }
+}

@@ -1,0 +1,137 @@
+// Stand-in for the Unity engine's static services (UnityEngine.Time, Input, KeyCode, Screen, Application, RuntimePlatform, Debug, Random).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double timeD, unscaledD;
+        public static float time => (float)timeD;
+        public static float unscaledTime => (float)unscaledD;
+        public static float realtimeSinceStartup => (float)unscaledD;
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+
+        internal static void Advance(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            deltaTime = dt * timeScale;
+            timeD += deltaTime;
+            unscaledD += dt;
+        }
+
+        internal static void Reset()
+        {
+            timeD = unscaledD = 0;
+            deltaTime = unscaledDeltaTime = 0;
+            timeScale = 1f;
+            frameCount = 0;
+        }
+    }
+
+    public enum KeyCode { None, Space, Escape, Return, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2 }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), downNext = new HashSet<KeyCode>(), upNext = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+
+        public static Vector3 mousePosition { get; set; }
+        public static bool multiTouchEnabled { get; set; } = true;
+
+        /// <summary>Presses or releases a key (Mouse0 = mouse button 0); GetKeyDown/Up see it during the next frame.</summary>
+        public static void SetKey(KeyCode key, bool isDown)
+        {
+            if (isDown == held.Contains(key)) return;
+            if (isDown) { held.Add(key); downNext.Add(key); }
+            else { held.Remove(key); upNext.Add(key); }
+        }
+
+        public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+
+        /// <summary>By Unity's key name: "w", "up", "space" ...</summary>
+        public static bool GetKey(string name)
+        {
+            string n = name.Replace(" ", "");
+            return Enum.TryParse(n.Length < 6 && n.Length > 1 && n != "space" ? n + "Arrow" : n, true, out KeyCode k) && GetKey(k);
+        }
+
+        internal static void BeginFrame()
+        {
+            EndFrame();
+            down.UnionWith(downNext);
+            up.UnionWith(upNext);
+            downNext.Clear();
+            upNext.Clear();
+        }
+
+        internal static void EndFrame()
+        {
+            down.Clear();
+            up.Clear();
+        }
+
+        internal static void Reset()
+        {
+            held.Clear();
+            downNext.Clear();
+            upNext.Clear();
+            EndFrame();
+            mousePosition = Vector3.zero;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1080;
+        public static int height { get; set; } = 1920;
+    }
+
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static int targetFrameRate { get; set; } = -1;
+        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
+        public static string persistentDataPath => Path.Combine(Path.GetTempPath(), "wordgame-data");
+        public static string version => "1.0";
+        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Write("Log", message);
+        public static void LogWarning(object message) => Write("Warning", message);
+        public static void LogError(object message) => Write("Error", message);
+
+        public static void LogException(Exception exception)
+        {
+            string[] lines = (exception.StackTrace ?? "").Split('\n', StringSplitOptions.RemoveEmptyEntries);
+            string where = string.Join(" <- ", Array.ConvertAll(lines.Length > 3 ? lines[..3] : lines, l => l.Trim()));
+            Write("Exception", exception.GetType().Name + ": " + exception.Message + (where.Length > 0 ? " | " + where : ""));
+        }
+
+        static void Write(string kind, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            Console.Error.WriteLine("[" + kind + "] " + text.Replace("\r", "").Replace("\n", " / "));
+        }
+    }
+
+    public static class Random
+    {
+        static System.Random rng = new System.Random();
+        public static void InitState(int seed) => rng = new System.Random(seed);
+        public static float value => (float)rng.NextDouble();
+        public static float Range(float min, float max) => min + (max - min) * value;
+        public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
+    }
+}

@@ -1,0 +1,177 @@
+// Stand-in for the Unity engine (UnityEngine.Transform, RectTransform, Space): hierarchy and TRS math, no layout.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        [SerializeField] Vector3 m_LocalPosition;
+        [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
+        [SerializeField] Vector3 m_LocalScale = Vector3.one;
+        internal Transform parentT;
+        internal readonly List<Transform> children = new List<Transform>();
+
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
+        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
+
+        public Vector3 position
+        {
+            get { return parentT == null ? m_LocalPosition : parentT.TransformPoint(m_LocalPosition); }
+            set { m_LocalPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parentT == null ? m_LocalRotation : parentT.rotation * m_LocalRotation; }
+            set { m_LocalRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 lossyScale => parentT == null ? m_LocalScale : Vector3.Scale(parentT.lossyScale, m_LocalScale);
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+            return parentT == null ? v : parentT.TransformPoint(v);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 v = Quaternion.Inverse(m_LocalRotation) * ((parentT == null ? p : parentT.InverseTransformPoint(p)) - m_LocalPosition);
+            return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+        }
+
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+
+        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+            else rotation = Quaternion.Euler(eulers) * rotation;
+        }
+
+        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.Self ? rotation * translation : translation;
+        }
+
+        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+        public bool IsChildOf(Transform p) => this == p || (parentT != null && parentT.IsChildOf(p));
+
+        public void SetParent(Transform p) => SetParent(p, true);
+
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parentT) return;
+            if (p != null && p.IsChildOf(this))
+            {
+                Debug.LogError("SetParent: a transform can't become a child of its own child");
+                return;
+            }
+            Vector3 pos = position, scale = lossyScale;
+            Quaternion rot = rotation;
+            Siblings.Remove(this);
+            parentT = p;
+            Siblings.Add(this);
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            Engine.Refresh(gameObject);
+        }
+
+        internal List<Transform> Siblings => parentT != null ? parentT.children : gameObject.isAsset ? new List<Transform>() : Engine.roots;
+
+        public int GetSiblingIndex() => Siblings.IndexOf(this);
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public void SetSiblingIndex(int index)
+        {
+            List<Transform> s = Siblings;
+            if (!s.Remove(this)) return;
+            s.Insert(Mathf.Clamp(index, 0, s.Count), this);
+        }
+
+        /// <summary>A child by name, or a path "a/b"; inactive children count.</summary>
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                t = t.children.Find(c => c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        [SerializeField] Vector2 m_SizeDelta = new Vector2(100, 100);
+        [SerializeField] Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
+        [SerializeField] Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
+        [SerializeField] Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
+
+        /// <summary>Mirrors localPosition x/y (no anchor offset).</summary>
+        public Vector2 anchoredPosition
+        {
+            get { return localPosition; }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+
+        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
+        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
+        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
+        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
+
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
+            set
+            {
+                Vector2 d = value - offsetMin;
+                m_SizeDelta -= d;
+                anchoredPosition += Vector2.Scale(d, Vector2.one - m_Pivot);
+            }
+        }
+
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); }
+            set
+            {
+                Vector2 d = value - offsetMax;
+                m_SizeDelta += d;
+                anchoredPosition += Vector2.Scale(d, m_Pivot);
+            }
+        }
+
+        /// <summary>Size from sizeDelta plus the anchor span of the parent's rect (the screen at the root).</summary>
+        public Rect rect
+        {
+            get
+            {
+                Vector2 ps = parent is RectTransform p ? p.rect.size : new Vector2(Screen.width, Screen.height);
+                Vector2 size = m_SizeDelta + Vector2.Scale(m_AnchorMax - m_AnchorMin, ps);
+                return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
+            }
+        }
+    }
+}
