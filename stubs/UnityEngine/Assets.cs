@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -28,16 +29,12 @@ namespace UnityEngine
 
         public static void Save()
         {
-            if (file == null) return;
-            var sb = new StringBuilder();
-            foreach (var kv in data) sb.Append(kv.Value.type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value.value)).Append('\n');
-            File.WriteAllText(file, sb.ToString());
+            if (file != null) File.WriteAllLines(file, data.Select(kv => kv.Value.type + "\t" + Escape(kv.Key) + "\t" + Escape(kv.Value.value)));
         }
 
         static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
 
         static string Unescape(string s) => System.Text.RegularExpressions.Regex.Unescape(s);
-
         static string Get(string key, char type) => data.TryGetValue(key, out var v) && v.type == type ? v.value : null;
 
         static void Set(string key, char type, string value)
@@ -82,11 +79,8 @@ namespace UnityEngine
             if (cache.TryGetValue((type, path), out Object o)) return o;
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
-                foreach (string ext in new[] { ".txt", ".xml", ".json", ".bytes" })
-                {
-                    string f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-                    if (File.Exists(f)) o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
-                }
+                string f = new[] { ".txt", ".xml", ".json", ".bytes" }.Select(e => Path.Combine(AppContext.BaseDirectory, "Resources", path + e)).FirstOrDefault(File.Exists);
+                if (f != null) o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
             }
             else if (type == typeof(Sprite) || type == typeof(AudioClip))
             {
@@ -129,9 +123,23 @@ namespace UnityEngine
         [SerializeField] Keyframe[] m_Keys = new Keyframe[0];
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = (Keyframe[])value.Clone(); Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); } }
         public int length => m_Keys.Length;
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { float s = (v1 - v0) / (t1 - t0); return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0)); }
+
+        public Keyframe[] keys
+        {
+            get { return (Keyframe[])m_Keys.Clone(); }
+            set
+            {
+                m_Keys = (Keyframe[])value.Clone();
+                Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
+            }
+        }
+
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
+        {
+            float s = (v1 - v0) / (t1 - t0);
+            return new AnimationCurve(new Keyframe(t0, v0, s, s), new Keyframe(t1, v1, s, s));
+        }
 
         public float Evaluate(float t)
         {

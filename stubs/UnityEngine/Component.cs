@@ -128,7 +128,7 @@ namespace UnityEngine
             if (routine == null) throw new NullReferenceException("routine is null");
             if (Dead(this) || dying || !gameObject.activeInHierarchy || gameObject.isAsset)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             var co = new Coroutine { owner = this, method = methodName, root = routine };
@@ -162,7 +162,7 @@ namespace UnityEngine
             routines.Clear();
         }
 
-        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Timer { owner = this, method = methodName, due = Time.timeD + time });
+        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.timeD + time));
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == this);

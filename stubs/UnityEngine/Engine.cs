@@ -8,23 +8,17 @@ namespace UnityEngine
 {
     public static class Engine
     {
+        const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         internal static readonly List<Transform> roots = new List<Transform>();
-        internal static readonly List<GameObject> assets = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Timer> invokes = new List<Timer>();
-        static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
+        internal static readonly List<(MonoBehaviour owner, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
+        static readonly List<GameObject> assets = new List<GameObject>();
+        internal static readonly List<Object> doomed = new List<Object>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
         static bool building, inFrame, eofDone;
         static int suspend;
-
-        internal sealed class Timer
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public double due;
-        }
 
         public static event Action Frame;
         public static event Action Cleared;
@@ -43,7 +37,7 @@ namespace UnityEngine
             if (go == null) return obj;
             go.transform.SetParent(null, false);
             roots.Remove(go.transform);
-            foreach (GameObject g in Subtree(go, new List<GameObject>())) g.isAsset = true;
+            foreach (GameObject g in Subtree(go)) g.isAsset = true;
             assets.Add(go);
             Refresh(go);
             return obj;
@@ -51,7 +45,6 @@ namespace UnityEngine
 
         public static void RegisterResource(string path, Object asset) => resources[path] = asset;
         internal static Object Resource(string path) => resources.TryGetValue(path, out Object o) ? o : null;
-
         public static string PrefsFile { get { return PlayerPrefs.file; } set { PlayerPrefs.Open(value); } }
 
         public static List<GameObject> SceneObjects(bool includeInactive)
@@ -83,30 +76,26 @@ namespace UnityEngine
             foreach (GameObject go in SceneObjects(false)) comps.AddRange(go.components);
             foreach (Component c in comps)
             {
-                if (c.on && !c.started && (c.started = true)) Send(c, "Start");
+                if (c.on && !c.started)
+                {
+                    c.started = true;
+                    Send(c, "Start");
+                }
             }
             Phase(comps, "FixedUpdate");
             Phase(comps, "Update");
             RunCoroutines(false);
-            foreach (Timer t in invokes.ToArray())
+            foreach (var t in invokes.ToArray())
             {
-                if (!invokes.Contains(t) || Time.timeD + 1e-5 < t.due) continue;
-                invokes.Remove(t);
+                if (Time.timeD + 1e-5 < t.due || !invokes.Remove(t)) continue;
                 if (!Object.Dead(t.owner) && !Send(t.owner, t.method)) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
             }
             foreach (Delegate a in Frame?.GetInvocationList() ?? new Delegate[0]) Guard((Action)a);
             Phase(comps, "LateUpdate");
             eofDone = true;
             RunCoroutines(true);
-            for (int i = 0; i < doomed.Count; i++)
-            {
-                if (doomed[i].due <= Time.timeD + 1e-5)
-                {
-                    Object o = doomed[i].obj;
-                    doomed.RemoveAt(i--);
-                    DestroyNow(o);
-                }
-            }
+            for (int i = 0; i < doomed.Count; i++) DestroyNow(doomed[i]);
+            doomed.Clear();
             coroutines.RemoveAll(c => c.done);
             inFrame = false;
             Input.EndFrame();
@@ -156,7 +145,7 @@ namespace UnityEngine
             if (Cleared != null) Guard(Cleared);
         }
 
-        /// <summary>Brings every component of go and its children up to date: Awake, OnEnable or OnDisable as due.</summary>
+        /// <summary>Brings go and its children up to date: Awake, OnEnable or OnDisable as due (parents first).</summary>
         internal static void Refresh(GameObject go)
         {
             if (building || suspend > 0) return;
@@ -169,21 +158,16 @@ namespace UnityEngine
         internal static void RefreshComp(Component c)
         {
             if (building || suspend > 0) return;
-            if (Live(c) && !c.awoken)
+            if (!c.awoken && Live(c))
             {
                 c.awoken = true;
                 Send(c, "Awake");
             }
-            bool live = Live(c), want = live && c.EnabledFlag;
-            if (want && !c.on)
+            bool want = Live(c) && c.EnabledFlag;
+            if (want != c.on)
             {
-                c.on = true;
-                Send(c, "OnEnable");
-            }
-            else if (!want && c.on)
-            {
-                c.on = false;
-                Send(c, "OnDisable");
+                c.on = want;
+                Send(c, want ? "OnEnable" : "OnDisable");
             }
             if (!Live(c) && c is MonoBehaviour mb && mb.routines.Count > 0) mb.StopAllCoroutines();
         }
@@ -196,8 +180,7 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                object r = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
-                if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
+                if (m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null) is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
             }
             catch (Exception e)
             {
@@ -208,25 +191,15 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name, int argc)
         {
-            var key = (type, name, argc);
-            if (methods.TryGetValue(key, out MethodInfo found)) return found;
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            if (methods.TryGetValue((type, name, argc), out MethodInfo found)) return found;
             for (Type t = type; t != null && t != typeof(Object) && found == null; t = t.BaseType)
             {
-                foreach (MethodInfo m in t.GetMethods(flags))
-                {
-                    if (m.Name == name && m.GetParameters().Length == argc && !m.IsGenericMethodDefinition)
-                    {
-                        found = m;
-                        break;
-                    }
-                }
+                found = Array.Find(t.GetMethods(Declared), m => m.Name == name && m.GetParameters().Length == argc && !m.IsGenericMethodDefinition);
             }
-            return methods[key] = found;
+            return methods[(type, name, argc)] = found;
         }
 
-        internal static void DestroyLater(Object obj, float t) => doomed.Add((obj, Time.timeD + t));
-
+        /// <summary>OnDisable, then OnDestroy (if it woke), for the object and its children; then they are null.</summary>
         internal static void DestroyNow(Object obj)
         {
             if (Object.Dead(obj)) return;
@@ -234,8 +207,8 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 if (go.dying) return;
-                List<GameObject> all = Subtree(go, new List<GameObject>());
-                foreach (GameObject g in all) g.dying = true;
+                List<GameObject> all = Subtree(go);
+                all.ForEach(g => g.dying = true);
                 foreach (GameObject g in all) foreach (Component c in g.components.ToArray()) RefreshComp(c);
                 foreach (GameObject g in all) foreach (Component c in g.components.ToArray()) if (c.awoken) Send(c, "OnDestroy");
                 go.transform.Siblings.Remove(go.transform);
@@ -243,12 +216,11 @@ namespace UnityEngine
                 foreach (GameObject g in all)
                 {
                     g.destroyed = true;
-                    foreach (Component c in g.components) Kill(c);
+                    g.components.ForEach(Kill);
                 }
             }
-            else if (obj is Component comp)
+            else if (obj is Component comp && !comp.dying)
             {
-                if (comp.dying) return;
                 comp.dying = true;
                 RefreshComp(comp);
                 if (comp.awoken) Send(comp, "OnDestroy");
@@ -268,14 +240,16 @@ namespace UnityEngine
             }
         }
 
-        static List<GameObject> Subtree(GameObject go, List<GameObject> list)
+        static List<GameObject> Subtree(GameObject go, List<GameObject> list = null)
         {
+            list = list ?? new List<GameObject>();
             list.Add(go);
             foreach (Transform c in go.transform.children) Subtree(c.gameObject, list);
             return list;
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        /// <summary>Instantiate: clones the hierarchy asleep, copies serialized fields, places it, then wakes it.</summary>
+        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (Object.Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -291,18 +265,15 @@ namespace UnityEngine
             try
             {
                 root = CloneTree(src, map);
-                foreach (KeyValuePair<Object, Object> kv in map)
-                {
-                    if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map, 0);
-                }
+                foreach (KeyValuePair<Object, Object> kv in map) if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map, 0);
                 root.name = src.name + "(Clone)";
                 Transform t = root.transform, s = src.transform;
-                if (parent == null || worldStays)
+                if (parent == null)
                 {
                     t.localPosition = s.position;
                     t.localRotation = s.rotation;
                 }
-                if (parent != null) t.SetParent(parent, worldStays);
+                else t.SetParent(parent, false);
                 if (pos.HasValue) t.position = pos.Value;
                 if (rot.HasValue) t.rotation = rot.Value;
             }
@@ -319,10 +290,9 @@ namespace UnityEngine
             var go = new GameObject(src.name) { activeFlag = src.activeFlag };
             map[src] = go;
             map[src.transform] = go.transform;
-            for (int i = 1; i < src.components.Count; i++)
+            foreach (Component c in src.components)
             {
-                Component c = src.components[i];
-                if (c.dying) continue;
+                if (c is Transform || c.dying) continue;
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.go = go;
                 go.components.Add(copy);
@@ -330,25 +300,24 @@ namespace UnityEngine
             }
             foreach (Transform child in src.transform.children)
             {
-                GameObject g = CloneTree(child.gameObject, map);
-                roots.Remove(g.transform);
-                g.transform.parentT = go.transform;
-                go.transform.children.Add(g.transform);
+                Transform t = CloneTree(child.gameObject, map).transform;
+                roots.Remove(t);
+                t.parentT = go.transform;
+                go.transform.children.Add(t);
             }
             return go;
         }
 
-        /// <summary>Copies the serialized fields (public or [SerializeField], any base class) from one object to another.</summary>
         static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
         {
             foreach (FieldInfo f in SerializedFields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map, depth));
         }
 
+        /// <summary>References into the clone point at the clone; arrays, lists and [Serializable] objects are copied.</summary>
         static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
         {
             switch (v)
             {
-                case null: return null;
                 case Object o: return map.TryGetValue(o, out Object c) ? c : o;
                 case Array a:
                     Array arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
@@ -358,41 +327,38 @@ namespace UnityEngine
                     var list = (IList)Activator.CreateInstance(v.GetType());
                     foreach (object e in l) list.Add(CopyValue(e, map, depth));
                     return list;
-                case string _: return v;
             }
-            Type t = v.GetType();
-            if (t.IsValueType || depth > 7) return v;
-            object n = Activator.CreateInstance(t, true);
+            if (v == null || v is string || v.GetType().IsValueType || depth > 7) return v;
+            object n = Activator.CreateInstance(v.GetType(), true);
             CopyFields(v, n, map, depth + 1);
             return n;
         }
 
+        /// <summary>Fields Unity serializes: public or [SerializeField], not static/readonly/[NonSerialized], of a serializable type.</summary>
         static List<FieldInfo> SerializedFields(Type type)
         {
             if (fieldCache.TryGetValue(type, out List<FieldInfo> list)) return list;
             list = new List<FieldInfo>();
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null; t = t.BaseType)
             {
-                foreach (FieldInfo f in t.GetFields(flags))
+                foreach (FieldInfo f in t.GetFields(Declared))
                 {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-                    if (Serializable(f.FieldType, true)) list.Add(f);
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType, true)) list.Add(f);
                 }
             }
             return fieldCache[type] = list;
         }
 
-        /// <summary>Unity's rule: primitives, enums, strings, structs, engine objects, [Serializable] classes of the game,
-        /// and arrays / List&lt;T&gt; of those (one level).</summary>
+        /// <summary>Primitives, enums, strings, structs, engine objects, the game's [Serializable] classes, and one level
+        /// of arrays / List&lt;T&gt; of those.</summary>
         static bool Serializable(Type t, bool allowList)
         {
             if (t.IsArray) return allowList && t.GetArrayRank() == 1 && Serializable(t.GetElementType(), false);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return allowList && Serializable(t.GetGenericArguments()[0], false);
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsValueType) return !t.IsGenericType;
-            return t.IsClass && !t.IsAbstract && t.Assembly == typeof(Object).Assembly && t.IsDefined(typeof(SerializableAttribute), false)
-                && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+            return !t.IsAbstract && t.Assembly == typeof(Object).Assembly && t.IsDefined(typeof(SerializableAttribute), false)
+                && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Declared & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null;
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.GameObject): components, activation, lookup; no rendering.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -11,14 +12,13 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             var t = new RectTransform();
             t.go = this;
             this.components.Add(t);
             Engine.roots.Add(t);
-            foreach (Type c in components) AddComponent(c);
         }
 
         public Transform transform => (Transform)components[0];
@@ -43,10 +43,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
-                {
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
-                }
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             }
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
@@ -55,30 +52,10 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>()
-        {
-            foreach (Component c in components) if (c is T t) return t;
-            return default;
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in components) if (c is T t) list.Add(t);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -90,8 +67,14 @@ namespace UnityEngine
         static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
         {
             if (!includeInactive && !go.activeInHierarchy) return;
-            foreach (Component c in go.components) if (c is T t) list.Add(t);
+            list.AddRange(go.components.OfType<T>());
             foreach (Transform child in go.transform.children) Collect(child.gameObject, list, includeInactive);
+        }
+
+        /// <summary>Calls the named parameterless method on every component that has one (e.g. OnMouseDown).</summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (Component c in components.ToArray()) Engine.Send(c, methodName);
         }
 
         /// <summary>Finds an active scene object by name, or by path ("a/b", "/root/child").</summary>

@@ -48,8 +48,9 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool isDown)
         {
             if (isDown == held.Contains(key)) return;
-            if (isDown) { held.Add(key); downNext.Add(key); }
-            else { held.Remove(key); upNext.Add(key); }
+            (isDown ? downNext : upNext).Add(key);
+            if (isDown) held.Add(key);
+            else held.Remove(key);
         }
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
@@ -101,7 +102,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static int targetFrameRate { get; set; } = -1;
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
-        public static string persistentDataPath => Path.Combine(Path.GetTempPath(), "wordgame-data");
         public static string version => "1.0";
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
     }
@@ -114,7 +114,7 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            string[] lines = (exception.StackTrace ?? "").Split('\n', StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = Array.FindAll((exception.StackTrace ?? "").Split('\n'), l => l.Contains(" at ") && !l.Contains("System.Reflection") && !l.Contains("InvokeStub_") && !l.Contains("UnityEngine.Engine."));
             string where = string.Join(" <- ", Array.ConvertAll(lines.Length > 3 ? lines[..3] : lines, l => l.Trim()));
             Write("Exception", exception.GetType().Name + ": " + exception.Message + (where.Length > 0 ? " | " + where : ""));
         }
