@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs a test body against a fresh copy of the game: the game keeps its state in statics, so each
+/// body runs in its own load context with new statics and empty, in-memory PlayerPrefs.
+/// The body must not capture locals.
+/// </summary>
+public static class Fresh
+{
+    public static void Game(Action body)
+    {
+        string dir = Path.GetDirectoryName(typeof(Fresh).Assembly.Location);
+        Context context = new Context(dir);
+        try
+        {
+            Assembly tests = context.LoadFromAssemblyName(typeof(Fresh).Assembly.GetName());
+            MethodBase method = tests.ManifestModule.ResolveMethod(body.Method.MetadataToken);
+            object target = method.IsStatic ? null : RuntimeHelpers.GetUninitializedObject(method.DeclaringType);
+            method.Invoke(target, null);
+        }
+        catch (TargetInvocationException e)
+        {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+        }
+        finally
+        {
+            context.Unload();
+        }
+    }
+
+    class Context : AssemblyLoadContext
+    {
+        readonly string dir;
+
+        public Context(string _dir) : base(true)
+        {
+            dir = _dir;
+        }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            string path = Path.Combine(dir, name.Name + ".dll");
+            if (name.Name == "Game" || name.Name == "Host" || name.Name == "Tests")
+            {
+                return LoadFromAssemblyPath(path);
+            }
+            return null;
+        }
+    }
+}
