@@ -74,7 +74,7 @@ public class ChapterScene : SceneCtrl
     {
         // Refill is delayed 0.5 s after enabling, so it runs after the scene has become active.
         yield return new WaitForSeconds(0.5f);
-        LSR_Chapter.RefillCells(CurrentChapter);
+        LSR_Chapter.RefillCells(CurrentChapter - 1);
     }
 
     public void Home()

@@ -124,7 +124,7 @@ public class RateUsScene : SceneCtrl
         if (startCount == 4)
         {
             TJAPP.ReviewApp();
-            SceneManager.instance.CloseScene(SceneManager.SceneName.ThemeTip);
+            SceneManager.instance.CloseScene(SceneManager.SceneName.RateUs);
         }
         else
         {
@@ -162,7 +162,7 @@ public class RateUsScene : SceneCtrl
     {
         AudioManager.PlaySound(5);
         TJAPP.ReviewApp();
-        SceneManager.instance.CloseScene(SceneManager.SceneName.ThemeTip);
+        SceneManager.instance.CloseScene(SceneManager.SceneName.RateUs);
     }
 
 
