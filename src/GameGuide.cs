@@ -237,8 +237,11 @@ public class GameGuide : MonoBehaviour
 		DOTween.To (() => temp2
 			, (x) => temp2 = x, 10, 0.5f).OnUpdate (() => rain.emissionRate = temp2);
 		GameManager.ThemeID = 1;
-		// Sets chapter 1 progress past 4 so later completions skip the story.
+		// Sets chapter 1 progress past 4 so later completions skip the story, and opens chapter 2
+		// as finishing 1_4 does.
 		PlayerPrefs.SetInt ("Chapter1", 5);
+		PlayerPrefs.SetInt ("Chapter2", 1);
+		ChapterScene.CurrentChapter = 2;
 		GameScene.CurrentLevel = "2_1";
 		StartCoroutine (T1 ("YOUR WORDS MAY CREATE A WORLD", "GO AHEAD!", null, () =>
 			{
