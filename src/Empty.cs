@@ -265,18 +265,18 @@ public class Empty : MonoBehaviour
             var str = GameScene.CurrentLevel.Split('_');
             if (int.Parse(str[1]) > 2)
             {
-                Img_Word.color = Color.black;
+                Img_Word.color = new Color(0, 0, 0, Img_Word.color.a);
                 EmpthBG.color = Color.black;
             }
             else
             {
-                Img_Word.color = Color.white;
+                Img_Word.color = new Color(1, 1, 1, Img_Word.color.a);
                 EmpthBG.color = Color.white;
             }
         }
         else
         {
-            Img_Word.color = Color.white;
+            Img_Word.color = new Color(1, 1, 1, Img_Word.color.a);
             EmpthBG.color = Color.white;
         }
     }

@@ -1,0 +1,257 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J5-J9: hint, three hints, shuffle, prize box, pause menu.
+public class PlayTests
+{
+    // Level 5_3: letters e k s s e; answers eke see seek sees seeks; bonus word ekes.
+    static string Play(string level = "5_3", int gold = 500, int chapter16 = 0, int chapter4 = 5)
+    {
+        UnityEngine.Random.InitState(7);
+        PlayerPrefs.SetInt("First", 1);
+        for (int c = 1; c <= 5; c++)
+        {
+            PlayerPrefs.SetInt("Chapter" + c, c == 4 ? chapter4 : 5);
+        }
+        PlayerPrefs.SetInt("Chapter16", chapter16);
+        PlayerPrefs.SetInt("ThemeID", 1);
+        PlayerPrefs.SetInt("Gold", gold);
+        PlayerPrefs.SetString("CurrentLevel", level);
+        PlayerPrefs.SetString("MaxLevel", level);
+        Commands.Start();
+        Tap("GDPRDialog.Yes");
+        return Tap("HomeScene.Play");
+    }
+
+    static string Tap(string s) => Commands.Execute("tap " + s);
+
+    // Theory values reach the body (another load context) through AppContext.
+    static void Run(Action body, params object[] args)
+    {
+        AppContext.SetData("PlayTests", args);
+        Fresh.Game(body);
+    }
+
+    static T Arg<T>(int i) => (T)((object[])AppContext.GetData("PlayTests"))[i];
+
+    static Empty[] Slots() => GameScene.instance.HAnswerGroup.GetComponentsInChildren<EmptyAnswer>().SelectMany(a => a.List_Empty).ToArray();
+
+    static Vector3[] Places() => GameScene.instance.LettersGroup.GetComponentsInChildren<Letter>().Select(l => l.transform.localPosition).ToArray();
+
+    [Fact]
+    public void HintRevealsNextLetterHalfTransparentAndKeepsItOnRebuild()
+    {
+        Fresh.Game(() =>
+        {
+            Play();
+            string o = Tap("GameScene.Tip");
+            Assert.Contains("gold: 380\n", o);
+            Assert.Contains("answers: e__ | ___ |", o);
+            Assert.Equal(0.5f, Slots()[0].Img_Word.color.a);
+            Tap("GameScene.OpenMenu");
+            Tap("MenuScene.Home");
+            o = Tap("HomeScene.Play");
+            Assert.Contains("answers: e__ | ___ |", o);
+            Assert.Equal(0.5f, Slots()[0].Img_Word.color.a);
+        });
+    }
+
+    [Theory]
+    [InlineData("Tip", 0, 500, 5, 380, "Game")]
+    [InlineData("Tip", 13, 500, 5, 420, "Game")]
+    [InlineData("Show3Tips", 0, 500, 5, 270, "Game")]
+    [InlineData("Show3Tips", 13, 500, 5, 350, "Game")]
+    [InlineData("Tip", 0, 119, 2, 119, "Game > Shop")]
+    [InlineData("Tip", 0, 100, 1, 100, "Game")]
+    public void HintPriceOrShop(string tap, int chapter16, int gold, int chapter4, int left, string screens)
+    {
+        Run(() =>
+        {
+            Play("5_3", Arg<int>(2), Arg<int>(1), Arg<int>(3));
+            Assert.StartsWith("screens: " + Arg<string>(5) + "\ngold: " + Arg<int>(4) + "\n", Tap("GameScene." + Arg<string>(0)));
+        }, tap, chapter16, gold, chapter4, left, screens);
+    }
+
+    [Fact]
+    public void ShopClosedUnboughtOffersFreeHint()
+    {
+        Fresh.Game(() =>
+        {
+            Play("5_3", 100);
+            Assert.Contains("screens: Game > Shop\n", Tap("GameScene.Tip"));
+            Assert.Contains("screens: Game > FreeTipTip\n", Tap("ShopScene.Close"));
+            string o = Tap("FreeTipTipScene.Watch");
+            Assert.StartsWith("screens: Game\ngold: 100\n", o);
+            Assert.Contains("answers: e__ |", o);
+        });
+    }
+
+    [Fact]
+    public void HintsGoToFirstOpenAnswerAndCompleteItAsFound()
+    {
+        Fresh.Game(() =>
+        {
+            Play();
+            Tap("GameScene.Tip");
+            Tap("GameScene.Tip");
+            Assert.Contains("answers: eke | ___ |", Tap("GameScene.Tip"));
+            Assert.Equal("eke", PlayerPrefs.GetString("FindedWords5_3"));
+            Assert.False(PlayerPrefs.HasKey("Tip5_3eke0"));
+            Assert.Contains("answers: eke | s__ |", Tap("GameScene.Tip"));
+        });
+    }
+
+    [Fact]
+    public void ThreeHintsRevealThreeDifferentLetters()
+    {
+        Fresh.Game(() =>
+        {
+            Play();
+            Assert.Contains("gold: 270\n", Tap("GameScene.Show3Tips"));
+            Assert.Equal(3, Slots().Count(e => e.Img_Word.enabled));
+        });
+    }
+
+    [Fact]
+    public void ThreeHintsRevealAllOfTheLastThreeAndMenuStaysShutAfter()
+    {
+        Fresh.Game(() =>
+        {
+            Play("2_1"); // art rat tar
+            Commands.Execute("swipe art");
+            Commands.Execute("swipe rat");
+            Assert.Contains("Success", Tap("GameScene.Show3Tips"));
+            Assert.Empty(GameScene.List_EmptyAnswer);
+            GameScene.instance.OpenMenu();
+            Engine.Run(0.5f);
+            Assert.DoesNotContain(SceneManager.SceneName.Menu, SceneManager.SceneList);
+        });
+    }
+
+    [Fact]
+    public void ShuffleMovesTilesToEachOthersPlaces()
+    {
+        Fresh.Game(() =>
+        {
+            Play();
+            Vector3[] before = Places();
+            Tap("GameScene.Reorder");
+            Vector3[] after = Places();
+            Assert.NotEqual(before, after);
+            Assert.Equal(before.Length, after.Distinct().Count());
+            Assert.All(after, p => Assert.Contains(before, b => Vector3.Distance(b, p) < 0.001f));
+        });
+    }
+
+    [Fact]
+    public void ShuffleRefusedWithinPointNineSecondsOrWhileTracingThirdOffersCoins()
+    {
+        Fresh.Game(() =>
+        {
+            Play();
+            GameScene g = GameScene.instance;
+            g.Reorder();
+            Assert.Equal(5, GameScene.List_LetterPos.Count);
+            Engine.Run(0.2f);
+            Assert.NotEqual(0f, g.LettersGroup.localEulerAngles.z);
+            Engine.Run(0.6f);
+            g.Reorder(); // refused: 0.8 s after the first
+            Assert.Empty(GameScene.List_LetterPos);
+            Engine.Run(0.2f);
+            g.Reorder();
+            Assert.Equal(5, GameScene.List_LetterPos.Count);
+            Engine.Run(1f);
+            g.LettersGroup.GetComponentInChildren<Letter>().OnPointerDown(null);
+            g.Reorder(); // refused: a word is traced
+            Assert.Empty(GameScene.List_LetterPos);
+            GameScene.Bo_ConnectWords = false;
+            Engine.Run(1f);
+            Assert.Equal(new[] { SceneManager.SceneName.Game }, SceneManager.SceneList);
+            Assert.StartsWith("screens: Game > FreeGoldTip\n", Tap("GameScene.Reorder"));
+        });
+    }
+
+    [Fact]
+    public void PrizeBoxListsBonusWordsAndPaysThirtyForTen()
+    {
+        Fresh.Game(() =>
+        {
+            PlayerPrefs.SetInt("ExtraWordsCollect", 9);
+            Play();
+            Commands.Execute("swipe ekes");
+            Assert.Contains("screens: Game > ExtraWords\n", Tap("GameScene.OpenExtraWords"));
+            ExtraWordsScene x = GameScene.instance.bonuswordsScene;
+            FishState fish = GameObject.Find("FishState").GetComponent<FishState>();
+            Assert.Equal("10/10", x.Text_Progress.text);
+            Assert.Equal("EKES", x.wordsContent.GetComponentInChildren<Text>().text);
+            Assert.True(x.AllFound.activeSelf);
+            Assert.Same(fish.sprites[4], fish.GetComponent<Image>().sprite);
+            Assert.Contains("gold: 530\n", Tap("ExtraWordsScene.GetReward"));
+            Assert.Equal("0/10", x.Text_Progress.text);
+            Assert.Same(fish.sprites[0], fish.GetComponent<Image>().sprite);
+            Assert.Contains("ExtraWords > Explanation\n", Tap("ExtraWordsScene.Help"));
+            Assert.Equal("Extra Words", GameObject.Find("Explanation").GetComponent<ExplanationScene>().Text_Title.text);
+        });
+    }
+
+    [Theory]
+    [InlineData(9, 500, 9)]
+    [InlineData(13, 530, 3)]
+    public void PrizeBoxRewardNeedsTen(int collected, int gold, int left)
+    {
+        Run(() =>
+        {
+            PlayerPrefs.SetInt("ExtraWordsCollect", Arg<int>(0));
+            Play();
+            Tap("GameScene.OpenExtraWords");
+            Assert.Contains("gold: " + Arg<int>(1) + "\n", Tap("ExtraWordsScene.GetReward"));
+            Assert.Equal(Arg<int>(2), ExtraWordsScene.CurrentNum);
+        }, collected, gold, left);
+    }
+
+    [Fact]
+    public void PauseMenuReturnsToLevelOrGoesToScreens()
+    {
+        Fresh.Game(() =>
+        {
+            Play();
+            Assert.Contains("screens: Game > Menu\n", Tap("GameScene.OpenMenu"));
+            Assert.StartsWith("screens: Game\n", Tap("MenuScene.Resume"));
+            Tap("GameScene.OpenMenu");
+            Assert.StartsWith("screens: Game\n", Tap("MenuScene.Close"));
+            Tap("GameScene.OpenMenu");
+            Assert.StartsWith("screens: Game > Menu > Theme\n", Tap("MenuScene.OpenTheme"));
+            Tap("ThemeScene.Close");
+            Assert.StartsWith("screens: Game > Settings\n", Tap("MenuScene.OpenSettings"));
+            Tap("SettingsScene.Close");
+            Tap("GameScene.OpenMenu");
+            Assert.StartsWith("screens: Chapter\n", Tap("MenuScene.OpenChapter"));
+            Tap("ChapterScene.Back");
+            Tap("GameScene.OpenMenu");
+            Assert.StartsWith("screens: Home\n", Tap("MenuScene.Home"));
+        });
+    }
+
+    [Theory]
+    [InlineData(4, true)]
+    [InlineData(5, false)]
+    public void MenuDailyLockedBelowChapter9Five(int chapter9, bool locked)
+    {
+        Run(() =>
+        {
+            PlayerPrefs.SetInt("Chapter9", Arg<int>(0));
+            Play();
+            Tap("GameScene.OpenMenu");
+            MenuScene m = GameObject.Find("Menu").GetComponent<MenuScene>();
+            Assert.Equal(Arg<bool>(1), m.locked.activeSelf);
+            Assert.Equal(!Arg<bool>(1), m.dailyBtn.interactable);
+            if (!Arg<bool>(1))
+            {
+                Assert.StartsWith("screens: Daily", Tap("MenuScene.ChangeToDaily"));
+            }
+        }, chapter9, locked);
+    }
+}
