@@ -97,7 +97,7 @@ public class ClickGoldTipScene : SceneCtrl
             {
                 HomeScene.instance.ShowTip("Failed to load videos. Please try it again later.");
             }
-            CloseScene();
+            SceneManager.instance.CloseScene(SceneManager.SceneName.ClickGoldTip);
             return;
         }
         TJGA.Event("FreeHints_Watch");

@@ -111,7 +111,7 @@ public class FreeGoldTipScene : SceneCtrl
                 HomeScene.instance.ShowTip("Failed to load videos. Please try it again later.");
             }
 
-            CloseScene();
+            SceneManager.instance.CloseScene(SceneManager.SceneName.FreeGoldTip);
 
             return;
         }

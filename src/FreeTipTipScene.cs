@@ -79,7 +79,7 @@ public class FreeTipTipScene : SceneCtrl
                 HomeScene.instance.ShowTip("Failed to load videos. Please try it again later.");
             }
 
-            CloseScene();
+            SceneManager.instance.CloseScene(SceneManager.SceneName.FreeTipTip);
 
             return;
         }
