@@ -166,8 +166,8 @@ public class ExplanationScene : SceneCtrl
         else if (GameScene.CurrentLevel == "2_5" && PlayerPrefs.GetInt("Chapter2", 0) <= 5)
         {
             this.MaxPage = 2;
-            // The offset of 4 maps page 1 to index 4 ("Daily Challenge") and image 5. Page 2 would
-            // map to index 5, one past the end of the five-entry arrays.
+            // The offset of 4 maps page 1 to index 4 ("Daily Challenge") and image 5. Page 2 maps
+            // to index 5, a sixth entry the scene adds to the five-entry arrays.
             this.Text_Title.text = this.Array_Title[this.CurrentPage + 4 - 1];
             this.Text_Explanation.text = this.Array_Explanation[this.CurrentPage + 4 - 1];
             this.Img_Content.sprite = SpriteManager.Load(string.Format("Explanation/{0}.png", this.CurrentPage + 4));

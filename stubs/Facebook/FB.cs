@@ -26,16 +26,18 @@ namespace Facebook.Unity
     {
     }
 
-    // The one answer the stand-in gives: no error, cancelled by the user.
+    // The one answer the stand-in gives: no error, cancelled by the user (unless a test sets FB.Cancel false).
     internal class CancelledResult : IShareResult, ILoginResult, IPayResult
     {
         public string Error { get { return null; } }
-        public string RawResult { get { return "{\"cancelled\":true}"; } }
-        public bool Cancelled { get { return true; } }
+        public string RawResult { get { return "{\"cancelled\":" + (Cancelled ? "true}" : "false}"); } }
+        public bool Cancelled { get { return FB.Cancel; } }
     }
 
     public sealed class FB
     {
+        // Test-only switch: the player cancels every dialog.
+        public static bool Cancel = true;
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return false; } }
 
