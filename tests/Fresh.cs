@@ -11,12 +11,13 @@ using Xunit;
 /// <summary>
 /// Runs a test body against a fresh copy of the game: the game keeps its state in statics, so each
 /// body runs in its own load context with new statics and empty, in-memory PlayerPrefs.
-/// The body must not capture locals.
+/// The body must not capture locals: a theory's values reach it through args and Arg.
 /// </summary>
 public static class Fresh
 {
-    public static void Game(Action body)
+    public static void Game(Action body, params object[] args)
     {
+        AppContext.SetData("Fresh.Args", args);
         string dir = Path.GetDirectoryName(typeof(Fresh).Assembly.Location);
         Context context = new Context(dir);
         try
@@ -34,6 +35,11 @@ public static class Fresh
         {
             context.Unload();
         }
+    }
+
+    public static T Arg<T>(int i)
+    {
+        return (T)((object[])AppContext.GetData("Fresh.Args"))[i];
     }
 
     class Context : AssemblyLoadContext

@@ -28,15 +28,6 @@ public class PlayTests
 
     static string Tap(string s) => Commands.Execute("tap " + s);
 
-    // Theory values reach the body (another load context) through AppContext.
-    static void Run(Action body, params object[] args)
-    {
-        AppContext.SetData("PlayTests", args);
-        Fresh.Game(body);
-    }
-
-    static T Arg<T>(int i) => (T)((object[])AppContext.GetData("PlayTests"))[i];
-
     static Empty[] Slots() => GameScene.instance.HAnswerGroup.GetComponentsInChildren<EmptyAnswer>().SelectMany(a => a.List_Empty).ToArray();
 
     static Vector3[] Places() => GameScene.instance.LettersGroup.GetComponentsInChildren<Letter>().Select(l => l.transform.localPosition).ToArray();
@@ -68,10 +59,10 @@ public class PlayTests
     [InlineData("Tip", 0, 100, 1, 100, "Game")]
     public void HintPriceOrShop(string tap, int chapter16, int gold, int chapter4, int left, string screens)
     {
-        Run(() =>
+        Fresh.Game(() =>
         {
-            Play("5_3", Arg<int>(2), Arg<int>(1), Arg<int>(3));
-            Assert.StartsWith("screens: " + Arg<string>(5) + "\ngold: " + Arg<int>(4) + "\n", Tap("GameScene." + Arg<string>(0)));
+            Play("5_3", Fresh.Arg<int>(2), Fresh.Arg<int>(1), Fresh.Arg<int>(3));
+            Assert.StartsWith("screens: " + Fresh.Arg<string>(5) + "\ngold: " + Fresh.Arg<int>(4) + "\n", Tap("GameScene." + Fresh.Arg<string>(0)));
         }, tap, chapter16, gold, chapter4, left, screens);
     }
 
@@ -202,13 +193,13 @@ public class PlayTests
     [InlineData(13, 530, 3)]
     public void PrizeBoxRewardNeedsTen(int collected, int gold, int left)
     {
-        Run(() =>
+        Fresh.Game(() =>
         {
-            PlayerPrefs.SetInt("ExtraWordsCollect", Arg<int>(0));
+            PlayerPrefs.SetInt("ExtraWordsCollect", Fresh.Arg<int>(0));
             Play();
             Tap("GameScene.OpenExtraWords");
-            Assert.Contains("gold: " + Arg<int>(1) + "\n", Tap("ExtraWordsScene.GetReward"));
-            Assert.Equal(Arg<int>(2), ExtraWordsScene.CurrentNum);
+            Assert.Contains("gold: " + Fresh.Arg<int>(1) + "\n", Tap("ExtraWordsScene.GetReward"));
+            Assert.Equal(Fresh.Arg<int>(2), ExtraWordsScene.CurrentNum);
         }, collected, gold, left);
     }
 
@@ -240,15 +231,15 @@ public class PlayTests
     [InlineData(5, false)]
     public void MenuDailyLockedBelowChapter9Five(int chapter9, bool locked)
     {
-        Run(() =>
+        Fresh.Game(() =>
         {
-            PlayerPrefs.SetInt("Chapter9", Arg<int>(0));
+            PlayerPrefs.SetInt("Chapter9", Fresh.Arg<int>(0));
             Play();
             Tap("GameScene.OpenMenu");
             MenuScene m = GameObject.Find("Menu").GetComponent<MenuScene>();
-            Assert.Equal(Arg<bool>(1), m.locked.activeSelf);
-            Assert.Equal(!Arg<bool>(1), m.dailyBtn.interactable);
-            if (!Arg<bool>(1))
+            Assert.Equal(Fresh.Arg<bool>(1), m.locked.activeSelf);
+            Assert.Equal(!Fresh.Arg<bool>(1), m.dailyBtn.interactable);
+            if (!Fresh.Arg<bool>(1))
             {
                 Assert.StartsWith("screens: Daily", Tap("MenuScene.ChangeToDaily"));
             }

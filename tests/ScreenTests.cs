@@ -21,10 +21,6 @@ public class ScreenTests
         Start();
     }
 
-    // Theory values go through AppContext: a Fresh body must not capture them.
-    static void Game(Action body, params object[] args) { AppContext.SetData("ScreenTests", args); Fresh.Game(body); }
-
-    static T Arg<T>(int i) => (T)((object[])AppContext.GetData("ScreenTests"))[i];
     static T Screen<T>() => SceneManager.instance.Scenes.OfType<T>().First();
     static string Month(int back) => ((DailyScene.Ab_Month)DateTime.Now.AddMonths(-back).Month).ToString();
     static Chapter Row(int id) => ChapterScene.instance.LSR_Chapter.Cells.Select(c => c.GetComponent<Chapter>()).FirstOrDefault(c => c.Title.text == "Chapter " + id);
@@ -129,15 +125,15 @@ public class ScreenTests
     [InlineData(1, true, true, 1)]
     [InlineData(2, true, false, 1)]
     [InlineData(1, false, false, 0)]
-    public void RestoreGrantsWhatTheStoreFinds(int product, bool paid, bool noAds, int pay) => Game(() =>
+    public void RestoreGrantsWhatTheStoreFinds(int product, bool paid, bool noAds, int pay) => Fresh.Game(() =>
     {
         Seed(5, 2);
         Execute("tap HomeScene.OpenSettings");
-        VELMENEX.DevKit.APurchase.AnswerPaid = Arg<bool>(1);
-        VELMENEX.DevKit.APurchase.Owned.Add(new[] { Product._Remove_Ads, Product._theme_gift, Product._theme_steam_punk }[Arg<int>(0)]);
+        VELMENEX.DevKit.APurchase.AnswerPaid = Fresh.Arg<bool>(1);
+        VELMENEX.DevKit.APurchase.Owned.Add(new[] { Product._Remove_Ads, Product._theme_gift, Product._theme_steam_punk }[Fresh.Arg<int>(0)]);
         Execute("tap SettingsScene.Restore");
-        Assert.Equal(Arg<bool>(2), GameManager.Bo_NoAdv);
-        Assert.Equal(Arg<int>(3), PlayerPrefs.GetInt("ChapterPay1"));
+        Assert.Equal(Fresh.Arg<bool>(2), GameManager.Bo_NoAdv);
+        Assert.Equal(Fresh.Arg<int>(3), PlayerPrefs.GetInt("ChapterPay1"));
     }, product, paid, noAds, pay);
 
     [Fact]
@@ -196,17 +192,17 @@ public class ScreenTests
     [InlineData(25, 1)]
     [InlineData(50, 2)]
     [InlineData(80, 3)]
-    public void MedalsLightAtStarCounts(int stars, int lit) => Game(() =>
+    public void MedalsLightAtStarCounts(int stars, int lit) => Fresh.Game(() =>
     {
         DateTime now = DateTime.Now;
-        for (int n = Arg<int>(0), day = 1; n > 0; n -= 3, day++)
+        for (int n = Fresh.Arg<int>(0), day = 1; n > 0; n -= 3, day++)
             PlayerPrefs.SetInt("DailyStarNum" + now.Year + now.Month + day, Math.Min(3, n));
         PlayerPrefs.SetInt("DailyHelp", 0);
         Seed(8, 2);
         Execute("tap HomeScene.ToDailyScene");
         DailyScene d = DailyScene.instance;
-        Assert.Equal(Arg<int>(1), d.Img_Medals.Count(m => m.color.a == 1f));
+        Assert.Equal(Fresh.Arg<int>(1), d.Img_Medals.Count(m => m.color.a == 1f));
         Execute("tap DailyScene.ClickMedal 1");
-        Assert.Equal(Math.Min(25, Arg<int>(0)) + "/25", d.Text_MedalTip.text);
+        Assert.Equal(Math.Min(25, Fresh.Arg<int>(0)) + "/25", d.Text_MedalTip.text);
     }, stars, lit);
 }

@@ -11,14 +11,7 @@ using static UnityEngine.PlayerPrefs;
 // Jobs J17-J23.
 public class ServiceTests
 {
-    // A Fresh body cannot capture a theory's values.
-    static void Game(Action body, params object[] args)
-    {
-        AppContext.SetData("Args", args);
-        Fresh.Game(body);
-    }
-
-    static dynamic Arg(int i) => ((object[])AppContext.GetData("Args"))[i];
+    static dynamic Arg(int i) => Fresh.Arg<object>(i);
 
     static T C<T>(string name = null) where T : Component =>
         Engine.SceneObjects(true).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null && (name ?? c.name) == c.name);
@@ -74,7 +67,7 @@ public class ServiceTests
     [InlineData("2_5", 5, "tap HomeScene.OpenSettings\ntap SettingsScene.OpenExplanation", "word!|blocks|Shuffle|Words|Challenge")]
     [InlineData("2_5", 5, "tap HomeScene.ToDailyScene", "Challenge")]
     [InlineData("2_5", 5, "tap HomeScene.Play\ntap GameScene.OpenExtraWords\ntap ExtraWordsScene.Help", "Words")]
-    public void HowToPlayPagesByOpener(string level, int progress, string open, string pages) => Game(() =>
+    public void HowToPlayPagesByOpener(string level, int progress, string open, string pages) => Fresh.Game(() =>
     {
         At(Arg(0), Arg(1));
         Run(Arg(2) ?? "tap SceneManager.OpenScene Explanation");
@@ -109,7 +102,7 @@ public class ServiceTests
     [InlineData("6_4", "s: Home\n")]
     [InlineData("9_5", "s: Daily")]
     [InlineData("5_1", G)]
-    public void ItemTipFollowUps(string level, string screens) => Game(() =>
+    public void ItemTipFollowUps(string level, string screens) => Fresh.Game(() =>
     {
         SetInt("Chapter4", 6);
         SetInt("MusicSwitch", 0);
@@ -123,7 +116,7 @@ public class ServiceTests
     [Theory]
     [InlineData("Yes", 1)]
     [InlineData("No", 2)]
-    public void ConsentAskedOnceAndSent(string answer, int status) => Game(() =>
+    public void ConsentAskedOnceAndSent(string answer, int status) => Fresh.Game(() =>
     {
         Start();
         GDPRDialog d = C<GDPRDialog>();
@@ -150,7 +143,7 @@ public class ServiceTests
     [InlineData(2, 0, false, 0)]
     [InlineData(3, 10, false, 0)]
     [InlineData(3, 0, true, 0)]
-    public void BannerAndInterstitialRules(int chapter, int shown, bool noAds, int shows) => Game(() =>
+    public void BannerAndInterstitialRules(int chapter, int shown, bool noAds, int shows) => Fresh.Game(() =>
     {
         At("3_1", 1);
         SetInt("Chapter", Arg(0));

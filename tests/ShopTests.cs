@@ -22,7 +22,7 @@ public class ShopTests
 
     const string Watch = "tap ThemeBuyTipNoSaleScene.Watch";
 
-    static object[] Args => (object[])AppContext.GetData("j13");
+    static object Args(int i) => Fresh.Arg<object>(i);
 
     static string Run(params string[] lines) => lines.Aggregate("", (o, l) => Commands.Execute(l));
 
@@ -137,18 +137,17 @@ public class ShopTests
     [InlineData(25, 3, "Theme4/Icon")]
     public void ThemesUnlockAfterChapters6_16_24(int ch, int open, string icon)
     {
-        AppContext.SetData("j13", new object[] { ch, open, icon });
         Fresh.Game(() =>
         {
-            Seed((int)Args[0]);
+            Seed((int)Args(0));
             Commands.Start();
             Run("tap SceneManager.OpenScene Theme");
-            Assert.Equal(Args[1], S<ThemeScene>(Scene.Theme).Array_UnlockTip.Take(3).Count(t => !t.activeSelf));
+            Assert.Equal(Args(1), S<ThemeScene>(Scene.Theme).Array_UnlockTip.Take(3).Count(t => !t.activeSelf));
             var tip = S<ThemeTipScene>(Scene.ThemeTip);
             tip.ThemeIcon.sprite = null;
             Run("tap ThemeScene.Close", "tap SceneManager.OpenScene ThemeTip");
-            Assert.Equal(Args[2], tip.ThemeIcon.sprite?.name);
-        });
+            Assert.Equal(Args(2), tip.ThemeIcon.sprite?.name);
+        }, ch, open, icon);
     }
 
     [Theory]
@@ -156,19 +155,18 @@ public class ShopTests
     [InlineData(3.01, 2, "Home > TryOutOfDate\n")]
     public void TrialEndsAfterThreeDays(double days, int theme, string screens)
     {
-        AppContext.SetData("j13", new object[] { days, theme, screens });
         Fresh.Game(() =>
         {
             Seed(7);
-            SetTime("TryTime", -(double)Args[0]);
+            SetTime("TryTime", -(double)Args(0));
             PlayerPrefs.SetInt("ChapterPay1", 1);
             PlayerPrefs.SetInt("ThemeID", 5);
             PlayerPrefs.SetInt("beforeChapter", 2);
-            Assert.Contains("screens: " + Args[2], Commands.Start());
-            Assert.Equal(Args[1], GameManager.ThemeID);
-            Assert.Equal(Args[1].Equals(5), PlayerPrefs.GetInt("ChapterPay1") == 1);
-            Assert.Equal(Args[1].Equals(2), Run("tap TryOutOfDateScene.Go").Contains("> ThemeBuyTipNoSale\n"));
-        });
+            Assert.Contains("screens: " + Args(2), Commands.Start());
+            Assert.Equal(Args(1), GameManager.ThemeID);
+            Assert.Equal(Args(1).Equals(5), PlayerPrefs.GetInt("ChapterPay1") == 1);
+            Assert.Equal(Args(1).Equals(2), Run("tap TryOutOfDateScene.Go").Contains("> ThemeBuyTipNoSale\n"));
+        }, days, theme, screens);
     }
 
     [Fact]

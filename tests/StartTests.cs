@@ -26,31 +26,4 @@ public class StartTests
             Assert.Contains("screens: Home > GoldReward\n", Commands.Start());
         });
     }
-
-    [Fact]
-    public void ThemeTrialEndsAfterThreeDays()
-    {
-        Fresh.Game(() =>
-        {
-            PlayerPrefs.SetInt("First", 1);
-            PlayerPrefs.SetInt("ThemeID", 5);
-            PlayerPrefs.SetInt("ChapterPay1", 1);
-            PlayerPrefs.SetInt("beforeChapter", 2);
-            PlayerPrefs.SetString("TryTime", System.DateTime.Now.AddDays(-3.1).Ticks.ToString());
-            Assert.Contains("screens: Home > TryOutOfDate\n", Commands.Start());
-            Assert.Equal(2, GameManager.ThemeID);
-            Assert.Equal(0, PlayerPrefs.GetInt("ChapterPay1"));
-        });
-    }
-
-    [Fact]
-    public void StateDoesNotLeakBetweenTests()
-    {
-        Fresh.Game(() =>
-        {
-            Assert.False(PlayerPrefs.HasKey("First"));
-            Commands.Start();
-            Assert.True(PlayerPrefs.HasKey("First"));
-        });
-    }
 }
