@@ -97,19 +97,6 @@ public class CalendarDate : MonoBehaviour
     }
 
     /// <summary>
-    /// The cell's button: chooses this day (cells without a day ignore the tap).
-    /// </summary>
-    public void Choose()
-    {
-        if (Day <= 0 || DailyScene.instance == null)
-        {
-            return;
-        }
-        AudioManager.PlaySound(0);
-        DailyScene.instance.CheckChooseDay(this);
-    }
-
-    /// <summary>
     /// Marks the day text as the chosen one.
     /// </summary>
     public void SetRedText()
