@@ -117,6 +117,12 @@ public static class Commands
         {
             error = e.Message;
         }
+        catch (Exception e)
+        {
+            // As the event system does, a handler's exception is logged and the game goes on.
+            Debug.LogException(e);
+            error = null;
+        }
         return (error == null ? string.Empty : "error: " + error + "\n") + Settle();
     }
 
@@ -203,7 +209,7 @@ public static class Commands
 
     static IEnumerable<GameObject> ActiveObjects()
     {
-        return Engine.SceneObjects(false).Where(o => o != null && o.activeInHierarchy);
+        return Engine.SceneObjects(false);
     }
 
     /// <summary>
@@ -236,7 +242,7 @@ public static class Commands
         }
         string arg = m.Groups[4].Value.Trim();
         int given = arg.Length > 0 ? 1 : 0;
-        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == m.Groups[3].Value
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == m.Groups[3].Value && !x.ContainsGenericParameters
             && x.GetParameters().Count(p => !p.IsOptional) <= given && x.GetParameters().Length >= given);
         if (method == null)
         {

@@ -278,12 +278,6 @@ public static class SceneBuilder
         Get<ThemeBuyTipScene>().videoTip = Add<Text>(Add<Image>(Get<ThemeBuyTipScene>(), "VideoTip"), "Text");
         Get<ThemeBuyTipNoSaleScene>().videoTip = Add<Text>(Add<Image>(Get<ThemeBuyTipNoSaleScene>(), "VideoTip"), "Text");
         Get<ExplanationScene>().FingerAnimObj = Add<FinderAnim>(Get<ExplanationScene>(), "FingerAnimObj").gameObject;
-        // The 2_5 tour's second page reads a sixth title and text (image 6).
-        foreach (var (f, text) in new[] { ("Array_Title", "Daily Medals"), ("Array_Explanation", "Clear daily challenges to win medals!") })
-        {
-            FieldInfo a = typeof(ExplanationScene).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance);
-            a.SetValue(Get<ExplanationScene>(), ((string[])a.GetValue(Get<ExplanationScene>())).Append(text).ToArray());
-        }
         Gold(Get<ShopScene>());
     }
 
