@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -47,12 +46,11 @@ public static class SceneBuilder
     static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
     static readonly List<SceneCtrl> Screens = new List<SceneCtrl>();
     static GameManager manager;
-    static List<KeyValuePair<FieldInfo, object>> statics;
 
     /// <summary>Builds the game's scene and wakes it like a scene load.</summary>
     public static void Build()
     {
-        Begin();
+        Engine.BeginScene();
         Camera = Add<Camera>(null, "UICam");
         EventSystem.current = Add<EventSystem>(null, "EventSystem");
         Transform canvas = Add<Transform>(null, "MainCanvas");
@@ -90,7 +88,7 @@ public static class SceneBuilder
     /// <summary>Builds the level designer (TestCross with its LevelCreater) over the XML of levels in file.</summary>
     public static void BuildDesigner(string file)
     {
-        Begin();
+        Engine.BeginScene();
         Camera = Add<Camera>(null, "UICam");
         Transform canvas = Add<Transform>(null, "Canvas");
         Image cell = Add<Image>(null, "Cell");
@@ -105,42 +103,6 @@ public static class SceneBuilder
         Cross.time = Add<InputField>(canvas, "Time");
         Cross.time.text = "1";
         Engine.EndScene();
-    }
-
-    /// <summary>
-    /// A second build in one process (tests) first resets the engine and the game's statics to
-    /// their values before the first build.
-    /// </summary>
-    static void Begin()
-    {
-        if (statics == null)
-        {
-            statics = new List<KeyValuePair<FieldInfo, object>>();
-            foreach (Type t in typeof(SceneCtrl).Assembly.GetTypes().Where(t => t.Namespace == null && !t.ContainsGenericParameters))
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
-                {
-                    statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
-                }
-            }
-        }
-        else
-        {
-            Engine.Reset();
-            foreach (KeyValuePair<FieldInfo, object> s in statics)
-            {
-                (s.Value is Array ? null : s.Value as IList)?.Clear();
-                (s.Value as IDictionary)?.Clear();
-                if (!s.Key.IsInitOnly)
-                {
-                    s.Key.SetValue(null, s.Value);
-                }
-            }
-        }
-        Assets.Clear();
-        Screens.Clear();
-        Tips.Clear();
-        Engine.BeginScene();
     }
 
     static void Prefabs()

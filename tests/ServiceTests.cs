@@ -11,6 +11,7 @@ using static UnityEngine.PlayerPrefs;
 // Jobs J17-J23.
 public class ServiceTests
 {
+    static readonly string Saved = Path.Combine(Path.GetTempPath(), "ServiceTests.prefs");
     static dynamic Arg(int i) => Fresh.Arg<object>(i);
 
     static T C<T>(string name = null) where T : Component =>
@@ -116,27 +117,36 @@ public class ServiceTests
     [Theory]
     [InlineData("Yes", 1)]
     [InlineData("No", 2)]
-    public void ConsentAskedOnceAndSent(string answer, int status) => Fresh.Game(() =>
+    public void ConsentAskedOnceAndSent(string answer, int status)
     {
-        Start();
-        GDPRDialog d = C<GDPRDialog>();
-        Assert.True(d.androidView.activeSelf && !d.iosView.activeSelf && !PolyBaseApi.Initialized);
-        Assert.Equal(new[] { "Advertising ID", "Device info" }, d.rowsContent.GetComponentsInChildren<PermissionRow>().Select(r => r.info1.text));
-        Execute("tap GDPRDialog." + Arg(0));
-        Assert.True(PolyBaseApi.Initialized && GetInt(PolyBaseApi.PrivacyKey) == Arg(1));
+        File.Delete(Saved);
+        Fresh.Game(() =>
+        {
+            Engine.PrefsFile = Saved;
+            Start();
+            GDPRDialog d = C<GDPRDialog>();
+            Assert.True(d.androidView.activeSelf && !d.iosView.activeSelf && !PolyBaseApi.Initialized);
+            Assert.Equal(new[] { "Advertising ID", "Device info" }, d.rowsContent.GetComponentsInChildren<PermissionRow>().Select(r => r.info1.text));
+            Execute("tap GDPRDialog." + Arg(0));
+            Assert.True(PolyBaseApi.Initialized && GetInt(PolyBaseApi.PrivacyKey) == Arg(1));
+        }, answer, status);
         // The SDK keeps the answer for the next start.
-        int kept = GetInt(PolyBaseApi.PrivacyKey);
-        Engine.Cleared += () => SetInt(PolyBaseApi.PrivacyKey, kept);
-        Start();
-        Assert.True(PolyBaseApi.Initialized && C<GDPRDialog>() == null);
-        // test1 asks the same way.
-        DeleteAll();
-        PolyBaseApi.Initialized = false;
-        new GameObject("Page").AddComponent<test1>();
-        Engine.Step(SceneBuilder.Step);
-        Execute("tap GDPRDialog." + Arg(0));
-        Assert.True(PolyBaseApi.Initialized && GetInt(PolyBaseApi.PrivacyKey) == Arg(1));
-    }, answer, status);
+        Fresh.Game(() =>
+        {
+            Engine.PrefsFile = Saved;
+            Start();
+            Assert.True(PolyBaseApi.Initialized && C<GDPRDialog>() == null && GetInt(PolyBaseApi.PrivacyKey) == Arg(1));
+            // test1 asks the same way.
+            Engine.PrefsFile = null;
+            DeleteAll();
+            PolyBaseApi.Initialized = false;
+            new GameObject("Page").AddComponent<test1>();
+            Engine.Step(SceneBuilder.Step);
+            Execute("tap GDPRDialog." + Arg(0));
+            Assert.True(PolyBaseApi.Initialized && GetInt(PolyBaseApi.PrivacyKey) == Arg(1));
+        }, answer, status);
+        File.Delete(Saved);
+    }
 
     [Theory]
     [InlineData(3, 0, false, 1)]

@@ -4,10 +4,8 @@ using UnityEngine;
 
 public class CurvySpline : MonoBehaviour
 {
-    public CurvyInterpolation Interpolation = CurvyInterpolation.CatmulRom;
-    // Approximation points per segment (between two control points).
-    public int Granularity = 10;
-    public bool Closed = false;
+    // Approximation points per segment (between two control points); the spline is open and Catmull-Rom.
+    const int Granularity = 10;
 
     // The live control points: child segments in sibling order, without destroyed ones.
     public List<CurvySplineSegment> ControlPoints
@@ -53,7 +51,7 @@ public class CurvySpline : MonoBehaviour
     }
 
     // Points along the control points in world space: each control point, plus Granularity-1
-    // interpolated points between neighbours (Catmull-Rom unless Interpolation is Linear).
+    // Catmull-Rom points between neighbours.
     public Vector3[] GetApproximation()
     {
         List<Vector3> cp = new List<Vector3>();
@@ -65,19 +63,13 @@ public class CurvySpline : MonoBehaviour
         {
             return cp.ToArray();
         }
-        if (Closed)
-        {
-            cp.Add(cp[0]);
-        }
-        int steps = Mathf.Max(1, Granularity);
         List<Vector3> result = new List<Vector3>();
         for (int i = 0; i < cp.Count - 1; i++)
         {
             Vector3 p0 = cp[Mathf.Max(i - 1, 0)], p1 = cp[i], p2 = cp[i + 1], p3 = cp[Mathf.Min(i + 2, cp.Count - 1)];
-            for (int s = 0; s < steps; s++)
+            for (int s = 0; s < Granularity; s++)
             {
-                float t = (float)s / steps;
-                result.Add(Interpolation == CurvyInterpolation.Linear ? Vector3.Lerp(p1, p2, t) : CatmullRom(p0, p1, p2, p3, t));
+                result.Add(CatmullRom(p0, p1, p2, p3, (float)s / Granularity));
             }
         }
         result.Add(cp[cp.Count - 1]);

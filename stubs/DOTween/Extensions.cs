@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static DG.Tweening.ShortcutExtensions;
 
 namespace DG.Tweening
 {
@@ -87,7 +88,7 @@ namespace DG.Tweening
             return a + (b - a) * t;
         }
 
-        static float Lerp(float a, float b, float t)
+        internal static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * t;
         }
@@ -149,11 +150,7 @@ namespace DG.Tweening
             return Make(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration, (a, b, t) =>
             {
                 Vector3 d = b - a;
-                if (mode == RotateMode.Fast)
-                {
-                    d = new Vector3(Shortest(d.x), Shortest(d.y), Shortest(d.z));
-                }
-                return a + d * t;
+                return a + new Vector3(Shortest(d.x), Shortest(d.y), Shortest(d.z)) * t;
             });
         }
 
@@ -169,10 +166,10 @@ namespace DG.Tweening
             Vector3[] points = (Vector3[])path.Clone();
             Vector3 last = points.Length > 0 ? points[points.Length - 1] : Vector3.zero;
             return Make(target, () => target.position, v => target.position = v, last, duration,
-                (start, end, t) => PathPoint(start, points, pathType, t));
+                (start, end, t) => PathPoint(start, points, t));
         }
 
-        static Vector3 PathPoint(Vector3 start, Vector3[] path, PathType type, float t)
+        static Vector3 PathPoint(Vector3 start, Vector3[] path, float t)
         {
             Vector3[] p = new Vector3[path.Length + 1];
             p[0] = start;
@@ -195,14 +192,7 @@ namespace DG.Tweening
                 seg++;
                 segLength = (p[seg + 1] - p[seg]).magnitude;
             }
-            float u = segLength > 0f ? distance / segLength : 1f;
-            if (type == PathType.Linear)
-            {
-                return Lerp(p[seg], p[seg + 1], u);
-            }
-            Vector3 p0 = p[Math.Max(seg - 1, 0)], p1 = p[seg], p2 = p[seg + 1], p3 = p[Math.Min(seg + 2, p.Length - 1)];
-            float u2 = u * u, u3 = u2 * u;
-            return (p1 * 2f + (p2 - p0) * u + (p0 * 2f - p1 * 5f + p2 * 4f - p3) * u2 + (p1 * 3f - p0 - p2 * 3f + p3) * u3) * 0.5f;
+            return Lerp(p[seg], p[seg + 1], segLength > 0f ? distance / segLength : 1f);
         }
 
         public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool fadeOut = true)
@@ -246,11 +236,6 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions46
     {
-        static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * t;
-        }
-
         static Tweener Alpha(Graphic target, float endValue, float duration)
         {
             return ShortcutExtensions.Make(target, () => target.color.a, a =>

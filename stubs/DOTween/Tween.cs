@@ -7,20 +7,13 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease
-    {
-        Unset, Linear,
-        InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
-    }
+    public enum Ease { Unset, Linear, OutQuad, InCubic, OutCubic, OutQuart, InCirc, InBack, OutBack }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
-    public enum PathType { Linear, CatmullRom }
+    public enum PathType { Linear }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast }
 
     /// <summary>A running animation. Lives in DOTween's list until it completes or is killed.</summary>
     public abstract class Tween
@@ -50,8 +43,7 @@ namespace DG.Tweening
             {
                 u = 1f - u;
             }
-            float e = curve != null ? curve.Evaluate(u) : Eases.Evaluate(ease, u, overshoot);
-            return loopType == LoopType.Incremental ? e + loop : e;
+            return curve != null ? curve.Evaluate(u) : Eases.Evaluate(ease, u, overshoot);
         }
 
         internal void Step(float dt)
@@ -199,7 +191,7 @@ namespace DG.Tweening
 
         internal override void SetStart(object value)
         {
-            start = value is T v ? v : (T)Convert.ChangeType(value, typeof(T));
+            start = (T)value;
             fixedStart = true;
         }
     }
@@ -208,7 +200,7 @@ namespace DG.Tweening
     {
         static readonly List<Tween> tweens = new List<Tween>();
         static bool hooked;
-        internal static System.Random random = new System.Random(7); // shakes; reseeded by Engine.Cleared
+        internal static System.Random random = new System.Random(7); // shakes
 
         internal static T Add<T>(T tween) where T : Tween
         {
@@ -216,12 +208,6 @@ namespace DG.Tweening
             {
                 hooked = true;
                 Engine.Frame += Update;
-                Engine.Cleared += () =>
-                {
-                    tweens.ForEach(t => t.active = false);
-                    tweens.Clear();
-                    random = new System.Random(7);
-                };
             }
             tweens.Add(tween);
             return tween;
@@ -294,50 +280,20 @@ namespace DG.Tweening
             {
                 return 1f;
             }
-            int index = (ease == Ease.Unset ? Ease.OutQuad : ease) - Ease.InSine;
-            int family = index / 3;
-            switch (index % 3)
-            {
-                case 0: return In(family, t, s);
-                case 1: return 1f - In(family, 1f - t, s);
-                default: return t < 0.5f ? In(family, 2f * t, s) / 2f : 1f - In(family, 2f - 2f * t, s) / 2f;
-            }
+            // Unset is OutQuad; an Out ease is its In curve mirrored.
+            return ease == Ease.InCubic || ease == Ease.InCirc || ease == Ease.InBack ? In(ease, t, s) : 1f - In(ease, 1f - t, s);
         }
 
-        // Ease-in curve of a family: Sine, Quad, Cubic, Quart, Quint, Expo, Circ, Elastic, Back, Bounce.
-        static float In(int family, float t, float s)
+        static float In(Ease ease, float t, float s)
         {
-            switch (family)
+            switch (ease)
             {
-                case 0: return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case 1: case 2: case 3: case 4: return (float)Math.Pow(t, family + 1);
-                case 5: return t <= 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1));
-                case 6: return 1f - (float)Math.Sqrt(Math.Max(0f, 1f - t * t));
-                case 7: return -(float)(Math.Pow(2, 10 * (t - 1)) * Math.Sin((t - 1.075) * 2 * Math.PI / 0.3));
-                case 8: return t * t * ((s + 1f) * t - s);
-                default: return 1f - OutBounce(1f - t);
+                case Ease.InCubic: case Ease.OutCubic: return (float)Math.Pow(t, 3);
+                case Ease.OutQuart: return (float)Math.Pow(t, 4);
+                case Ease.InCirc: return 1f - (float)Math.Sqrt(Math.Max(0f, 1f - t * t));
+                case Ease.InBack: case Ease.OutBack: return t * t * ((s + 1f) * t - s);
+                default: return (float)Math.Pow(t, 2);
             }
-        }
-
-        static float OutBounce(float t)
-        {
-            const float k = 7.5625f;
-            if (t < 1f / 2.75f)
-            {
-                return k * t * t;
-            }
-            if (t < 2f / 2.75f)
-            {
-                t -= 1.5f / 2.75f;
-                return k * t * t + 0.75f;
-            }
-            if (t < 2.5f / 2.75f)
-            {
-                t -= 2.25f / 2.75f;
-                return k * t * t + 0.9375f;
-            }
-            t -= 2.625f / 2.75f;
-            return k * t * t + 0.984375f;
         }
     }
 }

@@ -13,16 +13,6 @@ namespace VELMENEX.DevKit
         // false) add to it; tests may add to it too.
         public static readonly List<Data> Owned = new List<Data>();
 
-        // Engine.Reset puts the store back to unpaid with nothing bought.
-        static APurchase()
-        {
-            Engine.Cleared += () =>
-            {
-                AnswerPaid = false;
-                Owned.Clear();
-            };
-        }
-
         // Paid: 成功 then 结束 (a consumed product is used up at once). Unpaid (or no product): 失败 then 结束.
         public void Purchase(Param param)
         {

@@ -39,7 +39,6 @@ namespace Facebook.Unity
         // Test-only switch: the player cancels every dialog.
         public static bool Cancel = true;
         public static bool IsInitialized { get; private set; }
-        public static bool IsLoggedIn { get { return false; } }
 
         public static void Init()
         {

@@ -1,5 +1,4 @@
 // Stand-in for the Facebook SDK example menu base (Facebook.Unity.Example.MenuBase): no GUI is drawn.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Facebook.Unity.Example
@@ -8,14 +7,8 @@ namespace Facebook.Unity.Example
     {
         public string LastResponse = string.Empty;
         // There is no immediate-mode GUI: Press runs one GetGui pass in which the button with that
-        // label is pressed and text fields take the values typed with Type (by label).
+        // label is pressed; text fields keep their values.
         string pressed;
-        Dictionary<string, string> typed = new Dictionary<string, string>();
-
-        public void Type(string label, string text)
-        {
-            typed[label] = text;
-        }
 
         public void Press(string buttonLabel)
         {
@@ -39,11 +32,6 @@ namespace Facebook.Unity.Example
 
         protected void LabelAndTextField(string label, ref string text)
         {
-            string value;
-            if (typed.TryGetValue(label, out value))
-            {
-                text = value;
-            }
         }
 
         protected void HandleResult(IResult result)

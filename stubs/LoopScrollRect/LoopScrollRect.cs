@@ -12,7 +12,7 @@ namespace UnityEngine.UI
     {
         public RectTransform content;
         public int totalCount;
-        public float DefaultCellSize = 100f;
+        const float DefaultCellSize = 100f;
         public LoopScrollManager.LoopScrollCallBack m_callBack;
         public LoopScrollManager.DespawnCallBack m_despawnCallBack;
         public LoopScrollManager.SpawnCallBack m_spawnCallBack;
@@ -25,9 +25,6 @@ namespace UnityEngine.UI
         readonly List<RectTransform> cells = new List<RectTransform>();
         bool filled;
 
-        // The index of the first cell present, and one past the last.
-        public int StartIndex { get { return itemTypeStart; } }
-        public int EndIndex { get { return itemTypeEnd; } }
         public List<RectTransform> Cells { get { return new List<RectTransform>(cells); } }
 
         protected abstract float GetSize(RectTransform item);

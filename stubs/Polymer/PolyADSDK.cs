@@ -1,6 +1,5 @@
 // Stand-in for the Polymer ad SDK callbacks (Polymer.PolyADSDK): plain static fields the game assigns; PolyBaseApi raises them.
 using System;
-using UnityEngine;
 
 namespace Polymer
 {
@@ -15,17 +14,5 @@ namespace Polymer
         public static Action<string, string> AvidlyRewardDidAbandonCallback;
         public static Action<string, string> AvidlyBannerDidShowCallback;
         public static Action<string, string> AvidlyBannerDidRemoveCallback;
-
-        // Engine.Reset destroys every object, so handlers set by the game are dropped with them.
-        static PolyADSDK()
-        {
-            Engine.Cleared += () =>
-            {
-                AvidlyInterstitialDidShowCallback = AvidlyInterstitialDidCloseCallback = null;
-                AvidlyRewardDidClickCallback = AvidlyRewardDidOpenCallback = AvidlyRewardDidCloseCallback = null;
-                AvidlyRewardDidGivenCallback = AvidlyRewardDidAbandonCallback = null;
-                AvidlyBannerDidShowCallback = AvidlyBannerDidRemoveCallback = null;
-            };
-        }
     }
 }

@@ -7,31 +7,15 @@ namespace Polymer
 {
     public static class PolyBaseApi
     {
-        // Switches for the start program and tests (the SDK itself has no such members).
+        // Switch for the tests (the SDK itself has no such member).
         public static bool RewardReady = true;
-        public static bool InterstitialReady = true;
-        // Recorded state: SDK started, banner shown (and where), ads shown so far.
+        // Recorded state: SDK started, banner shown, interstitials shown so far.
         public static bool Initialized;
         public static bool BannerShown;
-        public static bool BannerAtTop;
         public static string BannerPlaceId;
-        public static int RewardShows;
         public static int InterstitialShows;
-        // Answer of isEuropeanUnionUser.
-        public static bool EuropeanUnionUser = false;
-        // The SDK keeps the consent on the device: here in PlayerPrefs (so Engine.Reset forgets it).
+        // The SDK keeps the consent on the device: here in PlayerPrefs.
         public const string PrivacyKey = "Polymer.AccessPrivacyInfoStatus";
-
-        static PolyBaseApi()
-        {
-            Engine.Cleared += () =>
-            {
-                RewardReady = InterstitialReady = true;
-                Initialized = BannerShown = BannerAtTop = EuropeanUnionUser = false;
-                BannerPlaceId = null;
-                RewardShows = InterstitialShows = 0;
-            };
-        }
 
         public static void initPolyAdSDK(int zone)
         {
@@ -50,18 +34,17 @@ namespace Polymer
 
         public static void showBannerAdAtTop(string placeId)
         {
-            ShowBanner(placeId, true);
+            ShowBanner(placeId);
         }
 
         public static void showBannerAdAtBottom(string placeId)
         {
-            ShowBanner(placeId, false);
+            ShowBanner(placeId);
         }
 
-        static void ShowBanner(string placeId, bool top)
+        static void ShowBanner(string placeId)
         {
             BannerShown = true;
-            BannerAtTop = top;
             BannerPlaceId = placeId;
             Report(PolyADSDK.AvidlyBannerDidShowCallback, placeId, "banner shown");
         }
@@ -78,7 +61,7 @@ namespace Polymer
 
         public static bool isInterstitialReady(string placeId)
         {
-            return InterstitialReady;
+            return true;
         }
 
         // Opened, then closed, reported at once through the PolyADSDK fields.
@@ -97,7 +80,6 @@ namespace Polymer
         // Opened, watched to the end (reward given), then closed, reported at once.
         public static void showRewardAd(string placeId)
         {
-            RewardShows++;
             Report(PolyADSDK.AvidlyRewardDidOpenCallback, placeId, "reward opened");
             Report(PolyADSDK.AvidlyRewardDidGivenCallback, placeId, "reward given");
             Report(PolyADSDK.AvidlyRewardDidCloseCallback, placeId, "reward closed");
@@ -117,7 +99,7 @@ namespace Polymer
         {
             if (callback != null)
             {
-                callback(EuropeanUnionUser, string.Empty);
+                callback(false, string.Empty);
             }
         }
 

@@ -25,7 +25,7 @@ namespace UnityEngine.EventSystems
 
     public enum MoveDirection
     {
-        Left, Up, Right, Down, None
+        Left, Up, Right, Down
     }
 
     public interface IEventSystemHandler

@@ -44,10 +44,8 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
         public static bool HasKey(string key) => data.ContainsKey(key);
 
@@ -70,14 +68,13 @@ namespace UnityEngine
         internal static readonly Dictionary<(Type, string), Object> cache = new Dictionary<(Type, string), Object>();
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path) => Load(path, typeof(Object));
 
-        public static Object Load(string path, Type type)
+        static Object Load(string path, Type type)
         {
             Object reg = Engine.Resource(path);
             if (reg != null) return type.IsInstanceOfType(reg) ? reg : null;
             if (cache.TryGetValue((type, path), out Object o)) return o;
-            if (type == typeof(TextAsset) || type == typeof(Object))
+            if (type == typeof(TextAsset))
             {
                 string f = new[] { ".txt", ".xml", ".json", ".bytes" }.Select(e => Path.Combine(AppContext.BaseDirectory, "Resources", path + e)).FirstOrDefault(File.Exists);
                 if (f != null) o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
@@ -95,10 +92,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
-        public byte[] bytes => (byte[])data.Clone();
         public string text => new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd();
     }
 
@@ -112,7 +107,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0, 0) { }
         public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
@@ -123,7 +117,6 @@ namespace UnityEngine
         [SerializeField] Keyframe[] m_Keys = new Keyframe[0];
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public int length => m_Keys.Length;
 
         public Keyframe[] keys
         {

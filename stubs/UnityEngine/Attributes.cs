@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's attributes (UnityEngine.SerializeField, HideInInspector, Header, RequireComponent ...; UnityEngine.Serialization).
+// Stand-in for the Unity engine's attributes (UnityEngine.SerializeField, HideInInspector, Header, RequireComponent, AddComponentMenu; UnityEngine.Serialization).
 using System;
 
 namespace UnityEngine
@@ -9,13 +9,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 
-    public abstract class PropertyAttribute : Attribute { }
-
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : PropertyAttribute
+    public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -32,11 +29,8 @@ namespace UnityEngine
     }
 }
 
+// Only so the scripts' "using UnityEngine.Serialization;" compiles.
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
+    static class Unused { }
 }

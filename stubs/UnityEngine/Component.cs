@@ -44,7 +44,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string method;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done, waitEof;
         internal int waitFrame, eofFrame;
@@ -131,7 +130,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = this, method = methodName, root = routine };
+            var co = new Coroutine { owner = this, method = methodName };
             co.stack.Push(routine);
             routines.Add(co);
             Engine.coroutines.Add(co);
@@ -142,11 +141,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in routines.ToArray()) if (c.method == methodName) StopCoroutine(c);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in routines.ToArray()) if (c.root == routine) StopCoroutine(c);
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -163,9 +157,5 @@ namespace UnityEngine
         }
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.timeD + time));
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == this);
-        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
         static int suspend;
 
         public static event Action Frame;
-        public static event Action Cleared;
 
         public static void BeginScene() => building = true;
 
@@ -120,29 +119,6 @@ namespace UnityEngine
         {
             try { a(); }
             catch (Exception e) { Debug.LogException(e); }
-        }
-
-        public static void Reset()
-        {
-            building = false;
-            suspend = 0;
-            foreach (Transform t in roots.ToArray()) DestroyNow(t.gameObject);
-            foreach (GameObject go in assets.ToArray()) DestroyNow(go);
-            roots.Clear();
-            assets.Clear();
-            coroutines.Clear();
-            invokes.Clear();
-            doomed.Clear();
-            resources.Clear();
-            Resources.cache.Clear();
-            Time.Reset();
-            Input.Reset();
-            PlayerPrefs.Open(null);
-            PlayerPrefs.DeleteAll();
-            Screen.width = 1080;
-            Screen.height = 1920;
-            Application.platform = RuntimePlatform.Android;
-            if (Cleared != null) Guard(Cleared);
         }
 
         /// <summary>Brings go and its children up to date: Awake, OnEnable or OnDisable as due (parents first).</summary>

@@ -7,10 +7,8 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeD, unscaledD;
+        internal static double timeD;
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
-        public static float realtimeSinceStartup => (float)unscaledD;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
@@ -22,19 +20,10 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             timeD += deltaTime;
-            unscaledD += dt;
-        }
-
-        internal static void Reset()
-        {
-            timeD = unscaledD = 0;
-            deltaTime = unscaledDeltaTime = 0;
-            timeScale = 1f;
-            frameCount = 0;
         }
     }
 
-    public enum KeyCode { None, Space, Escape, Return, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2 }
+    public enum KeyCode { A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0 }
 
     public static class Input
     {
@@ -57,11 +46,11 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 
-        /// <summary>By Unity's key name: "w", "up", "space" ...</summary>
+        /// <summary>By Unity's key name: "w", "up" ...</summary>
         public static bool GetKey(string name)
         {
             string n = name.Replace(" ", "");
-            return Enum.TryParse(n.Length < 6 && n.Length > 1 && n != "space" ? n + "Arrow" : n, true, out KeyCode k) && GetKey(k);
+            return Enum.TryParse(n.Length < 6 && n.Length > 1 ? n + "Arrow" : n, true, out KeyCode k) && GetKey(k);
         }
 
         internal static void BeginFrame()
@@ -78,15 +67,6 @@ namespace UnityEngine
             down.Clear();
             up.Clear();
         }
-
-        internal static void Reset()
-        {
-            held.Clear();
-            downNext.Clear();
-            upNext.Clear();
-            EndFrame();
-            mousePosition = Vector3.zero;
-        }
     }
 
     public static class Screen
@@ -95,7 +75,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android }
 
     public static class Application
     {

@@ -4,14 +4,11 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [SerializeField] private float m_EmissionRate = 10f;
-        private bool playing;
 
         public float emissionRate { get => m_EmissionRate; set => m_EmissionRate = value; }
-        public bool isPlaying => playing;
 
         public void Play()
         {
-            playing = true;
         }
     }
 

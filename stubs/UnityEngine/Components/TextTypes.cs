@@ -7,17 +7,17 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+        UpperLeft
     }
 
     public enum HorizontalWrapMode
     {
-        Wrap, Overflow
+        Wrap
     }
 
     public enum VerticalWrapMode
     {
-        Truncate, Overflow
+        Truncate
     }
 
     public static class GUILayout
