@@ -38,23 +38,14 @@ public class ItemLimit : MonoBehaviour
 
     static List<ItemLimit> List_Item = new List<ItemLimit>();
 
-    CanvasGroup canvasGroup;
     bool waitFly;
 
+    /// <summary>
+    /// RequireComponent guarantees the CanvasGroup.
+    /// </summary>
     CanvasGroup CG
     {
-        get
-        {
-            if (canvasGroup == null)
-            {
-                canvasGroup = GetComponent<CanvasGroup>();
-            }
-            if (canvasGroup == null)
-            {
-                canvasGroup = gameObject.AddComponent<CanvasGroup>();
-            }
-            return canvasGroup;
-        }
+        get { return GetComponent<CanvasGroup>(); }
     }
 
     string ShownKey
