@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using SceneName = SceneManager.SceneName;
 
 /// <summary>
-/// The start: dotnet run --project host [-- --prefs FILE] [-- --scene designer FILE.xml]. Builds the
+/// The start: dotnet run --project host [-- --prefs FILE] [-- --scene designer FILE.xml | test]. Builds the
 /// scene, lets it settle, prints the status, then runs the player's commands from standard input.
 /// </summary>
 public static class Program
@@ -20,7 +20,8 @@ public static class Program
     public static int Main(string[] args)
     {
         string prefs = "player.prefs";
-        string designer = null;
+        string scene = null;
+        string file = null;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--prefs" && i + 1 < args.Length)
@@ -29,17 +30,22 @@ public static class Program
             }
             else if (args[i] == "--scene" && i + 2 < args.Length && args[i + 1] == "designer")
             {
-                designer = args[i + 2];
+                scene = "designer";
+                file = args[i + 2];
                 i += 2;
+            }
+            else if (args[i] == "--scene" && i + 1 < args.Length && args[i + 1] == "test")
+            {
+                scene = args[++i];
             }
             else
             {
-                Console.Error.WriteLine("usage: dotnet run --project host [-- --prefs FILE] [--scene designer FILE.xml]");
+                Console.Error.WriteLine("usage: dotnet run --project host [-- --prefs FILE] [--scene designer FILE.xml | --scene test]");
                 return 2;
             }
         }
         Engine.PrefsFile = Path.GetFullPath(prefs);
-        Console.Write(Commands.Start(designer));
+        Console.Write(Commands.Start(scene, file));
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -58,16 +64,20 @@ public static class Commands
 {
     static readonly Regex TapRx = new Regex(@"^(\w+)(?:\[(.*?)\])?\.(\w+)\s*(.*)$");
     static readonly List<string> shown = new List<string>();
-    static bool designer;
+    static string scene;
 
-    /// <summary>Builds the game (or, given an XML file, the level designer), settles and returns the status.</summary>
-    public static string Start(string designerFile = null)
+    /// <summary>Builds the game, or the scene named: "designer" over the XML file of levels, or the "test" page; settles and returns the status.</summary>
+    public static string Start(string sceneName = null, string file = null)
     {
-        designer = designerFile != null;
+        scene = sceneName;
         shown.Clear();
-        if (designer)
+        if (scene == "designer")
         {
-            SceneBuilder.BuildDesigner(designerFile);
+            SceneBuilder.BuildDesigner(file);
+        }
+        else if (scene == "test")
+        {
+            SceneBuilder.BuildTest();
         }
         else
         {
@@ -137,13 +147,17 @@ public static class Commands
     public static string Status()
     {
         StringBuilder sb = new StringBuilder();
-        if (designer)
+        if (scene == "designer")
         {
             Grid(sb);
         }
+        else if (scene == "test")
+        {
+            sb.Append("screens: Test").Append(Dialog() != null ? " > GDPRDialog" : string.Empty).Append('\n');
+        }
         else
         {
-            sb.Append("screens: ").Append(string.Join(" > ", SceneManager.SceneList)).Append('\n');
+            sb.Append("screens: ").Append(string.Join(" > ", SceneManager.SceneList)).Append(Dialog() != null ? " > GDPRDialog" : string.Empty).Append('\n');
             sb.Append("gold: ").Append(GameManager.Gold).Append('\n');
             GameScene g = GameScene.instance;
             if (g != null && g.gameObject.activeSelf)
@@ -249,20 +263,47 @@ public static class Commands
             return "unknown method " + type.Name + "." + m.Groups[3].Value + (given == 1 ? " with an argument" : " without arguments");
         }
         object[] values = method.GetParameters().Select((p, i) => i < given ? Convert(arg, p.ParameterType) : p.DefaultValue).ToArray();
-        if (designer && given == 1 && (method.Name == "SetIndex" || method.Name == "SetTime"))
+        if (scene == "designer" && given == 1 && (method.Name == "SetIndex" || method.Name == "SetTime"))
         {
             // The designer's input fields call these when edited: the typed text goes into the field.
             (method.Name == "SetIndex" ? SceneBuilder.Cross.input : SceneBuilder.Cross.time).text = arg;
         }
+        // A tap is a finger on a button: where buttons are wired to this handler, one of them must
+        // be shown and interactable, and (with an argument) pass that argument.
+        List<OnClick> wired = Engine.SceneObjects(true).SelectMany(o => o.GetComponents<OnClick>())
+            .Where(w => w.target == target && w.method == method.Name).ToList();
+        List<OnClick> passing = wired.Where(w => given == 0 || Equals(w.Argument, values[0])).ToList();
+        OnClick press = passing.FirstOrDefault(w => w.gameObject.activeInHierarchy && w.GetComponent<Button>().interactable);
+        if (wired.Count > 0 && passing.Count == 0)
+        {
+            return "no button passes '" + arg + "' to " + type.Name + "." + method.Name;
+        }
+        if (wired.Count > 0 && press == null)
+        {
+            return passing[0].name + (passing[0].gameObject.activeInHierarchy ? " is locked" : " is hidden");
+        }
         try
         {
-            method.Invoke(target, values);
+            if (press != null)
+            {
+                press.GetComponent<Button>().onClick.Invoke();
+            }
+            else
+            {
+                method.Invoke(target, values);
+            }
         }
         catch (TargetInvocationException e)
         {
             Debug.LogException(e.InnerException);
         }
         return null;
+    }
+
+    /// <summary>The consent dialog while it is open: it lies over every screen.</summary>
+    static GDPRDialog Dialog()
+    {
+        return ActiveObjects().Select(o => o.GetComponent<GDPRDialog>()).FirstOrDefault(d => d != null);
     }
 
     /// <summary>An argument as the parameter's type: number, string, bool, enum name or an object named so or showing that text.</summary>
@@ -338,7 +379,8 @@ public static class Commands
         if (pressed == null)
         {
             Frames(1);
-            return "the tiles took no touch (" + (SceneManager.CurrentScene == SceneName.Game ? "not playing now" : SceneManager.CurrentScene + " is on top") + ")";
+            string top = Dialog() != null ? "GDPRDialog" : SceneManager.CurrentScene.ToString();
+            return "the tiles took no touch (" + (top == "Game" ? "not playing now" : top + " is on top") + ")";
         }
         pressed.OnPointerUp(data);
         Frames(1);
@@ -348,7 +390,7 @@ public static class Commands
     /// <summary>Whether the event system's raycast reaches c: the game screen on top, no click blocker, every raycast filter up the hierarchy passing.</summary>
     static bool Hit(Component c)
     {
-        if (c == null || !c.gameObject.activeInHierarchy || SceneManager.CurrentScene != SceneName.Game)
+        if (c == null || !c.gameObject.activeInHierarchy || SceneManager.CurrentScene != SceneName.Game || Dialog() != null)
         {
             return false;
         }
@@ -368,9 +410,19 @@ public static class Commands
         return true;
     }
 
-    /// <summary>A button on a screen under the top one cannot be pressed: the screen above takes the touch.</summary>
+    /// <summary>A button under the consent dialog, or on a screen under the top one, cannot be pressed: the one above takes the touch.</summary>
     static string Covered(Component c)
     {
+        GDPRDialog dialog = Dialog();
+        Transform root = c.transform;
+        while (root.parent != null && root.parent != SceneManager.instance?.MainCanvas)
+        {
+            root = root.parent;
+        }
+        if (dialog != null && root != dialog.transform)
+        {
+            return root.name + " is covered by GDPRDialog";
+        }
         SceneName top = SceneManager.CurrentScene;
         for (Transform t = c.transform; t != null && top != SceneName.none; t = t.parent)
         {
@@ -396,6 +448,10 @@ public static class Commands
         if (list == null)
         {
             return "no scroll view " + name;
+        }
+        if (Covered(list) != null)
+        {
+            return Covered(list);
         }
         for (int i = 0; i < 5; i++)
         {

@@ -82,6 +82,20 @@ public static class SceneBuilder
                 }
             }
         }
+        Buttons();
+        Engine.EndScene();
+    }
+
+    /// <summary>Builds the store test page: the devkit store test, test1's consent flow and the Facebook Pay example.</summary>
+    public static void BuildTest()
+    {
+        Engine.BeginScene();
+        Camera = Add<Camera>(null, "UICam");
+        Consent();
+        GameObject page = New("Test", null);
+        page.AddComponent<test>();
+        page.AddComponent<test1>();
+        page.AddComponent(typeof(Facebook.Unity.Example.MenuBase).Assembly.GetType("Facebook.Unity.Example.Pay"));
         Engine.EndScene();
     }
 
@@ -110,13 +124,30 @@ public static class SceneBuilder
         Prefab<Empty>("Pref_Empty", e => e.Img_Word.enabled = false);
         Prefab<EmptyAnswer>("Pref_EA", e => e.gameObject.AddComponent<HorizontalLayoutGroup>());
         Prefab<Letter>("Pref_Letter", l => l.gameObject.AddComponent<Image>());
-        Prefab<Level>("Pref_Level", l => l.gameObject.AddComponent<CanvasGroup>());
+        Prefab<Level>("Pref_Level", l =>
+        {
+            l.gameObject.AddComponent<CanvasGroup>();
+            Wire(l.Img_Btn, l, "Play");
+        });
         Prefab<LevelItem>("levelPrefab", l => Add<ParticleSystem>(l.shell.transform, "Pearl").gameObject.SetActive(false));
         Prefab<MyCurve>("coinPrefab", c => c.gameObject.AddComponent<Image>());
         Prefab<Image>("wordPrefab", w => Add<Text>(w, "Text"));
+        Consent();
+    }
+
+    /// <summary>The consent dialog resource: permission rows from its file, Yes and No in each platform view.</summary>
+    static void Consent()
+    {
         Prefab<PermissionRow>("rowPrefab", null);
-        Engine.RegisterResource("GDPRDialog", Prefab<GDPRDialog>("GDPRDialog", g => g.permissionFile = new TextAsset(
-            "Advertising ID\tShows ads that fit you\tAds\nDevice info\tKeeps the game running well\tAnalytics\n")).gameObject);
+        Engine.RegisterResource("GDPRDialog", Prefab<GDPRDialog>("GDPRDialog", g =>
+        {
+            g.permissionFile = new TextAsset("Advertising ID\tShows ads that fit you\tAds\nDevice info\tKeeps the game running well\tAnalytics\n");
+            foreach (GameObject view in new[] { g.iosView, g.androidView })
+            {
+                Wire(Add<Button>(view.transform, "Yes"), g, "Yes");
+                Wire(Add<Button>(view.transform, "No"), g, "No");
+            }
+        }).gameObject);
     }
 
     /// <summary>A prefab asset: built, set up, filled like a scene object, then taken out of the scene.</summary>
@@ -182,7 +213,8 @@ public static class SceneBuilder
         h.waterobj = Add<Water2>(h, "Water").gameObject;
         h.waterobj.SetActive(false);
         h.boxegg = Item(h, "Boxegg", "6_4", "Daily gifts are ready at 12:00 and 18:00.", false).gameObject.AddComponent<Button>();
-        h.dailyBtn = Item(h, "DailyBtn", "9_5", "Daily challenges are open!", false).gameObject.AddComponent<Button>();
+        // The daily button is pressable before its item shows: locked, it tells the level it opens at.
+        h.dailyBtn = Add<Button>(Item(h, "Daily", "9_5", "Daily challenges are open!", false), "DailyBtn");
         Add<Boat>(h, "Boat");
         Add<LogoEffect>(h, "Logo");
         Gold(h);
@@ -221,8 +253,12 @@ public static class SceneBuilder
         for (int i = 0; i < 49; i++)
         {
             CalendarDate cell = Add<CalendarDate>(calendar, "Date" + i);
-            cell.gameObject.AddComponent<Button>();
             cell.Text_Day = Add<Text>(cell, "Text");
+            // The first row names the weekdays: labels, not buttons.
+            if (i >= 7)
+            {
+                Wire(cell, d, "CheckChooseDay", null, cell);
+            }
         }
 
         GoldReward r = Get<GoldReward>();
@@ -241,6 +277,67 @@ public static class SceneBuilder
         Get<ThemeBuyTipNoSaleScene>().videoTip = Add<Text>(Add<Image>(Get<ThemeBuyTipNoSaleScene>(), "VideoTip"), "Text");
         Get<ExplanationScene>().FingerAnimObj = Add<FinderAnim>(Get<ExplanationScene>(), "FingerAnimObj").gameObject;
         Gold(Get<ShopScene>());
+    }
+
+    /// <summary>
+    /// Wires the buttons whose state the scripts set (shown, hidden, locked) to their handlers, as
+    /// the inspector's onClick does; the start program presses only these when they are usable.
+    /// </summary>
+    static void Buttons()
+    {
+        HomeScene h = Get<HomeScene>();
+        Wire(h.startBtn, h, "Play");
+        Wire(h.dailyBtn, h, "ToDailyScene");
+        Wire(h.Btn_Package, h, "OpenPackage");
+        Wire(h.boxegg, h, "OpenBox");
+        MenuScene m = Get<MenuScene>();
+        Wire(m.dailyBtn, m, "ChangeToDaily");
+        Wire(m.Btn_Daily, m, "ChangeToDaily");
+        Wire(m.Btn_Chapter, m, "OpenChapter");
+        GameScene g = Get<GameScene>();
+        Wire(g.hints3, g, "Show3Tips");
+        Wire(g.FreeCoin, g, "OpenFreeGold");
+        Wire(g.transform.Find("PrizeBox"), g, "OpenExtraWords");
+        Wire(g.gameGuide.skipBtn, g, "SkipGuide");
+        Wire(Get<DailyScene>().Btn_Play, Get<DailyScene>(), "Play");
+        Wire(Get<ClickGoldTipScene>().Btn_Watch, Get<ClickGoldTipScene>(), "Watch");
+        Wire(Get<FreeGoldTipScene>().Btn_Watch, Get<FreeGoldTipScene>(), "Watch");
+        Wire(Get<FreeTipTipScene>().Btn_Watch, Get<FreeTipTipScene>(), "Watch");
+        Wire(Get<GoldReward>().Btn_Spin, Get<GoldReward>(), "Spin");
+        Wire(Get<ThemeBuyTipScene>().btnwatch, Get<ThemeBuyTipScene>(), "Watch");
+        Wire(Get<ThemeBuyTipNoSaleScene>().btnwatch, Get<ThemeBuyTipNoSaleScene>(), "Watch");
+        Wire(Get<ExplanationScene>().LeftArrow, Get<ExplanationScene>(), "ReducePage");
+        Wire(Get<ExplanationScene>().RightArrow, Get<ExplanationScene>(), "AddPage");
+        Wire(Get<ExtraWordsScene>().Btn_Collect, Get<ExtraWordsScene>(), "GetReward");
+        RateUsScene u = Get<RateUsScene>();
+        u.rateBtn.transform.SetParent(u.o1.transform, false);
+        Wire(u.rateBtn, u, "Submit1");
+        // Every price button of the shop: remove ads (-1) in adObj, the bundle (1.99) in PackageObj.
+        ShopScene s = Get<ShopScene>();
+        foreach (string price in new[] { "-1", "0.99", "1.99", "2.99", "4.99", "9.99", "19.99", "49.99" })
+        {
+            Transform row = price == "-1" ? s.adObj.transform : price == "1.99" ? s.PackageObj.transform : s.Tran_Board;
+            Wire(Add<Button>(row, "Buy " + price), s, "Buy", price);
+        }
+    }
+
+    /// <summary>Sets the button on c's object (added if missing) to call target's method with that argument.</summary>
+    static void Wire(Component c, Component target, string method, string argument = null, Object objectArgument = null)
+    {
+        if (c.GetComponent<Button>() == null)
+        {
+            c.gameObject.AddComponent<Button>();
+        }
+        OnClick call = c.gameObject.AddComponent<OnClick>();
+        call.target = target;
+        call.method = method;
+        call.argument = argument;
+        call.objectArgument = objectArgument;
+    }
+
+    static void Wire(GameObject go, Component target, string method)
+    {
+        Wire(go.transform, target, method);
     }
 
     /// <summary>Levels per chapter, counted from the level data (ids are chapter_level).</summary>

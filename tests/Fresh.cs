@@ -37,6 +37,13 @@ public static class Fresh
         }
     }
 
+    /// <summary>Starts the game for a player who answered the consent dialog on an earlier start.</summary>
+    public static string Start()
+    {
+        UnityEngine.PlayerPrefs.SetInt(Polymer.PolyBaseApi.PrivacyKey, (int)Polymer.UPConstant.UPAccessPrivacyInfoStatusEnum.UPAccessPrivacyInfoStatusAccepted);
+        return Commands.Start();
+    }
+
     public static T Arg<T>(int i)
     {
         return (T)((object[])AppContext.GetData("Fresh.Args"))[i];

@@ -19,7 +19,7 @@ public class GameFlowTests
             PlayerPrefs.SetInt("Chapter" + c.Split('=')[0], int.Parse(c.Split('=')[1]));
         PlayerPrefs.SetString("CurrentLevel", level);
         PlayerPrefs.SetString("MaxLevel", level);
-        Commands.Start();
+        Fresh.Start();
         Commands.Execute("tap HomeScene.Play");
     }
 
@@ -33,7 +33,7 @@ public class GameFlowTests
     {
         Fresh.Game(() =>
         {
-            Commands.Start();
+            Fresh.Start();
             string o = Commands.Execute("tap HomeScene.Play");
             Assert.Contains("screens: Game\n", o);
             Assert.Contains("level: 1-1\n", o);
@@ -52,7 +52,7 @@ public class GameFlowTests
         Fresh.Game(() =>
         {
             Engine.PrefsFile = SavedGame;
-            Commands.Start();
+            Fresh.Start();
             Commands.Execute("tap HomeScene.Play");
             Assert.Contains("answers: pen | ____\n", Commands.Execute("swipe pen"));
             string o = Commands.Execute("swipe no");
@@ -66,7 +66,7 @@ public class GameFlowTests
         Fresh.Game(() =>
         {
             Engine.PrefsFile = SavedGame;
-            Commands.Start();
+            Fresh.Start();
             Assert.Contains("answers: pen | ____\n", Commands.Execute("tap HomeScene.Play"));
         });
         File.Delete(SavedGame);
@@ -105,7 +105,7 @@ public class GameFlowTests
     {
         Fresh.Game(() =>
         {
-            Commands.Start();
+            Fresh.Start();
             Commands.Execute("tap HomeScene.Play");
             Commands.Execute("swipe pen");
             Commands.Execute("swipe open");

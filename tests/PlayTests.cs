@@ -21,7 +21,7 @@ public class PlayTests
         PlayerPrefs.SetInt("Gold", gold);
         PlayerPrefs.SetString("CurrentLevel", level);
         PlayerPrefs.SetString("MaxLevel", level);
-        Commands.Start();
+        Fresh.Start();
         Tap("GDPRDialog.Yes");
         return Tap("HomeScene.Play");
     }

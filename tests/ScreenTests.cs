@@ -18,7 +18,7 @@ public class ScreenTests
         PlayerPrefs.SetString("CurrentLevel", chapter + "_" + level);
         PlayerPrefs.SetInt("First", 1);
         PlayerPrefs.SetInt("ThemeID", 1);
-        Start();
+        Fresh.Start();
     }
 
     static T Screen<T>() => SceneManager.instance.Scenes.OfType<T>().First();

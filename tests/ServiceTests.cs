@@ -34,7 +34,7 @@ public class ServiceTests
         SetInt("Chapter1", 5);
         foreach (string k in new[] { "CurrentLevel", "MaxLevel" }) SetString(k, level);
         SetInt("Chapter" + level[0], progress);
-        Start();
+        Fresh.Start();
     }
 
     const string G = "screens: Game\n", Rebuild = "tap GameScene.OpenMenu\ntap MenuScene.Home\ntap HomeScene.Play";
@@ -43,7 +43,7 @@ public class ServiceTests
     public void RateUsOpensOnceAndRoutesByStars() => Fresh.Game(() =>
     {
         SetInt("Chapter8", 4);
-        Start();
+        Fresh.Start();
         Assert.Contains(G, Execute("tap HomeScene.Play"));
         Assert.Contains("screens: Game > RateUs\n", Run(Rebuild));
         RateUsScene r = C<RateUsScene>();
@@ -67,7 +67,7 @@ public class ServiceTests
     [InlineData("3_2", 2, null, "Words")]
     [InlineData("2_5", 5, "tap HomeScene.OpenSettings\ntap SettingsScene.OpenExplanation", "word!|blocks|Shuffle|Words|Challenge")]
     [InlineData("2_5", 5, "tap HomeScene.ToDailyScene", "Challenge")]
-    [InlineData("2_5", 5, "tap HomeScene.Play\ntap GameScene.OpenExtraWords\ntap ExtraWordsScene.Help", "Words")]
+    [InlineData("3_3", 3, "tap HomeScene.Play\ntap GameScene.OpenExtraWords\ntap ExtraWordsScene.Help", "Words")]
     public void HowToPlayPagesByOpener(string level, int progress, string open, string pages) => Fresh.Game(() =>
     {
         At(Arg(0), Arg(1));
@@ -168,7 +168,7 @@ public class ServiceTests
     [Fact]
     public void AnalyticsReachTheService() => Fresh.Game(() =>
     {
-        string log = Log(() => Execute(Start() != null ? "tap HomeScene.Play" : ""));
+        string log = Log(() => Execute(Fresh.Start() != null ? "tap HomeScene.Play" : ""));
         Assert.Contains("T0F: U=00000000-0000-0000-0000-000000000001 A=500 C=1 D=0 E=0", log);
         Assert.Contains("Count = Home_Play", log);
         Assert.Contains("T06: Home_Play", log);
@@ -178,7 +178,7 @@ public class ServiceTests
     [Fact]
     public void LeaderboardSignIn() => Fresh.Game(() =>
     {
-        Start();
+        Fresh.Start();
         Action show = () => TJGame.ShowLeaderboard(TJGame.LeaderboardType.Score_Ranking);
         Assert.Contains("TJGooglePlay.Connect", Log(show));
         string log = Log(() => C<TJGooglePlay>().TJGooglePlay_OnConnectResult("x|onConnectionFailed"));
@@ -194,7 +194,7 @@ public class ServiceTests
     [Fact]
     public void FacebookShareLoginPay() => Fresh.Game(() =>
     {
-        Start();
+        Fresh.Start();
         var pay = (Facebook.Unity.Example.MenuBase)new GameObject("Pay").AddComponent(Type.GetType("Facebook.Unity.Example.Pay, Game"));
         string got = "";
         CallbackInfo cbi = new CallbackInfo();
@@ -213,7 +213,7 @@ public class ServiceTests
     [Fact]
     public void StorePage() => Fresh.Game(() =>
     {
-        Start();
+        Fresh.Start();
         test page = new GameObject("Store").AddComponent<test>();
         string log = Log(() => { page.Purchase(false); page.QueryAll(false); });
         Assert.Contains("失败 = Package_Coins_A", log);

@@ -66,7 +66,7 @@ public class ShopTests
         Fresh.Game(() =>
         {
             Seed(1);
-            Commands.Start();
+            Fresh.Start();
             Assert.Contains("S=Home_Shop T=1", Logged("tap HomeScene.OpenShop", "tap ShopScene.Close"));
             string log = Logged("tap HomeScene.OpenShop", "tap ShopScene.Buy 0.99", "tap ShopScene.Close");
             Assert.Contains("Coins_A: not paid", log);
@@ -83,7 +83,7 @@ public class ShopTests
         Fresh.Game(() =>
         {
             Seed(1);
-            Commands.Start();
+            Fresh.Start();
             Run("tap HomeScene.Play", "tap GameScene.OpenShop");
             APurchase.AnswerPaid = true;
             foreach (var (price, product, coins) in new[] { ("0.99", "Coins_A", 240), ("1.99", "Sale_Package", 960),
@@ -106,7 +106,7 @@ public class ShopTests
         Fresh.Game(() =>
         {
             Seed(17);
-            Commands.Start();
+            Fresh.Start();
             Run("tap HomeScene.Play", "tap GameScene.OpenMenu", "tap MenuScene.OpenTheme", "tap ThemeScene.ChooseTheme 4");
             Assert.Equal(1, GameManager.ThemeID);
             Assert.Contains("screens: Game\n", Run("tap ThemeScene.ChooseTheme 3"));
@@ -140,7 +140,7 @@ public class ShopTests
         Fresh.Game(() =>
         {
             Seed((int)Args(0));
-            Commands.Start();
+            Fresh.Start();
             Run("tap SceneManager.OpenScene Theme");
             Assert.Equal(Args(1), S<ThemeScene>(Scene.Theme).Array_UnlockTip.Take(3).Count(t => !t.activeSelf));
             var tip = S<ThemeTipScene>(Scene.ThemeTip);
@@ -162,7 +162,7 @@ public class ShopTests
             PlayerPrefs.SetInt("ChapterPay1", 1);
             PlayerPrefs.SetInt("ThemeID", 5);
             PlayerPrefs.SetInt("beforeChapter", 2);
-            Assert.Contains("screens: " + Args(2), Commands.Start());
+            Assert.Contains("screens: " + Args(2), Fresh.Start());
             Assert.Equal(Args(1), GameManager.ThemeID);
             Assert.Equal(Args(1).Equals(5), PlayerPrefs.GetInt("ChapterPay1") == 1);
             Assert.Equal(Args(1).Equals(2), Run("tap TryOutOfDateScene.Go").Contains("> ThemeBuyTipNoSale\n"));
@@ -175,8 +175,9 @@ public class ShopTests
         Fresh.Game(() =>
         {
             Seed(7);
+            PlayerPrefs.SetString("MaxLevel", "6_4");
             SetTime("efftime", -0.01);
-            Commands.Start();
+            Fresh.Start();
             UnityEngine.Random.InitState(3);
             Assert.Contains("screens: Home > GoldReward\n", Run("tap HomeScene.OpenBox"));
             DateTime now = DateTime.Now, noon = now.Date.AddHours(12);
@@ -197,7 +198,7 @@ public class ShopTests
         Fresh.Game(() =>
         {
             Seed(7);
-            Commands.Start();
+            Fresh.Start();
             UnityEngine.Random.InitState(5);
             Assert.InRange(Draw(100, 7, true), 70, 89);
             Assert.Equal(150, Draw(500, 7, false));
@@ -217,8 +218,9 @@ public class ShopTests
         Fresh.Game(() =>
         {
             Seed(7);
+            PlayerPrefs.SetString("MaxLevel", "8_3");
             PlayerPrefs.SetInt("freeCoin_videocount", 4);
-            Commands.Start();
+            Fresh.Start();
             Run("tap HomeScene.Play");
             Assert.Equal(25, Gain(() => Run("tap GameScene.OpenFreeGold", "tap FreeGoldTipScene.Watch")));
             Assert.Contains("tip: No more free coins today.\n", Run("tap GameScene.OpenFreeGold"));

@@ -9,7 +9,7 @@ public class StartTests
         Fresh.Game(() =>
         {
             string output = Commands.Start();
-            Assert.Contains("screens: Home\n", output);
+            Assert.Contains("screens: Home > GDPRDialog\n", output);
             Assert.Contains("gold: 500\n", output);
             Assert.Equal(1, PlayerPrefs.GetInt("Chapter1"));
             Assert.True(PlayerPrefs.HasKey("First"));
@@ -23,7 +23,7 @@ public class StartTests
         {
             PlayerPrefs.SetInt("First", 1);
             PlayerPrefs.SetInt("Chapter10", 5);
-            Assert.Contains("screens: Home > GoldReward\n", Commands.Start());
+            Assert.Contains("screens: Home > GoldReward\n", Fresh.Start());
         });
     }
 }

@@ -18,7 +18,7 @@ public class ToolTests
     {
         string f = Path.GetTempPath() + "j24.xml";
         File.WriteAllText(f, "<objects>" + string.Concat(Levels.Select((a, i) => $"<level id=\"{i + 1}\" letters=\"a\" answers=\"{a}\"/>")) + "</objects>");
-        return Commands.Start(f);
+        return Commands.Start("designer", f);
     }
 
     static T Add<T>(string name) where T : Component
@@ -86,7 +86,7 @@ public class ToolTests
     [Fact]
     public void HomeScreenPiecesRunOnTheFrameLoop() => Fresh.Game(() =>
     {
-        Commands.Start();
+        Fresh.Start();
         Steps(25);
         GuideText guide = Find<GuideText>();
         Equal("NULL", guide.t1.text);
@@ -107,7 +107,7 @@ public class ToolTests
         Array.ForEach(new[] { "Chapter5", "ThemeID", "First" }, k => PlayerPrefs.SetInt(k, 3));
         PlayerPrefs.SetInt("ExtraWordsCollect", 12);
         PlayerPrefs.SetString("CurrentLevel", "1_1");
-        Commands.Start();
+        Fresh.Start();
         Do("tap HomeScene.Play");
         FishState fish = Find<FishState>();
         Same(fish.sprites[4], fish.GetComponent<Image>().sprite);
@@ -197,7 +197,7 @@ public class ToolTests
         PlayerPrefs.SetInt("ExtraWordsCount", extraCount < 0 ? w.Length + extraCount : extraCount);
         PlayerPrefs.SetInt("Extra" + w[0], 1);
         Array.ForEach(Daily, k => PlayerPrefs.SetInt(k, 2));
-        Commands.Start();
+        Fresh.Start();
         Equal(w.Length, PlayerPrefs.GetInt("ExtraWordsCount"));
         return w;
     }

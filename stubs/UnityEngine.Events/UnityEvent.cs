@@ -1,12 +1,32 @@
-// Stand-in for Unity's events (UnityEngine.Events.UnityEvent<T0>): a plain listener list.
+// Stand-in for Unity's events (UnityEngine.Events.UnityEvent, UnityEvent<T0>): plain listener lists.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
+    public delegate void UnityAction();
+
     public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            listeners.Add(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in listeners.ToArray())
+            {
+                call();
+            }
+        }
     }
 
     public class UnityEvent<T0> : UnityEventBase

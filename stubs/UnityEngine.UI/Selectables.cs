@@ -27,6 +27,13 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        private ButtonClickedEvent m_OnClick; // listeners are not serialized: a clone starts with none
+
+        public ButtonClickedEvent onClick => m_OnClick ??= new ButtonClickedEvent();
     }
 
     public class Toggle : Selectable
