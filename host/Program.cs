@@ -280,7 +280,8 @@ public static class Commands
         }
         if (wired.Count > 0 && press == null)
         {
-            return passing[0].name + (passing[0].gameObject.activeInHierarchy ? " is locked" : " is hidden");
+            OnClick shown = passing.FirstOrDefault(w => w.gameObject.activeInHierarchy);
+            return shown != null ? shown.name + " is locked" : passing[0].name + " is hidden";
         }
         try
         {

@@ -147,6 +147,8 @@ public class ScreenTests
         Assert.Equal(Month(0), d.Text_Month.text);
         Assert.Equal(DateTime.Now.Day.ToString(), DailyScene.CD.Text_Day.text);
         Assert.True(d.Btn_Play.activeSelf);
+        // The weekday headers are labels: no button passes them to the calendar.
+        Assert.StartsWith("error: no button passes 'Mon'", Execute("tap DailyScene.CheckChooseDay Mon"));
         int gold = GameManager.Gold;
         int[] sizes = { 4, 4, 5, 5, 6 }, targets = { 45, 60, 80, 100, 120 }, pay = { 20, 30, 40, 60, 80 };
         for (int lv = 0; lv < 5; lv++)

@@ -213,13 +213,15 @@ public class ServiceTests
     [Fact]
     public void StorePage() => Fresh.Game(() =>
     {
-        Fresh.Start();
-        test page = new GameObject("Store").AddComponent<test>();
-        string log = Log(() => { page.Purchase(false); page.QueryAll(false); });
+        Assert.Equal("screens: Test > GDPRDialog\n", Commands.Start("test"));
+        Assert.StartsWith("error: Test is covered by GDPRDialog", Execute("tap test.Purchase false"));
+        string log = Log(() => Run("tap GDPRDialog.Yes\ntap test.Purchase false\ntap test.QueryAll false\ntap Pay.Press Call Pay"));
+        Assert.True(PolyBaseApi.Initialized);
         Assert.Contains("失败 = Package_Coins_A", log);
         Assert.Contains("found 0", log);
+        Assert.Contains("Cancelled Response", log);
         APurchase.AnswerPaid = true;
-        log = Log(() => { page.Purchase(true); page.QueryAll(false); });
+        log = Log(() => Run("tap test.Purchase true\ntap test.QueryAll false"));
         Assert.Contains("成功 = Remove_Ads", log);
         Assert.Contains("Query = Remove_Ads", log);
     });

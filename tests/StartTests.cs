@@ -17,6 +17,26 @@ public class StartTests
     }
 
     [Fact]
+    public void TapPressesOnlyAShownUnlockedButtonOutsideTheConsentDialog()
+    {
+        Fresh.Game(() =>
+        {
+            Commands.Start();
+            Assert.StartsWith("error: Home is covered by GDPRDialog\n", Commands.Execute("tap HomeScene.Play"));
+            Assert.StartsWith("screens: Home\n", Commands.Execute("tap GDPRDialog.No"));
+            Assert.StartsWith("error: Boxegg is locked\n", Commands.Execute("tap HomeScene.OpenBox"));
+            Commands.Execute("tap HomeScene.Play");
+            Commands.Execute("tap GameScene.OpenMenu");
+            Assert.StartsWith("error: dailyBtn is locked\n", Commands.Execute("tap MenuScene.ChangeToDaily"));
+            Assert.StartsWith("screens: Chapter\n", Commands.Execute("tap MenuScene.OpenChapter"));
+            Commands.Execute("tap Chapter[Chapter 1].BuildLevel");
+            // A locked level's button is hidden; its clone of the prefab's wiring calls its own level.
+            Assert.StartsWith("error: Img_Btn is hidden\n", Commands.Execute("tap Level[Level 1_2].Play"));
+            Assert.Contains("level: 1-1\n", Commands.Execute("tap Level[Level 1_1].Play"));
+        });
+    }
+
+    [Fact]
     public void ReturningPlayerPastChapterTenGetsTheGoldReward()
     {
         Fresh.Game(() =>
