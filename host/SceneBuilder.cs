@@ -344,11 +344,6 @@ public static class SceneBuilder
     static int[] LevelCounts()
     {
         string path = Path.Combine(AppContext.BaseDirectory, "Resources", "ConnectWordsGameData.txt");
-        if (!File.Exists(path))
-        {
-            Debug.LogError("No level data at " + path);
-            return new[] { 4 };
-        }
         var counts = File.ReadLines(path).Select(l => l.Split('\t')[0].Split('_')).Where(p => p.Length == 2 && p[0].All(char.IsDigit) && p[0].Length > 0)
             .GroupBy(p => int.Parse(p[0])).ToDictionary(x => x.Key, x => x.Count());
         return Enumerable.Range(1, counts.Count == 0 ? 0 : counts.Keys.Max()).Select(k => counts.TryGetValue(k, out int n) ? n : 0).ToArray();
@@ -437,7 +432,7 @@ public static class SceneBuilder
         }
         if (t == typeof(AnimationCurve))
         {
-            return AnimationCurve.Linear(0, 0, 1, 1);
+            return new AnimationCurve();
         }
         if (t == typeof(Sprite))
         {

@@ -22,11 +22,11 @@ public class AudioManager : MonoBehaviour {
                 PlayerPrefs.SetInt("MusicSwitch", 1);
             else
                 PlayerPrefs.SetInt("MusicSwitch", 0);
-            // Already-playing music sources are updated at once, using the stored 0 or 1 as their
-            // volume.
+            // Already-playing music sources are updated at once, following the getter and its
+            // chapter gate.
             foreach(AudioSource AS in List_MusicAS)
             {
-                AS.volume = PlayerPrefs.GetInt("MusicSwitch");
+                AS.volume = MusicVolume(0);
             }
         }
     }

@@ -1,14 +1,12 @@
+using UnityEngine;
+
 /// <summary>
 /// Config of the banner placement; no banner shows with no ads.
 /// </summary>
+[System.Serializable]
 public class BannerAbt : HolaAbtConfig<BannerAbt>
 {
-    bool top;
-
-    protected override void Apply()
-    {
-        top = Bool("top", false);
-    }
+    [SerializeField] bool top;
 
     public void CheckAndShow()
     {

@@ -22,9 +22,8 @@ public class BubbleEffect : MonoBehaviour
     /// Bubbles start at a random x within this distance of the centre.
     /// </summary>
     public float width = 0.5f;
-    public bool playOnAwake = true;
 
-    bool playing;
+    bool playing = true;
     float timer;
 
     void Awake()
@@ -33,7 +32,6 @@ public class BubbleEffect : MonoBehaviour
         {
             bubble.SetActive(false);
         }
-        playing = playOnAwake;
     }
 
     void Update()

@@ -84,7 +84,7 @@ public class CalendarDate : MonoBehaviour
             {
                 return 0;
             }
-            return PlayerPrefs.GetInt("DailyStarNum" + DailyScene.CalendarYear.ToString() + DailyScene.CalendarMonth.ToString() + Day.ToString(), 0);
+            return PlayerPrefs.GetInt("DailyStarNum" + DailyScene.CalendarYear.ToString() + DailyScene.CalendarMonth.ToString("00") + Day.ToString("00"), 0);
         }
     }
 

@@ -24,18 +24,18 @@ public class DailyScene : SceneCtrl
     public static int ChooseDay;
     public static int StarNum
     {
-        // The key has no separators, so year 2024 with month 1 and day 12 gives the same string as
-        // month 11 and day 2.
-        get { return PlayerPrefs.GetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), 0); }
-        set { PlayerPrefs.SetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), value); }
+        // Month and day are padded to two digits, so month 1 with day 12 and month 11 with day 2
+        // keep apart.
+        get { return PlayerPrefs.GetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString("00") + ChooseDay.ToString("00"), 0); }
+        set { PlayerPrefs.SetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString("00") + ChooseDay.ToString("00"), value); }
     }
 
     public static int DailyLv
     {
-        get { return PlayerPrefs.GetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), 0); }
+        get { return PlayerPrefs.GetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString("00") + ChooseDay.ToString("00"), 0); }
         set
         {
-            PlayerPrefs.SetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), value);
+            PlayerPrefs.SetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString("00") + ChooseDay.ToString("00"), value);
             // Stars equal (value + 1) / 2, so levels 1 through 5 give 1, 1, 2, 2, 3 stars.
             // MonthStarCount only ever rises by the increase.
             if ((value + 1) / 2 > StarNum)

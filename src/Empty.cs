@@ -282,8 +282,8 @@ public class Empty : MonoBehaviour
     }
 
     /// <summary>
-    /// While LastScene is none, the hint animation is stopped every frame; otherwise it restarts
-    /// whenever its object is active.
+    /// While no popup is open (LastScene is none) the hint animation plays whenever its object is
+    /// active; while a popup is open it is stopped.
     /// </summary>
     void Update()
     {
@@ -291,7 +291,7 @@ public class Empty : MonoBehaviour
         {
             Anim.Play();
         }
-        if (Anim.isPlaying && SceneManager.LastScene == SceneManager.SceneName.none)
+        if (Anim.isPlaying && SceneManager.LastScene != SceneManager.SceneName.none)
         {
             Anim.Stop();
         }

@@ -123,6 +123,14 @@ public class EmptyAnswer : MonoBehaviour
         {
             PlayerPrefs.SetInt("LevelReward" + GameScene.CurrentLevel, 1);
         }
+        if (!DailyScene.Bo_DailyChallenge)
+        {
+            // Once the whole word is found, by hints or by a swipe, its hint keys are removed.
+            for (int i = 0; i < List_Empty.Count; i++)
+            {
+                PlayerPrefs.DeleteKey("Tip" + GameScene.CurrentLevel + Answer + i);
+            }
+        }
 
         gameObject.SetActive(true);
 
@@ -182,14 +190,6 @@ public class EmptyAnswer : MonoBehaviour
         if (count == List_Empty.Count)
         {
             ShowAnswer();
-            if (!DailyScene.Bo_DailyChallenge)
-            {
-                // Once the whole word is found its hint keys are no longer needed and are removed.
-                for (int i = 0; i < List_Empty.Count; i++)
-                {
-                    PlayerPrefs.DeleteKey("Tip" + GameScene.CurrentLevel + Answer + i);
-                }
-            }
         }
     }
 

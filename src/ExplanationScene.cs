@@ -27,8 +27,7 @@ public class ExplanationScene : SceneCtrl
         "Fill in the blocks",
         "Use Hint & Shuffle",
         "Extra Words",
-        "Daily Challenge",
-        "Daily Medals"
+        "Daily Challenge"
     };
 
     private string[] Array_Explanation = new string[] {
@@ -38,8 +37,7 @@ public class ExplanationScene : SceneCtrl
         "Use a hint or shuffle the letters to help you if the level is too difficult.",
         "Extra words do not belong to levels, but to Prize Box.The more extra words you find, the more coins you will get!",
         "Earn a various amount of points for different word lengths.\n" +
-        "Earn enough points to enter the next level!",
-        "Clear daily challenges to win medals!"
+        "Earn enough points to enter the next level!"
     };
 
     public override void OpenScene()
@@ -168,8 +166,8 @@ public class ExplanationScene : SceneCtrl
         else if (GameScene.CurrentLevel == "2_5" && PlayerPrefs.GetInt("Chapter2", 0) <= 5)
         {
             this.MaxPage = 2;
-            // The offset of 4 maps page 1 to index 4 ("Daily Challenge") and image 5, page 2 to
-            // index 5 ("Daily Medals") and image 6.
+            // The offset of 4 maps page 1 to index 4 ("Daily Challenge") and image 5. Page 2 would
+            // map to index 5, one past the end of the five-entry arrays.
             this.Text_Title.text = this.Array_Title[this.CurrentPage + 4 - 1];
             this.Text_Explanation.text = this.Array_Explanation[this.CurrentPage + 4 - 1];
             this.Img_Content.sprite = SpriteManager.Load(string.Format("Explanation/{0}.png", this.CurrentPage + 4));

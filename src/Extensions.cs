@@ -12,10 +12,6 @@ public static class Extensions
     /// </summary>
     public static GameObject FindChild(this GameObject go, string name)
     {
-        if (go == null)
-        {
-            return null;
-        }
         Queue<Transform> _open = new Queue<Transform>();
         _open.Enqueue(go.transform);
         while (_open.Count > 0)
@@ -35,17 +31,14 @@ public static class Extensions
     }
 
     /// <summary>
-    /// Makes t a child of parent. With resetLocal the child sits at the parent's origin with no
-    /// rotation and unit scale; without it, it keeps its world position.
+    /// Makes t a child of parent, at the parent's origin with no rotation and unit scale. Every
+    /// caller passes resetLocal true.
     /// </summary>
     public static void AttachTo(this Transform t, Transform parent, bool resetLocal)
     {
-        t.SetParent(parent, !resetLocal);
-        if (resetLocal)
-        {
-            t.localPosition = Vector3.zero;
-            t.localEulerAngles = Vector3.zero;
-            t.localScale = Vector3.one;
-        }
+        t.SetParent(parent, false);
+        t.localPosition = Vector3.zero;
+        t.localEulerAngles = Vector3.zero;
+        t.localScale = Vector3.one;
     }
 }

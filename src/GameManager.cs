@@ -100,16 +100,16 @@ public class GameManager : MonoBehaviour
     {
         DataManager.Init();
 
-        // Only the day of the month is stored, so a gap of exactly a month reads as the same day.
-        if (PlayerPrefs.GetInt("CheckDay",0) != System.DateTime.Now.Day)
+        // The whole date is stored, so a return on the same day of a later month is a new day.
+        if (PlayerPrefs.GetInt("CheckDay",0) != Today)
         {
-            PlayerPrefs.SetInt("CheckDay", System.DateTime.Now.Day);
+            PlayerPrefs.SetInt("CheckDay", Today);
             CheckDailyData();
         }
 
         StartCoroutine(CheckExtraWords());
 
-        if (DateTime.Now.Day != PlayerPrefs.GetInt("NewDay", 0))
+        if (Today != PlayerPrefs.GetInt("NewDay", 0))
         {
             NewDay();
         }
@@ -207,6 +207,14 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.DeleteKey("DailyLv3");
         PlayerPrefs.DeleteKey("DailyLv4");
         PlayerPrefs.DeleteKey("DailyLv5");
-        PlayerPrefs.SetInt("NewDay", System.DateTime.Now.Day);
+        PlayerPrefs.SetInt("NewDay", Today);
+    }
+
+    /// <summary>
+    /// Today's date as yyyymmdd.
+    /// </summary>
+    static int Today
+    {
+        get { return DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day; }
     }
 }

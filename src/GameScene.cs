@@ -486,6 +486,8 @@ public class GameScene : SceneCtrl {
         //额外单词
         bonuswordsScene.OnLevelCreat(CurrentGameData);
 
+        // The hand and timer of the level before stop; the timer starts again only while allowed.
+        CloseGuide();
         StartGuide();
 
         if(PlayerPrefs.GetInt("Chapter1", 0) < 4)
@@ -828,10 +830,7 @@ public class GameScene : SceneCtrl {
                 && !DailyScene.Bo_DailyChallenge
                 ) {
                 if(CurrentGameData.Bonuswords.Contains(CurrentWords)) {
-                    // This reads the global "Extra" key even for type "B" levels, while
-                    // CheckAnswer checks the per-level key, so the two can disagree on whether a
-                    // word is a repeat.
-                    if (PlayerPrefs.GetInt("Extra" + CurrentWords) == 0) {
+                    if (PlayerPrefs.GetInt("ExtraConnectLevel" + CurrentLevel + CurrentWords, 0) == 0) {
                         if (GameManager.ThemeID != 0) {
                             ConnectWordsImg.overrideSprite = ConnectBoardSp[3];
                         }
@@ -1262,8 +1261,8 @@ public class GameScene : SceneCtrl {
             if (_withOutAnswerLetterList.Count <= 3) {
                 foreach (Empty e in _withOutAnswerLetterList) {
                     e.ShowTip();
-                    e.emptyAnswer.CheckShowAnswer();
                     e.emptyAnswer.SaveTip(e);
+                    e.emptyAnswer.CheckShowAnswer();
                 }
             }
             else {
@@ -1275,8 +1274,8 @@ public class GameScene : SceneCtrl {
                     int _index = _indexList[Random.Range(0, _indexList.Count)];
                     _indexList.Remove(_index);
                     _withOutAnswerLetterList[_index].ShowTip();
-                    _withOutAnswerLetterList[_index].emptyAnswer.CheckShowAnswer();
                     _withOutAnswerLetterList[_index].emptyAnswer.SaveTip(_withOutAnswerLetterList[_index]);
+                    _withOutAnswerLetterList[_index].emptyAnswer.CheckShowAnswer();
                 }
             }
         }

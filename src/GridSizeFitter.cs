@@ -17,10 +17,6 @@ public class GridSizeFitter : MonoBehaviour
     public void StartFit()
     {
         scroll = GetComponent<LoopScrollRect>();
-        if (scroll == null)
-        {
-            return;
-        }
         if (gameObject.activeInHierarchy)
         {
             StopCoroutine("IEFit");
@@ -41,24 +37,21 @@ public class GridSizeFitter : MonoBehaviour
     void Fit()
     {
         RectTransform _content = scroll.content;
-        RectTransform _view = transform as RectTransform;
-        if (_content != null && _view != null)
+        RectTransform _view = (RectTransform)transform;
+        Vector2 _size = _content.sizeDelta;
+        Vector3 _scale = _content.localScale;
+        if (scroll is LoopHorizontalScrollRect)
         {
-            Vector2 _size = _content.sizeDelta;
-            Vector3 _scale = _content.localScale;
-            if (scroll is LoopHorizontalScrollRect)
+            if (_scale.y != 0)
             {
-                if (_scale.y != 0)
-                {
-                    _size.y = _view.rect.height / _scale.y;
-                }
+                _size.y = _view.rect.height / _scale.y;
             }
-            else if (_scale.x != 0)
-            {
-                _size.x = _view.rect.width / _scale.x;
-            }
-            _content.sizeDelta = _size;
         }
+        else if (_scale.x != 0)
+        {
+            _size.x = _view.rect.width / _scale.x;
+        }
+        _content.sizeDelta = _size;
         scroll.enabled = true;
     }
 }

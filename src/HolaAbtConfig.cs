@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
-using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
@@ -14,9 +12,7 @@ public abstract class HolaAbtConfig<T> where T : HolaAbtConfig<T>, new()
     static readonly Dictionary<string, T> configs = new Dictionary<string, T>();
 
     protected string id;
-    readonly Dictionary<string, string> values = new Dictionary<string, string>();
     string text;
-    bool applied;
 
     /// <summary>
     /// One config per id. The SDK's config arrives after start, so every Get reads it again.
@@ -32,32 +28,6 @@ public abstract class HolaAbtConfig<T> where T : HolaAbtConfig<T>, new()
         }
         config.Refresh();
         return config;
-    }
-
-    /// <summary>
-    /// Sets the fields from the config values (Int, Bool) with their defaults.
-    /// </summary>
-    protected abstract void Apply();
-
-    protected int Int(string name, int fallback)
-    {
-        string value;
-        double number;
-        if (values.TryGetValue(name, out value) && double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-        {
-            return (int)number;
-        }
-        return fallback;
-    }
-
-    protected bool Bool(string name, bool fallback)
-    {
-        string value;
-        if (values.TryGetValue(name, out value))
-        {
-            return value == "true" || value == "1";
-        }
-        return fallback;
     }
 
     protected int ShownToday
@@ -92,37 +62,20 @@ public abstract class HolaAbtConfig<T> where T : HolaAbtConfig<T>, new()
         }
     }
 
+    /// <summary>
+    /// The config's values overwrite the public and [SerializeField] fields of the same name.
+    /// </summary>
     void Refresh()
     {
         string current = TJAvidly.GetAbtConfig(id);
-        if (applied && current == text)
+        if (current == text)
         {
             return;
         }
         text = current;
-        values.Clear();
         if (!string.IsNullOrEmpty(text))
         {
-            try
-            {
-                using (JsonDocument json = JsonDocument.Parse(text))
-                {
-                    if (json.RootElement.ValueKind == JsonValueKind.Object)
-                    {
-                        foreach (JsonProperty property in json.RootElement.EnumerateObject())
-                        {
-                            JsonElement value = property.Value;
-                            values[property.Name] = value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText();
-                        }
-                    }
-                }
-            }
-            catch (JsonException e)
-            {
-                Debug.LogWarning("HolaAbtConfig " + id + " unreadable, defaults kept: " + e.Message);
-            }
+            JsonUtility.FromJsonOverwrite(text, this);
         }
-        Apply();
-        applied = true;
     }
 }

@@ -93,9 +93,9 @@ public class HomeScene : SceneCtrl
         Btn_Package.SetActive(GameManager.Bo_ShowPackage);
         if (PlayerPrefs.GetInt("Chapter8", 0) >= 1)
         {
-            // Key is built from unpadded date parts, for example DailyLv2024115; the red dot stays
+            // Key is built from padded date parts, for example DailyLv20240105; the red dot stays
             // while that day's count is 4 or less.
-            RedTipObj.SetActive(PlayerPrefs.GetInt("DailyLv" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString(), 0) <= 4);
+            RedTipObj.SetActive(PlayerPrefs.GetInt("DailyLv" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00"), 0) <= 4);
         }
         else
         {

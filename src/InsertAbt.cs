@@ -1,17 +1,14 @@
 using System;
+using UnityEngine;
 using VELMENEX.DevKit;
 
 /// <summary>
 /// Config of one interstitial placement, with a daily cap of shows.
 /// </summary>
+[Serializable]
 public class InsertAbt : HolaAbtConfig<InsertAbt>
 {
-    int maxTimes;
-
-    protected override void Apply()
-    {
-        maxTimes = Int("maxTimes", 10);
-    }
+    [SerializeField] int maxTimes = 10;
 
     /// <summary>
     /// Shows an interstitial unless ads are off or today's cap is reached. onClose runs when it

@@ -56,7 +56,7 @@ public class ItemLimit : MonoBehaviour
     /// <summary>
     /// Whether the furthest level reached ("MaxLevel") is at or past unlockLevel.
     /// </summary>
-    public bool IsUnlocked
+    bool IsUnlocked
     {
         get { return CompareLevel(PlayerPrefs.GetString("MaxLevel", "1_1"), unlockLevel) >= 0; }
     }
@@ -100,7 +100,7 @@ public class ItemLimit : MonoBehaviour
         {
             return;
         }
-        if (GameScene.instance == null || !GameScene.instance.gameObject.activeInHierarchy)
+        if (!GameScene.instance.gameObject.activeInHierarchy)
         {
             Refresh();
             return;
@@ -110,13 +110,13 @@ public class ItemLimit : MonoBehaviour
 
     void CheckOpen()
     {
-        // The item may have been destroyed or disabled during the delay.
-        if (this == null || !enabled)
+        // Skipped if the item was disabled meanwhile.
+        if (!enabled)
         {
             return;
         }
         if (!DailyScene.Bo_DailyChallenge && GameScene.CurrentLevel == unlockLevel
-            && !PlayerPrefs.HasKey(ShownKey) && ItemTipScene.ins != null)
+            && !PlayerPrefs.HasKey(ShownKey))
         {
             PlayerPrefs.SetInt(ShownKey, 1);
             OpenTip();
@@ -133,7 +133,7 @@ public class ItemLimit : MonoBehaviour
         waitFly = needFly;
         Refresh();
         ItemTipScene.ins.SetInfo(tipText, tipScale, gameObject, CG, needFly);
-        if (needFly && GameScene.instance != null && GameScene.instance.gameMask != null)
+        if (needFly)
         {
             // ItemTipScene hides the mask again when the copy has landed.
             GameScene.instance.gameMask.SetActive(true);
@@ -158,14 +158,14 @@ public class ItemLimit : MonoBehaviour
     /// </summary>
     public static bool CheckisKeyWord(string word)
     {
-        if (string.IsNullOrEmpty(word) || DailyScene.Bo_DailyChallenge)
+        if (DailyScene.Bo_DailyChallenge)
         {
             return false;
         }
         string _level = GameScene.CurrentLevel;
         foreach (ItemLimit _item in List_Item)
         {
-            if (_item == null || !_item.enabled || _item.keyWords == null || _item.unlockLevel != _level)
+            if (!_item.enabled || _item.keyWords == null || _item.unlockLevel != _level)
             {
                 continue;
             }
@@ -197,12 +197,7 @@ public class ItemLimit : MonoBehaviour
 
     static void ParseLevel(string id, out int chapter, out int level)
     {
-        chapter = 0;
         level = 0;
-        if (string.IsNullOrEmpty(id))
-        {
-            return;
-        }
         string[] _parts = id.Split('_');
         int.TryParse(_parts[0], out chapter);
         if (_parts.Length > 1)

@@ -227,6 +227,7 @@ public class LevelCreater : MonoBehaviour
         if (s)
         {
             CreatGameobjs();
+            if (!canCrossData.Contains(data)) canCrossData.Add(data);
         }
     }
 

@@ -17,9 +17,6 @@ public static class MyFunction
         {
             yield return new WaitForSeconds(delay);
         }
-        if (action != null)
-        {
-            action();
-        }
+        action();
     }
 }

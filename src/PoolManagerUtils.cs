@@ -31,42 +31,13 @@ public static class PoolManagerUtils
         root = new GameObject("PoolManagerUtils").transform;
     }
 
-    static Transform Root
-    {
-        get
-        {
-            if (root == null)
-            {
-                Init();
-            }
-            return root;
-        }
-    }
-
     /// <summary>
     /// Registers the template of a pool. A template that sits in the scene is hidden, so it does
     /// not show as a stray item; its clones are activated when popped.
     /// </summary>
     public static void CreatePrefabPool(PoolKey key, GameObject prefab)
     {
-        if (prefab == null)
-        {
-            Debug.LogError("PoolManagerUtils: no template for pool " + key);
-            return;
-        }
-        Transform _root = Root;
-        Pool _pool;
-        if (Dic_Pool.TryGetValue(key, out _pool))
-        {
-            foreach (GameObject _idle in _pool.Idle)
-            {
-                if (_idle != null)
-                {
-                    Object.Destroy(_idle);
-                }
-            }
-        }
-        _pool = new Pool();
+        Pool _pool = new Pool();
         _pool.Template = prefab;
         Dic_Pool[key] = _pool;
         prefab.SetActive(false);
@@ -78,12 +49,7 @@ public static class PoolManagerUtils
     /// </summary>
     public static GameObject PopPrefab(PoolKey key)
     {
-        Pool _pool;
-        if (!Dic_Pool.TryGetValue(key, out _pool))
-        {
-            Debug.LogError("PoolManagerUtils: no pool " + key);
-            return null;
-        }
+        Pool _pool = Dic_Pool[key];
         GameObject _obj = null;
         // Objects destroyed while pooled (for example with their parent) are skipped.
         while (_obj == null && _pool.Idle.Count > 0)
@@ -92,7 +58,7 @@ public static class PoolManagerUtils
         }
         if (_obj == null)
         {
-            _obj = Object.Instantiate(_pool.Template, Root);
+            _obj = Object.Instantiate(_pool.Template, root);
             _obj.name = _pool.Template.name;
         }
         _obj.SetActive(true);
@@ -104,21 +70,8 @@ public static class PoolManagerUtils
     /// </summary>
     public static void PushPrefab(PoolKey key, GameObject obj)
     {
-        if (obj == null)
-        {
-            return;
-        }
-        Pool _pool;
-        if (!Dic_Pool.TryGetValue(key, out _pool))
-        {
-            Object.Destroy(obj);
-            return;
-        }
         obj.SetActive(false);
-        obj.transform.SetParent(Root, false);
-        if (!_pool.Idle.Contains(obj))
-        {
-            _pool.Idle.Push(obj);
-        }
+        obj.transform.SetParent(root, false);
+        Dic_Pool[key].Idle.Push(obj);
     }
 }

@@ -1,34 +1,26 @@
 using System;
+using UnityEngine;
 using VELMENEX.DevKit;
 
 /// <summary>
 /// Config of one rewarded-video placement: what its video pays and how often a day it may be
 /// watched. A finished video pays through the screen that asked for it.
 /// </summary>
+[Serializable]
 public class RewardVideoAbt : HolaAbtConfig<RewardVideoAbt>
 {
     /// <summary>Coins a free-coin video pays (FreeGoldTip).</summary>
-    public int randomCoins;
+    public int randomCoins = 25;
 
     /// <summary>Coins the download video pays (ClickGoldTip).</summary>
-    public int dwnldFreeCoins;
+    public int dwnldFreeCoins = 50;
 
     /// <summary>Videos to watch for the theme trial.</summary>
-    public int needCount;
+    public int needCount = 3;
 
-    int maxTimes;
-    int dwnldMaxTimes;
-    bool dwnld;
-
-    protected override void Apply()
-    {
-        randomCoins = Int("randomCoins", 25);
-        dwnldFreeCoins = Int("dwnldFreeCoins", 50);
-        needCount = Int("needCount", 3);
-        maxTimes = Int("maxTimes", 5);
-        dwnldMaxTimes = Int("dwnldMaxTimes", 3);
-        dwnld = Bool("dwnld", false);
-    }
+    [SerializeField] int maxTimes = 5;
+    [SerializeField] int dwnldMaxTimes = 3;
+    [SerializeField] bool dwnld;
 
     /// <summary>
     /// True while today's videos of this placement are under the cap.
@@ -95,8 +87,8 @@ public class RewardVideoAbt : HolaAbtConfig<RewardVideoAbt>
     }
 
     /// <summary>
-    /// Shows the video (capTip when today's cap is reached, none for null) and rewards it once,
-    /// when the SDK reports the reward given. With no video ready the failure tip shows.
+    /// Shows the video (capTip when today's cap is reached, none for null) and rewards it when
+    /// the SDK reports the reward given. With no video ready the failure tip shows.
     /// </summary>
     void Show(string placement, Action onReward, string capTip)
     {
@@ -105,15 +97,9 @@ public class RewardVideoAbt : HolaAbtConfig<RewardVideoAbt>
             ShowTip(capTip);
             return;
         }
-        bool rewarded = false;
         CallbackInfo cbi = new CallbackInfo();
         cbi.Add(EventType.发放奖励, () =>
         {
-            if (rewarded)
-            {
-                return;
-            }
-            rewarded = true;
             CountShow();
             if (onReward != null)
             {

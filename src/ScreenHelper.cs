@@ -18,10 +18,6 @@ public static class ScreenHelper
     {
         get
         {
-            if (Screen.width <= 0 || Screen.height <= 0)
-            {
-                return Vector3.one;
-            }
             float _aspect = (float)Screen.width / Screen.height;
             float _s = Mathf.Min(1f, _aspect / DesignAspect);
             return new Vector3(_s, _s, 1);
@@ -35,11 +31,7 @@ public static class ScreenHelper
     {
         get
         {
-            if (Application.platform != RuntimePlatform.IPhonePlayer || Screen.width <= 0)
-            {
-                return false;
-            }
-            return (float)Screen.height / Screen.width >= 2f;
+            return Application.platform == RuntimePlatform.IPhonePlayer && (float)Screen.height / Screen.width >= 2f;
         }
     }
 }

@@ -15,13 +15,8 @@ public static class SpriteManager
     /// </summary>
     public static Sprite Load(string path)
     {
-        if (string.IsNullOrEmpty(path))
-        {
-            return null;
-        }
         Sprite _sp;
-        // A cached sprite that has since been destroyed compares equal to null and is loaded again.
-        if (Dic_Sprite.TryGetValue(path, out _sp) && _sp != null)
+        if (Dic_Sprite.TryGetValue(path, out _sp))
         {
             return _sp;
         }
@@ -32,12 +27,10 @@ public static class SpriteManager
             _resPath = path.Substring(0, _dot);
         }
         _sp = Resources.Load<Sprite>(_resPath);
-        if (_sp == null)
+        if (_sp != null)
         {
-            Dic_Sprite.Remove(path);
-            return null;
+            Dic_Sprite[path] = _sp;
         }
-        Dic_Sprite[path] = _sp;
         return _sp;
     }
 }

@@ -26,13 +26,10 @@ public static class TJIAP
     public static void Purchase(PurchaseType type, CallbackInfo cbi)
     {
         IAP.Param param = new IAP.Param();
-        param.data = GetProduct(type);
+        param.data = Products[(int)type];
         // Coins can be bought again; no ads and the themes are owned for good.
         param.consume = type != PurchaseType.noADs && type != PurchaseType.theme5 && type != PurchaseType.theme5nosale;
-        if (cbi != null)
-        {
-            param.cbi = cbi;
-        }
+        param.cbi = cbi;
         Debug.Log("TJIAP Purchase = " + type + " (" + param.data.id + ")");
         TJDK.GetComponent<APurchase>().Purchase(param);
     }
@@ -44,38 +41,16 @@ public static class TJIAP
     {
         IAP.Param param = new IAP.Param();
         param.consume = false;
-        if (cbi != null)
-        {
-            param.cbi = cbi;
-        }
+        param.cbi = cbi;
         Debug.Log("TJIAP Restore");
         TJDK.GetComponent<AQueryAll>().QueryAll(param);
     }
 
-    static IAP.Data GetProduct(PurchaseType type)
+    // The product of each PurchaseType, in the enum's order.
+    static IAP.Data[] Products =
     {
-        switch (type)
-        {
-            case PurchaseType.礼包:
-                return Product._Sale_Package;
-            case PurchaseType._240coins:
-                return Product._Package_Coins_A;
-            case PurchaseType._720coins:
-                return Product._Package_Coins_B;
-            case PurchaseType._1320coins:
-                return Product._Package_Coins_C;
-            case PurchaseType._2880coins:
-                return Product._Package_Coins_D;
-            case PurchaseType._6240coins:
-                return Product._Package_Coins_E;
-            case PurchaseType._18000coins:
-                return Product._Package_Coins_F;
-            case PurchaseType.theme5:
-                return Product._theme_gift;
-            case PurchaseType.theme5nosale:
-                return Product._theme_steam_punk;
-            default:
-                return Product._Remove_Ads;
-        }
-    }
+        Product._Remove_Ads, Product._Sale_Package, Product._Package_Coins_A, Product._Package_Coins_B,
+        Product._Package_Coins_C, Product._Package_Coins_D, Product._Package_Coins_E, Product._Package_Coins_F,
+        Product._theme_gift, Product._theme_steam_punk,
+    };
 }

@@ -15,10 +15,6 @@ public static class TJPush
             Debug.Log("TJPush off, not scheduled");
             return;
         }
-        if (seconds <= 0)
-        {
-            return;
-        }
         switch (Application.platform)
         {
             case RuntimePlatform.Android:

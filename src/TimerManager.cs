@@ -49,14 +49,7 @@ public static class TimerManager
                 // Keeps the remainder so the ticks stay on the interval grid; a long frame fires
                 // once, not once per missed interval.
                 _timer.Elapsed = _timer.Interval > 0 ? _timer.Elapsed % _timer.Interval : 0;
-                try
-                {
-                    _timer.Callback(_timer.Args);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
+                _timer.Callback(_timer.Args);
             }
         }
     }
@@ -83,10 +76,6 @@ public static class TimerManager
     /// </summary>
     public static void AddTimerRepeat(string key, float interval, Action<object[]> callback, params object[] args)
     {
-        if (callback == null)
-        {
-            return;
-        }
         Timer _timer = new Timer();
         _timer.Interval = interval;
         _timer.Elapsed = 0;

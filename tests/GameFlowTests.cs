@@ -77,6 +77,8 @@ public class GameFlowTests
     {
         Fresh.Game(() =>
         {
+            // bye, this level's bonus word, counted before as an extra word elsewhere, is new here.
+            PlayerPrefs.SetInt("Extrabye", 1);
             PlayFrom("2_3");
             Engine.Frame += WatchShake;
             string o = Commands.Execute("swipe be");

@@ -22,7 +22,6 @@ public class PlayTests
         PlayerPrefs.SetString("CurrentLevel", level);
         PlayerPrefs.SetString("MaxLevel", level);
         Fresh.Start();
-        Tap("GDPRDialog.Yes");
         return Tap("HomeScene.Play");
     }
 
@@ -47,6 +46,9 @@ public class PlayTests
             o = Tap("HomeScene.Play");
             Assert.Contains("answers: e__ | ___ |", o);
             Assert.Equal(0.5f, Slots()[0].Img_Word.color.a);
+            // Found by a swipe, the word keeps no hint key.
+            Commands.Execute("swipe eke");
+            Assert.False(PlayerPrefs.HasKey("Tip5_3eke0"));
         });
     }
 
@@ -116,6 +118,7 @@ public class PlayTests
             Commands.Execute("swipe rat");
             Assert.Contains("Success", Tap("GameScene.Show3Tips"));
             Assert.Empty(GameScene.List_EmptyAnswer);
+            Assert.False(PlayerPrefs.HasKey("Tip2_1tar0"));
             GameScene.instance.OpenMenu();
             Engine.Run(0.5f);
             Assert.DoesNotContain(SceneManager.SceneName.Menu, SceneManager.SceneList);
@@ -133,7 +136,7 @@ public class PlayTests
             Vector3[] after = Places();
             Assert.NotEqual(before, after);
             Assert.Equal(before.Length, after.Distinct().Count());
-            Assert.All(after, p => Assert.Contains(before, b => Vector3.Distance(b, p) < 0.001f));
+            Assert.All(after, p => Assert.Contains(before, b => Mathf.RoundToInt((b - p).x * 1000) == 0 && Mathf.RoundToInt((b - p).y * 1000) == 0));
         });
     }
 
@@ -155,7 +158,7 @@ public class PlayTests
             g.Reorder();
             Assert.Equal(5, GameScene.List_LetterPos.Count);
             Engine.Run(1f);
-            g.LettersGroup.GetComponentInChildren<Letter>().OnPointerDown(null);
+            g.LettersGroup.gameObject.GetComponentInChildren<Letter>().OnPointerDown(null);
             g.Reorder(); // refused: a word is traced
             Assert.Empty(GameScene.List_LetterPos);
             GameScene.Bo_ConnectWords = false;

@@ -23,7 +23,7 @@ public class ScreenTests
 
     static T Screen<T>() => SceneManager.instance.Scenes.OfType<T>().First();
     static string Month(int back) => ((DailyScene.Ab_Month)DateTime.Now.AddMonths(-back).Month).ToString();
-    static Chapter Row(int id) => ChapterScene.instance.LSR_Chapter.Cells.Select(c => c.GetComponent<Chapter>()).FirstOrDefault(c => c.Title.text == "Chapter " + id);
+    static Chapter Row(int id) => ChapterScene.instance.LSR_Chapter.content.GetComponentsInChildren<Chapter>().FirstOrDefault(c => c.Title.text == "Chapter " + id);
     static string Chapters() => Execute("tap GameScene.OpenMenu") + Execute("tap MenuScene.OpenChapter");
     static Level[] Levels(int id) => Row(id).GetComponentsInChildren<Level>();
 
@@ -34,7 +34,7 @@ public class ScreenTests
         Execute("tap HomeScene.Play");
         Assert.EndsWith("screens: Chapter\ngold: 500\n", Chapters());
         LoopScrollRect list = ChapterScene.instance.LSR_Chapter;
-        Assert.Equal("Chapter 4", list.Cells.First(c => -c.anchoredPosition.y >= list.content.anchoredPosition.y - 1).GetComponent<Chapter>().Title.text);
+        Assert.Equal("Chapter 4", list.content.GetComponentsInChildren<Chapter>().First(c => -((RectTransform)c.transform).anchoredPosition.y >= list.content.anchoredPosition.y - 1).Title.text);
         Assert.Equal("2/5", Row(4).LvProgress.text);
         Assert.Equal(0.5f, Row(5).GetComponent<CanvasGroup>().alpha);
         Execute("scroll LSR_Chapter 5000");
@@ -198,7 +198,7 @@ public class ScreenTests
     {
         DateTime now = DateTime.Now;
         for (int n = Fresh.Arg<int>(0), day = 1; n > 0; n -= 3, day++)
-            PlayerPrefs.SetInt("DailyStarNum" + now.Year + now.Month + day, Math.Min(3, n));
+            PlayerPrefs.SetInt("DailyStarNum" + now.Year + now.Month.ToString("00") + day.ToString("00"), Math.Min(3, n));
         PlayerPrefs.SetInt("DailyHelp", 0);
         Seed(8, 2);
         Execute("tap HomeScene.ToDailyScene");

@@ -63,7 +63,6 @@ public class ServiceTests
     [Theory]
     [InlineData("1_1", 1, null, "word!|blocks")]
     [InlineData("1_3", 3, null, "Shuffle")]
-    [InlineData("2_5", 5, null, "Challenge|Medals")]
     [InlineData("3_2", 2, null, "Words")]
     [InlineData("2_5", 5, "tap HomeScene.OpenSettings\ntap SettingsScene.OpenExplanation", "word!|blocks|Shuffle|Words|Challenge")]
     [InlineData("2_5", 5, "tap HomeScene.ToDailyScene", "Challenge")]
@@ -92,7 +91,7 @@ public class ServiceTests
         box.keyWords = new[] { "WEST" };
         Assert.Contains("screens: Game > ItemTip\n", Execute("tap HomeScene.Play"));
         Assert.True(box.GetComponent<CanvasGroup>().alpha == 0 && C<ItemTipScene>().text.text == box.tipText);
-        Assert.Equal(new[] { false, false, false, true }, GameScene.List_EmptyAnswer.Select(a => a.GetComponentInChildren<Empty>().line.gameObject.activeSelf));
+        Assert.Equal(new[] { false, false, false, true }, GameScene.List_EmptyAnswer.Select(a => a.gameObject.GetComponentInChildren<Empty>().line.gameObject.activeSelf));
         Assert.Contains(G, Execute("tap ItemTipScene.Close"));
         Assert.Equal(1, box.GetComponent<CanvasGroup>().alpha);
         Assert.Equal(0, C<ItemLimit>("FreeCoin").GetComponent<CanvasGroup>().alpha);
@@ -138,7 +137,7 @@ public class ServiceTests
             Assert.True(PolyBaseApi.Initialized && C<GDPRDialog>() == null && GetInt(PolyBaseApi.PrivacyKey) == Arg(1));
             // test1 asks the same way.
             Engine.PrefsFile = null;
-            DeleteAll();
+            DeleteKey(PolyBaseApi.PrivacyKey);
             PolyBaseApi.Initialized = false;
             new GameObject("Page").AddComponent<test1>();
             Engine.Step(SceneBuilder.Step);

@@ -17,7 +17,7 @@ public class ShopTests
         PlayerPrefs.SetInt("ThemeID", 1);
         PlayerPrefs.SetInt("Chapter1", 5);
         PlayerPrefs.SetInt("Chapter", ch);
-        PlayerPrefs.SetInt("NewDay", DateTime.Now.Day);
+        PlayerPrefs.SetInt("NewDay", DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day);
     }
 
     const string Watch = "tap ThemeBuyTipNoSaleScene.Watch";

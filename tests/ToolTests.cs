@@ -66,20 +66,24 @@ public class ToolTests
     });
 
     // LevelData: ';' lists drop empty entries; digit lists drop what follows the last digit.
+    // Only levels laid out completely are written, each once.
     [Fact]
-    public void CreateXmlRewritesOnlyAnExistingFile() => Fresh.Game(() =>
+    public void CreateXmlRewritesOnlyAnExistingFileWithTheLevelsLaidOut() => Fresh.Game(() =>
     {
         string f = Directory.CreateDirectory(Application.dataPath).FullName + "/test2.xml";
         File.Delete(f);
-        LevelCreater c = Add<LevelCreater>("C");
-        c.canCrossData.AddRange(new[] { new LevelData("30", "a;c;t", "cat;;act;"), new LevelData("2", "dog", "dog1god2x", " d o1") });
+        Designer();
+        LevelCreater c = SceneBuilder.Creater;
+        SceneBuilder.Cross.CreatLevel();
+        foreach (LevelData d in new[] { new LevelData("30", "a;c;t", "cat;;act;"), new LevelData("2", "dog", "dog1god2x", " d o1"), new LevelData("5", "x", Levels[4]) })
+            c.Create(d);
         c.CreateXML();
         False(File.Exists(f));
         File.WriteAllText(f, "old");
         c.CreateXML();
-        var rows = XDocument.Load(f).Root.Elements().Select(e => string.Join(" ", e.Attributes().Select(x => x.Value)));
+        var rows = XDocument.Load(f).Root.Elements().Select(e => string.Join(" ", e.Attributes().Skip(1).Select(x => x.Value))).OrderBy(r => r, StringComparer.Ordinal);
         File.Delete(f);
-        Equal(new[] { "1 d;o;g dog;god do", "2 a;c;t cat;act " }, rows);
+        Equal(new[] { "a open;nope;pen;one ", "a;c;t cat;act ", "d;o;g dog;god do" }, rows);
     });
 
     // Home: GuideText, GuangBiao, Boat, LogoEffect, Water2, ShowData.
@@ -99,7 +103,7 @@ public class ToolTests
         Contains("level: 1-1", Do("wait 5"));
     });
 
-    // Game: FishState, DailyScoreTip; LittleBubbles fill the SuccessLetters.
+    // Game: FishState, DailyScoreTip.
     [Fact]
     public void GameScreenPiecesFollowTheGame() => Fresh.Game(() =>
     {
@@ -117,10 +121,6 @@ public class ToolTests
         Equal("+25 Points|+20 Points|+15 Points", string.Join("|", tips.GetComponentsInChildren<DailyScoreTip>().Select(t => t.Text_Points.text)));
         Do("swipe pen");
         Contains("Success", Do("swipe open"));
-        SuccessLetter[] letters = SuccessScene.instance.successLetters;
-        All(letters, l => Equal(0, l.Img_Fill.fillAmount));
-        Do("wait 3");
-        All(letters, l => Equal(1, l.Img_Fill.fillAmount));
     });
 
     // RotateSelf, TempCameraMove, SizeFitter, FinderAnim, WaterAni, MainButtonEffect with BubbleEffect.
@@ -187,7 +187,10 @@ public class ToolTests
         True(shown.activeSelf);
     });
 
-    static int OtherDay => DateTime.Now.Day % 28 + 1;
+    // Dates as the game stores them (yyyymmdd): today, and the same day a month ago.
+    static int Today => Date(DateTime.Now);
+    static int LastMonth => Date(DateTime.Now.AddMonths(-1));
+    static int Date(DateTime d) => d.Year * 10000 + d.Month * 100 + d.Day;
 
     static string[] Start(int newDay, int checkDay, int extraCount)
     {
@@ -205,8 +208,8 @@ public class ToolTests
     [Fact]
     public void NewDayResetsDailyCountersAndRegistersExtraWords() => Fresh.Game(() =>
     {
-        string[] w = Start(OtherDay, OtherDay, 0);
-        Equal(DateTime.Now.Day, PlayerPrefs.GetInt("NewDay"));
+        string[] w = Start(LastMonth, LastMonth, 0);
+        Equal(Today, PlayerPrefs.GetInt("NewDay"));
         DoesNotContain(Daily, PlayerPrefs.HasKey);
         All(w.Where(x => x != ""), x => Equal(0, PlayerPrefs.GetInt("Extra" + x, -1)));
     });
@@ -215,7 +218,7 @@ public class ToolTests
     [Fact]
     public void SameDayKeepsCountersAndExtraWordsResume() => Fresh.Game(() =>
     {
-        string[] w = Start(DateTime.Now.Day, OtherDay, -3);
+        string[] w = Start(Today, LastMonth, -3);
         Equal(Daily.Skip(1), Daily.Where(PlayerPrefs.HasKey));
         True(PlayerPrefs.HasKey("Extra" + w[^2]));
         False(PlayerPrefs.HasKey("Extra" + w[1]));

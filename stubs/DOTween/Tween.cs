@@ -305,18 +305,7 @@ namespace DG.Tweening.Core
     public delegate void DOSetter<in T>(T pNewValue);
 }
 
-namespace DG.Tweening.Plugins.Options
-{
-    // The scripts import this namespace but use nothing from it.
-    internal static class OptionsNamespace
-    {
-    }
-}
+// The scripts import these namespaces but use nothing from them.
+namespace DG.Tweening.Plugins.Options { }
 
-namespace DG.Tweening.Plugins.Core.PathCore
-{
-    // The scripts import this namespace but use nothing from it.
-    internal static class PathCoreNamespace
-    {
-    }
-}
+namespace DG.Tweening.Plugins.Core.PathCore { }

@@ -38,11 +38,9 @@ namespace Facebook.Unity
     {
         // Test-only switch: the player cancels every dialog.
         public static bool Cancel = true;
-        public static bool IsInitialized { get; private set; }
 
         public static void Init()
         {
-            IsInitialized = true;
         }
 
         public static void ShareLink(Uri url = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)

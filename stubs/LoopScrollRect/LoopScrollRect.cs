@@ -25,8 +25,6 @@ namespace UnityEngine.UI
         readonly List<RectTransform> cells = new List<RectTransform>();
         bool filled;
 
-        public List<RectTransform> Cells { get { return new List<RectTransform>(cells); } }
-
         protected abstract float GetSize(RectTransform item);
         protected abstract float GetDimension(Vector2 vector);
         protected abstract Vector2 GetVector(float value);

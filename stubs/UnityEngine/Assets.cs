@@ -54,12 +54,6 @@ namespace UnityEngine
             data.Remove(key);
             Save();
         }
-
-        public static void DeleteAll()
-        {
-            data.Clear();
-            Save();
-        }
     }
 
     /// <summary>Registered assets (Engine.RegisterResource), text files under &lt;app&gt;/Resources, or blank placeholders.</summary>
@@ -103,49 +97,11 @@ namespace UnityEngine
     /// <summary>A silent placeholder for missing sound.</summary>
     public class AudioClip : Object { }
 
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
-    }
-
-    /// <summary>Hermite curve through its keys. Deviation: a curve with no keys evaluates as the identity (t).</summary>
+    /// <summary>Deviation: no keys; every curve is the identity (Evaluate(t) is t).</summary>
     [Serializable]
     public class AnimationCurve
     {
-        [SerializeField] Keyframe[] m_Keys = new Keyframe[0];
-        public AnimationCurve() { }
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set
-            {
-                m_Keys = (Keyframe[])value.Clone();
-                Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
-            }
-        }
-
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float s = (v1 - v0) / (t1 - t0);
-            return new AnimationCurve(new Keyframe(t0, v0, s, s), new Keyframe(t1, v1, s, s));
-        }
-
-        public float Evaluate(float t)
-        {
-            Keyframe[] k = m_Keys;
-            if (k.Length == 0) return t;
-            if (t <= k[0].time) return k[0].value;
-            if (t >= k[k.Length - 1].time) return k[k.Length - 1].value;
-            int i = 1;
-            while (k[i].time < t) i++;
-            Keyframe a = k[i - 1], b = k[i];
-            float d = b.time - a.time, s = (t - a.time) / d, s2 = s * s, s3 = s2 * s;
-            return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * d * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * d * b.inTangent;
-        }
+        public float Evaluate(float t) => t;
     }
 
     /// <summary>No rendering: screen and world points map one to one (x, y; z passes through).</summary>

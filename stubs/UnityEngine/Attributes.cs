@@ -30,7 +30,4 @@ namespace UnityEngine
 }
 
 // Only so the scripts' "using UnityEngine.Serialization;" compiles.
-namespace UnityEngine.Serialization
-{
-    static class Unused { }
-}
+namespace UnityEngine.Serialization { }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 
         internal virtual bool EnabledFlag => true;
@@ -109,17 +108,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+            var m = Engine.FindMethod(GetType(), methodName, 0);
             if (m == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return Begin((IEnumerator)m.Invoke(this, value != null ? new[] { value } : null), methodName);
+            return Begin((IEnumerator)m.Invoke(this, null), methodName);
         }
 
         Coroutine Begin(IEnumerator routine, string methodName)
