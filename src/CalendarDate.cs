@@ -17,7 +17,6 @@ public class CalendarDate : MonoBehaviour
     /// Star pictures in order; the first n show for n stars (0-3).
     /// </summary>
     public GameObject[] Stars;
-    public Color Color_Choose = Color.red;
 
     Color normalColor;
     bool colorSaved;
@@ -63,7 +62,7 @@ public class CalendarDate : MonoBehaviour
         int _stars = StarCount;
         ShowStars(_stars);
         DailyScene.MonthStarCount += _stars;
-        if (choose && Day == today && DailyScene.instance != null)
+        if (choose && Day == today)
         {
             DailyScene.instance.CheckChooseDay(this);
         }
@@ -97,15 +96,12 @@ public class CalendarDate : MonoBehaviour
     }
 
     /// <summary>
-    /// Marks the day text as the chosen one.
+    /// Marks the day text as the chosen one, in red.
     /// </summary>
     public void SetRedText()
     {
         SaveColor();
-        if (Text_Day != null)
-        {
-            Text_Day.color = Color_Choose;
-        }
+        Text_Day.color = Color.red;
     }
 
     /// <summary>
@@ -114,15 +110,12 @@ public class CalendarDate : MonoBehaviour
     public void ResumeText()
     {
         SaveColor();
-        if (Text_Day != null)
-        {
-            Text_Day.color = normalColor;
-        }
+        Text_Day.color = normalColor;
     }
 
     void SaveColor()
     {
-        if (!colorSaved && Text_Day != null)
+        if (!colorSaved)
         {
             normalColor = Text_Day.color;
             colorSaved = true;
@@ -131,24 +124,14 @@ public class CalendarDate : MonoBehaviour
 
     void SetText(string _s)
     {
-        if (Text_Day != null)
-        {
-            Text_Day.text = _s;
-        }
+        Text_Day.text = _s;
     }
 
     void ShowStars(int _n)
     {
-        if (Stars == null)
-        {
-            return;
-        }
         for (int i = 0; i < Stars.Length; i++)
         {
-            if (Stars[i] != null)
-            {
-                Stars[i].SetActive(i < _n);
-            }
+            Stars[i].SetActive(i < _n);
         }
     }
 }
