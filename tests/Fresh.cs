@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
@@ -42,6 +43,35 @@ public static class Fresh
     {
         UnityEngine.PlayerPrefs.SetInt(Polymer.PolyBaseApi.PrivacyKey, (int)Polymer.UPConstant.UPAccessPrivacyInfoStatusEnum.UPAccessPrivacyInfoStatusAccepted);
         return Commands.Start();
+    }
+
+    /// <summary>
+    /// Starts a returning player (tutorial done, theme 1, today's counts kept) at level "chapter_level": the chapters
+    /// before it cleared, its own at that level, then each "Key=value" pref (an int, else a string) over these.
+    /// The game's randomness starts from a fixed seed.
+    /// </summary>
+    public static string Returning(string level, params string[] prefs)
+    {
+        int chapter = int.Parse(level.Split('_')[0]);
+        var all = Enumerable.Range(1, chapter - 1).Select(c => "Chapter" + c + "=20").Concat(new[] { "First=1", "ThemeID=1",
+            "NewDay=" + DateTime.Now.ToString("yyyyMMdd"), "Chapter=" + chapter, "Chapter" + level.Replace('_', '='),
+            "CurrentLevel=" + level, "MaxLevel=" + level }).Concat(prefs);
+        foreach (string[] p in all.Select(p => p.Split('=')))
+        {
+            if (int.TryParse(p[1], out int n)) UnityEngine.PlayerPrefs.SetInt(p[0], n);
+            else UnityEngine.PlayerPrefs.SetString(p[0], p[1]);
+        }
+        UnityEngine.Random.InitState(7);
+        return Start();
+    }
+
+    /// <summary>What the game logs (to standard error) while act runs.</summary>
+    public static string Log(Action act)
+    {
+        TextWriter old = Console.Error, log = new StringWriter();
+        Console.SetError(log);
+        try { act(); } finally { Console.SetError(old); }
+        return log.ToString();
     }
 
     public static T Arg<T>(int i)

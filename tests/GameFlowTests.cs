@@ -9,20 +9,6 @@ public class GameFlowTests
     static readonly string SavedGame = Path.Combine(Path.GetTempPath(), "GameFlowTests.prefs");
     static bool shook;
 
-    // A returning player (theme 1, tutorial done) plays the given level.
-    static void PlayFrom(string level, params string[] chapters)
-    {
-        PlayerPrefs.SetInt("First", 1);
-        PlayerPrefs.SetInt("ThemeID", 1);
-        PlayerPrefs.SetInt("Chapter1", 5);
-        foreach (string c in chapters)
-            PlayerPrefs.SetInt("Chapter" + c.Split('=')[0], int.Parse(c.Split('=')[1]));
-        PlayerPrefs.SetString("CurrentLevel", level);
-        PlayerPrefs.SetString("MaxLevel", level);
-        Fresh.Start();
-        Commands.Execute("tap HomeScene.Play");
-    }
-
     static void WatchShake()
     {
         shook |= GameScene.instance.LettersGroup.GetComponentsInChildren<Letter>().Any(l => l.Img_Latter.GetComponent<Animation>().isPlaying);
@@ -79,7 +65,8 @@ public class GameFlowTests
         {
             // bye, this level's bonus word, counted before as an extra word elsewhere, is new here.
             PlayerPrefs.SetInt("Extrabye", 1);
-            PlayFrom("2_3");
+            Fresh.Returning("2_3");
+            Commands.Execute("tap HomeScene.Play");
             Engine.Frame += WatchShake;
             string o = Commands.Execute("swipe be");
             Assert.Contains("tip: Please find the words which match the required word length!\n", o);
@@ -128,7 +115,8 @@ public class GameFlowTests
     {
         Fresh.Game(() =>
         {
-            PlayFrom("7_2", "5=6", "7=2");
+            Fresh.Returning("7_2");
+            Commands.Execute("tap HomeScene.Play");
             foreach (string w in "rot too root sort roots".Split(' '))
                 Commands.Execute("swipe " + w);
             Assert.Equal(525, GameManager.Gold);
@@ -150,7 +138,8 @@ public class GameFlowTests
     {
         Fresh.Game(() =>
         {
-            PlayFrom("7_6", "5=6", "7=6");
+            Fresh.Returning("7_6");
+            Commands.Execute("tap HomeScene.Play");
             foreach (string w in "sad sea save vase saved".Split(' '))
                 Commands.Execute("swipe " + w);
             Assert.Contains("screens: Game > Success > GoldReward\n", Commands.Execute("wait 2"));
@@ -166,7 +155,8 @@ public class GameFlowTests
     {
         Fresh.Game(() =>
         {
-            PlayFrom("1_3", "1=3", "5=3");
+            Fresh.Returning("1_3", "Chapter5=3");
+            Commands.Execute("tap HomeScene.Play");
             Commands.Execute("swipe air");
             Commands.Execute("swipe ran");
             Assert.Contains("screens: Game > Success > GoldReward\n", Commands.Execute("swipe rain"));
@@ -175,18 +165,19 @@ public class GameFlowTests
         });
     }
 
-    [Fact]
-    public void MaxLevelOnlyMovesForwardByChapterThenLevel()
+    [Theory]
+    [InlineData("15_8", "16_1", "16_1")]
+    [InlineData("16_1", "15_8", "16_1")]
+    [InlineData("16_2", "16_10", "16_10")]
+    [InlineData("16_10", "16_2", "16_10")]
+    public void MaxLevelOnlyMovesForwardByChapterThenLevel(string max, string level, string after)
     {
         Fresh.Game(() =>
         {
-            foreach (string[] c in new[] { "2_20 3_1 3_1", "3_1 2_20 3_1", "3_2 3_10 3_10", "3_10 3_2 3_10" }.Select(x => x.Split(' ')))
-            {
-                PlayerPrefs.SetString("MaxLevel", c[0]);
-                GameScene.CurrentLevel = c[1];
-                Assert.Equal(c[2], PlayerPrefs.GetString("MaxLevel"));
-            }
-        });
+            Fresh.Returning(Fresh.Arg<string>(1), "MaxLevel=" + Fresh.Arg<string>(0), "DailyReward=1");
+            Commands.Execute("tap HomeScene.Play");
+            Assert.Equal(Fresh.Arg<string>(2), PlayerPrefs.GetString("MaxLevel"));
+        }, max, level, after);
     }
 
     [Fact]

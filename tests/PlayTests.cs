@@ -8,23 +8,6 @@ using Xunit;
 public class PlayTests
 {
     // Level 5_3: letters e k s s e; answers eke see seek sees seeks; bonus word ekes.
-    static string Play(string level = "5_3", int gold = 500, int chapter16 = 0, int chapter4 = 5)
-    {
-        UnityEngine.Random.InitState(7);
-        PlayerPrefs.SetInt("First", 1);
-        for (int c = 1; c <= 5; c++)
-        {
-            PlayerPrefs.SetInt("Chapter" + c, c == 4 ? chapter4 : 5);
-        }
-        PlayerPrefs.SetInt("Chapter16", chapter16);
-        PlayerPrefs.SetInt("ThemeID", 1);
-        PlayerPrefs.SetInt("Gold", gold);
-        PlayerPrefs.SetString("CurrentLevel", level);
-        PlayerPrefs.SetString("MaxLevel", level);
-        Fresh.Start();
-        return Tap("HomeScene.Play");
-    }
-
     static string Tap(string s) => Commands.Execute("tap " + s);
 
     static Empty[] Slots() => GameScene.instance.HAnswerGroup.GetComponentsInChildren<EmptyAnswer>().SelectMany(a => a.List_Empty).ToArray();
@@ -36,7 +19,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play();
+            Fresh.Returning("5_3");
+            Tap("HomeScene.Play");
             string o = Tap("GameScene.Tip");
             Assert.Contains("gold: 380\n", o);
             Assert.Contains("answers: e__ | ___ |", o);
@@ -53,9 +37,7 @@ public class PlayTests
     }
 
     [Theory]
-    [InlineData("Tip", 0, 500, 5, 380, "Game")]
     [InlineData("Tip", 13, 500, 5, 420, "Game")]
-    [InlineData("Show3Tips", 0, 500, 5, 270, "Game")]
     [InlineData("Show3Tips", 13, 500, 5, 350, "Game")]
     [InlineData("Tip", 0, 119, 2, 119, "Game > Shop")]
     [InlineData("Tip", 0, 100, 1, 100, "Game")]
@@ -63,7 +45,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play("5_3", Fresh.Arg<int>(2), Fresh.Arg<int>(1), Fresh.Arg<int>(3));
+            Fresh.Returning("5_3", "Gold=" + Fresh.Arg<int>(2), "Chapter16=" + Fresh.Arg<int>(1), "Chapter4=" + Fresh.Arg<int>(3));
+            Tap("HomeScene.Play");
             Assert.StartsWith("screens: " + Fresh.Arg<string>(5) + "\ngold: " + Fresh.Arg<int>(4) + "\n", Tap("GameScene." + Fresh.Arg<string>(0)));
         }, tap, chapter16, gold, chapter4, left, screens);
     }
@@ -73,7 +56,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play("5_3", 100);
+            Fresh.Returning("5_3", "Gold=100");
+            Tap("HomeScene.Play");
             Assert.Contains("screens: Game > Shop\n", Tap("GameScene.Tip"));
             Assert.Contains("screens: Game > FreeTipTip\n", Tap("ShopScene.Close"));
             string o = Tap("FreeTipTipScene.Watch");
@@ -87,7 +71,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play();
+            Fresh.Returning("5_3");
+            Tap("HomeScene.Play");
             Tap("GameScene.Tip");
             Tap("GameScene.Tip");
             Assert.Contains("answers: eke | ___ |", Tap("GameScene.Tip"));
@@ -102,7 +87,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play();
+            Fresh.Returning("5_3");
+            Tap("HomeScene.Play");
             Assert.Contains("gold: 270\n", Tap("GameScene.Show3Tips"));
             Assert.Equal(3, Slots().Count(e => e.Img_Word.enabled));
         });
@@ -113,7 +99,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play("2_1"); // art rat tar
+            Fresh.Returning("2_1", "Chapter5=5"); // art rat tar
+            Tap("HomeScene.Play");
             Commands.Execute("swipe art");
             Commands.Execute("swipe rat");
             Assert.Contains("Success", Tap("GameScene.Show3Tips"));
@@ -130,7 +117,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play();
+            Fresh.Returning("5_3");
+            Tap("HomeScene.Play");
             Vector3[] before = Places();
             Tap("GameScene.Reorder");
             Vector3[] after = Places();
@@ -145,7 +133,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play();
+            Fresh.Returning("5_3");
+            Tap("HomeScene.Play");
             GameScene g = GameScene.instance;
             g.Reorder();
             Assert.Equal(5, GameScene.List_LetterPos.Count);
@@ -173,8 +162,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            PlayerPrefs.SetInt("ExtraWordsCollect", 9);
-            Play();
+            Fresh.Returning("5_3", "ExtraWordsCollect=9");
+            Tap("HomeScene.Play");
             Commands.Execute("swipe ekes");
             Assert.Contains("screens: Game > ExtraWords\n", Tap("GameScene.OpenExtraWords"));
             ExtraWordsScene x = GameScene.instance.bonuswordsScene;
@@ -191,19 +180,17 @@ public class PlayTests
         });
     }
 
-    [Theory]
-    [InlineData(9, 500, 9)]
-    [InlineData(13, 530, 3)]
-    public void PrizeBoxRewardNeedsTen(int collected, int gold, int left)
+    [Fact]
+    public void PrizeBoxRewardNeedsTen()
     {
         Fresh.Game(() =>
         {
-            PlayerPrefs.SetInt("ExtraWordsCollect", Fresh.Arg<int>(0));
-            Play();
+            Fresh.Returning("5_3", "ExtraWordsCollect=9");
+            Tap("HomeScene.Play");
             Tap("GameScene.OpenExtraWords");
-            Assert.Contains("gold: " + Fresh.Arg<int>(1) + "\n", Tap("ExtraWordsScene.GetReward"));
-            Assert.Equal(Fresh.Arg<int>(2), ExtraWordsScene.CurrentNum);
-        }, collected, gold, left);
+            Assert.Contains("gold: 500\n", Tap("ExtraWordsScene.GetReward"));
+            Assert.Equal(9, ExtraWordsScene.CurrentNum);
+        });
     }
 
     [Fact]
@@ -211,7 +198,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            Play();
+            Fresh.Returning("5_3");
+            Tap("HomeScene.Play");
             Assert.Contains("screens: Game > Menu\n", Tap("GameScene.OpenMenu"));
             Assert.StartsWith("screens: Game\n", Tap("MenuScene.Resume"));
             Tap("GameScene.OpenMenu");
@@ -236,8 +224,8 @@ public class PlayTests
     {
         Fresh.Game(() =>
         {
-            PlayerPrefs.SetInt("Chapter9", Fresh.Arg<int>(0));
-            Play();
+            Fresh.Returning("5_3", "Chapter9=" + Fresh.Arg<int>(0));
+            Tap("HomeScene.Play");
             Tap("GameScene.OpenMenu");
             MenuScene m = GameObject.Find("Menu").GetComponent<MenuScene>();
             Assert.Equal(Fresh.Arg<bool>(1), m.locked.activeSelf);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,18 +8,6 @@ using Product = VELMENEX.DataManager.Product;
 
 public class ScreenTests
 {
-    // A returning player, earlier chapters cleared.
-    static void Seed(int chapter, int level)
-    {
-        for (int i = 1; i < chapter; i++) PlayerPrefs.SetInt("Chapter" + i, 20);
-        PlayerPrefs.SetInt("Chapter", chapter);
-        PlayerPrefs.SetInt("Chapter" + chapter, level);
-        PlayerPrefs.SetString("CurrentLevel", chapter + "_" + level);
-        PlayerPrefs.SetInt("First", 1);
-        PlayerPrefs.SetInt("ThemeID", 1);
-        Fresh.Start();
-    }
-
     static T Screen<T>() => SceneManager.instance.Scenes.OfType<T>().First();
     static string Month(int back) => ((DailyScene.Ab_Month)DateTime.Now.AddMonths(-back).Month).ToString();
     static Chapter Row(int id) => ChapterScene.instance.LSR_Chapter.content.GetComponentsInChildren<Chapter>().FirstOrDefault(c => c.Title.text == "Chapter " + id);
@@ -30,7 +17,7 @@ public class ScreenTests
     [Fact]
     public void ChapterListFromMenu() => Fresh.Game(() =>
     {
-        Seed(4, 2);
+        Fresh.Returning("4_2");
         Execute("tap HomeScene.Play");
         Assert.EndsWith("screens: Chapter\ngold: 500\n", Chapters());
         LoopScrollRect list = ChapterScene.instance.LSR_Chapter;
@@ -61,7 +48,7 @@ public class ScreenTests
     [Fact]
     public void CurrentChapterClearOnlyPastItsLastLevel() => Fresh.Game(() =>
     {
-        Seed(2, 5);
+        Fresh.Returning("2_5");
         Chapter row = UnityEngine.Object.Instantiate(ChapterScene.instance.Pref_Chapter);
         row.Set(2);
         Assert.Equal("5/5", row.LvProgress.text);
@@ -73,7 +60,7 @@ public class ScreenTests
     [Fact]
     public void SettingsSwitchesAndLinks() => Fresh.Game(() =>
     {
-        Seed(5, 2);
+        Fresh.Returning("5_2");
         Execute("tap HomeScene.OpenSettings");
         SettingsScene s = Screen<SettingsScene>();
         Transform[] knobs = { s.Tran_SoundSwitch, s.Tran_MusicSwitch, s.Tran_Notification, s.Tran_VideoADs };
@@ -89,10 +76,7 @@ public class ScreenTests
         Assert.False(GameScene.instance.FreeCoin.activeSelf);
         Execute("tap SettingsScene.VideoADsSwitch");
         Assert.True(GameScene.instance.FreeCoin.activeSelf);
-        TextWriter err = Console.Error, log = new StringWriter();
-        Console.SetError(log);
-        try { Execute("tap SettingsScene.PrivacyPolicy"); } finally { Console.SetError(err); }
-        Assert.Contains("OpenURL: https://policy.example/policy/policy-GP-android", log.ToString());
+        Assert.Contains("OpenURL: https://policy.example/policy/policy-GP-android", Fresh.Log(() => Execute("tap SettingsScene.PrivacyPolicy")));
         Execute("tap SettingsScene.OpenExplanation");
         ExplanationScene x = Screen<ExplanationScene>();
         for (int page = 1; page <= 5; page++)
@@ -111,13 +95,16 @@ public class ScreenTests
     [Fact]
     public void SoundAndMusicOffBeforeTheirChapters() => Fresh.Game(() =>
     {
-        PlayerPrefs.SetInt("Chapter3", 2);
-        PlayerPrefs.SetInt("Chapter4", 5);
-        Assert.False(AudioManager.SoundSwitch || AudioManager.MusicSwitch);
-        PlayerPrefs.SetInt("Chapter3", 3);
-        Assert.True(AudioManager.SoundSwitch && !AudioManager.MusicSwitch);
-        PlayerPrefs.SetInt("Chapter4", 6);
-        Assert.True(AudioManager.MusicSwitch);
+        Fresh.Returning("3_2", "Chapter4=5");
+        SettingsScene s = Screen<SettingsScene>();
+        // The knobs show each switch off (x = -0.31) until its chapter's progress passes the gate.
+        foreach (var (chapter, progress, sound, music) in new[] { ("Chapter3", 2, -0.31f, -0.31f), ("Chapter3", 3, 0.31f, -0.31f), ("Chapter4", 6, 0.31f, 0.31f) })
+        {
+            PlayerPrefs.SetInt(chapter, progress);
+            Execute("tap HomeScene.OpenSettings");
+            Assert.Equal((sound, music), (s.Tran_SoundSwitch.localPosition.x, s.Tran_MusicSwitch.localPosition.x));
+            Execute("tap SettingsScene.Close");
+        }
     });
 
     [Theory]
@@ -127,7 +114,7 @@ public class ScreenTests
     [InlineData(1, false, false, 0)]
     public void RestoreGrantsWhatTheStoreFinds(int product, bool paid, bool noAds, int pay) => Fresh.Game(() =>
     {
-        Seed(5, 2);
+        Fresh.Returning("5_2");
         Execute("tap HomeScene.OpenSettings");
         VELMENEX.DevKit.APurchase.AnswerPaid = Fresh.Arg<bool>(1);
         VELMENEX.DevKit.APurchase.Owned.Add(new[] { Product._Remove_Ads, Product._theme_gift, Product._theme_steam_punk }[Fresh.Arg<int>(0)]);
@@ -139,8 +126,8 @@ public class ScreenTests
     [Fact]
     public void DailyChallengeFiveLevels() => Fresh.Game(() =>
     {
+        Fresh.Returning("8_1");
         UnityEngine.Random.InitState(3);
-        Seed(8, 1);
         Assert.StartsWith("screens: Daily > Explanation\n", Execute("tap HomeScene.ToDailyScene"));
         Execute("tap ExplanationScene.Close");
         DailyScene d = DailyScene.instance;
@@ -176,7 +163,7 @@ public class ScreenTests
     public void DailyLockedOnHomeTipLeadsThereArrowsPageThreeMonths() => Fresh.Game(() =>
     {
         PlayerPrefs.SetInt("DailyHelp", 0);
-        Seed(7, 6);
+        Fresh.Returning("7_6");
         Assert.Equal("screens: Home\ngold: 500\ntip: UNLOCK AT LEVEL 36\n", Execute("tap HomeScene.ToDailyScene"));
         SceneManager.instance.OpenScene(SceneManager.SceneName.DailyTip);
         Assert.StartsWith("screens: Daily\n", Execute("tap DailyTipScene.Go"));
@@ -200,7 +187,7 @@ public class ScreenTests
         for (int n = Fresh.Arg<int>(0), day = 1; n > 0; n -= 3, day++)
             PlayerPrefs.SetInt("DailyStarNum" + now.Year + now.Month.ToString("00") + day.ToString("00"), Math.Min(3, n));
         PlayerPrefs.SetInt("DailyHelp", 0);
-        Seed(8, 2);
+        Fresh.Returning("8_2");
         Execute("tap HomeScene.ToDailyScene");
         DailyScene d = DailyScene.instance;
         Assert.Equal(Fresh.Arg<int>(1), d.Img_Medals.Count(m => m.color.a == 1f));

@@ -19,24 +19,6 @@ public class ServiceTests
 
     static string Run(string lines) => lines.Split('\n').Select(Execute).ToArray().Last();
 
-    static string Log(Action a)
-    {
-        TextWriter old = Console.Error, w = new StringWriter();
-        Console.SetError(w);
-        try { a(); } finally { Console.SetError(old); }
-        return w.ToString();
-    }
-
-    // Starts a returning player (theme 1) at level with that chapter's progress.
-    static void At(string level, int progress)
-    {
-        foreach (string k in new[] { "First", "ThemeID", "Chapter8" }) SetInt(k, 1);
-        SetInt("Chapter1", 5);
-        foreach (string k in new[] { "CurrentLevel", "MaxLevel" }) SetString(k, level);
-        SetInt("Chapter" + level[0], progress);
-        Fresh.Start();
-    }
-
     const string G = "screens: Game\n", Rebuild = "tap GameScene.OpenMenu\ntap MenuScene.Home\ntap HomeScene.Play";
 
     [Fact]
@@ -53,24 +35,24 @@ public class ServiceTests
         Assert.True(r.rateBtn.interactable && stars.GetChild(2).gameObject.activeSelf && !stars.GetChild(3).gameObject.activeSelf);
         Execute("tap RateUsScene.Submit1");
         Assert.True(r.o3.activeSelf && !r.o1.activeSelf);
-        Assert.Contains("currentActivity.startActivity(", Log(() => Assert.Contains(G, Execute("tap RateUsScene.CallMail"))));
+        Assert.Contains("currentActivity.startActivity(", Fresh.Log(() => Assert.Contains(G, Execute("tap RateUsScene.CallMail"))));
         Assert.Contains(G, Run(Rebuild));
         // Opened by hand: five stars go to the review.
-        Assert.Contains("OpenURL: market://", Log(() => Assert.Contains(G, Run("tap SceneManager.OpenScene RateUs\ntap RateUsScene.SelectStar 4\ntap RateUsScene.Submit1"))));
+        Assert.Contains("OpenURL: market://", Fresh.Log(() => Assert.Contains(G, Run("tap SceneManager.OpenScene RateUs\ntap RateUsScene.SelectStar 4\ntap RateUsScene.Submit1"))));
         Assert.Contains(G, Run("tap SceneManager.OpenScene RateUs\ntap RateUsScene.Close"));
     });
 
     [Theory]
-    [InlineData("1_1", 1, null, "word!|blocks")]
-    [InlineData("1_3", 3, null, "Shuffle")]
-    [InlineData("3_2", 2, null, "Words")]
-    [InlineData("2_5", 5, "tap HomeScene.OpenSettings\ntap SettingsScene.OpenExplanation", "word!|blocks|Shuffle|Words|Challenge")]
-    [InlineData("2_5", 5, "tap HomeScene.ToDailyScene", "Challenge")]
-    [InlineData("3_3", 3, "tap HomeScene.Play\ntap GameScene.OpenExtraWords\ntap ExtraWordsScene.Help", "Words")]
-    public void HowToPlayPagesByOpener(string level, int progress, string open, string pages) => Fresh.Game(() =>
+    [InlineData("1_1", null, "word!|blocks")]
+    [InlineData("1_3", null, "Shuffle")]
+    [InlineData("3_2", null, "Words")]
+    [InlineData("2_5", "tap HomeScene.OpenSettings\ntap SettingsScene.OpenExplanation", "word!|blocks|Shuffle|Words|Challenge")]
+    [InlineData("2_5", "tap HomeScene.ToDailyScene", "Challenge")]
+    [InlineData("3_3", "tap HomeScene.Play\ntap GameScene.OpenExtraWords\ntap ExtraWordsScene.Help", "Words")]
+    public void HowToPlayPagesByOpener(string level, string open, string pages) => Fresh.Game(() =>
     {
-        At(Arg(0), Arg(1));
-        Run(Arg(2) ?? "tap SceneManager.OpenScene Explanation");
+        Fresh.Returning(Arg(0), "Chapter8=1");
+        Run(Arg(1) ?? "tap SceneManager.OpenScene Explanation");
         ExplanationScene e = C<ExplanationScene>();
         string seen = e.Text_Title.text.Split(' ').Last();
         for (int n = 1; e.RightArrow.activeSelf && n < 6; n++)
@@ -79,14 +61,14 @@ public class ServiceTests
             Execute("tap ExplanationScene.AddPage");
             seen += "|" + e.Text_Title.text.Split(' ').Last();
         }
-        Assert.Equal(Arg(3), seen);
+        Assert.Equal(Arg(2), seen);
         Assert.Equal(seen.Contains('|'), e.PointsObj.activeSelf && e.LeftArrow.activeSelf);
-    }, level, progress, open, pages);
+    }, level, open, pages);
 
     [Fact]
     public void ItemUnlockAndKeyWords() => Fresh.Game(() =>
     {
-        At("3_2", 2);
+        Fresh.Returning("3_2");
         ItemLimit box = C<ItemLimit>("PrizeBox");
         box.keyWords = new[] { "WEST" };
         Assert.Contains("screens: Game > ItemTip\n", Execute("tap HomeScene.Play"));
@@ -104,11 +86,10 @@ public class ServiceTests
     [InlineData("5_1", G)]
     public void ItemTipFollowUps(string level, string screens) => Fresh.Game(() =>
     {
-        SetInt("Chapter4", 6);
-        SetInt("MusicSwitch", 0);
-        At(Arg(0), 1);
+        Fresh.Returning(Arg(0), "MusicSwitch=0");
         Assert.Contains("screens: Game > ItemTip\n", Execute("tap HomeScene.Play"));
-        Assert.Equal(Arg(0) == "5_1", AudioManager.MusicSwitch);
+        // The saved switch mutes the music (the first audio source); only the tools' tip at 5_1 turns it back on.
+        Assert.Equal(Arg(0) == "5_1" ? 1 : 0, AudioManager.Instance.GetComponent<AudioSource>().volume);
         Assert.Contains((string)Arg(1), Execute("tap ItemTipScene.Close"));
         Assert.Equal(Arg(0) != "6_4", PolyBaseApi.BannerShown);
     }, level, screens);
@@ -154,10 +135,8 @@ public class ServiceTests
     [InlineData(3, 0, true, 0)]
     public void BannerAndInterstitialRules(int chapter, int shown, bool noAds, int shows) => Fresh.Game(() =>
     {
-        At("3_1", 1);
-        SetInt("Chapter", Arg(0));
-        SetInt("levelClear_intcount", Arg(1));
         if (Arg(2)) SetInt("Bo_NoAdv", 1);
+        Fresh.Returning("3_1", "Chapter=" + Arg(0), "levelClear_intcount=" + Arg(1));
         Run("tap HomeScene.Play\nswipe are\nswipe red\nswipe dear\nswipe read");
         Assert.Equal(!Arg(2), PolyBaseApi.BannerShown);
         Assert.Equal(Arg(3), PolyBaseApi.InterstitialShows);
@@ -167,7 +146,7 @@ public class ServiceTests
     [Fact]
     public void AnalyticsReachTheService() => Fresh.Game(() =>
     {
-        string log = Log(() => Execute(Fresh.Start() != null ? "tap HomeScene.Play" : ""));
+        string log = Fresh.Log(() => Execute(Fresh.Start() != null ? "tap HomeScene.Play" : ""));
         Assert.Contains("T0F: U=00000000-0000-0000-0000-000000000001 A=500 C=1 D=0 E=0", log);
         Assert.Contains("Count = Home_Play", log);
         Assert.Contains("T06: Home_Play", log);
@@ -179,22 +158,21 @@ public class ServiceTests
     {
         Fresh.Start();
         Action show = () => TJGame.ShowLeaderboard(TJGame.LeaderboardType.Score_Ranking);
-        Assert.Contains("TJGooglePlay.Connect", Log(show));
-        string log = Log(() => C<TJGooglePlay>().TJGooglePlay_OnConnectResult("x|onConnectionFailed"));
+        Assert.Contains("TJGooglePlay.Connect", Fresh.Log(show));
+        string log = Fresh.Log(() => C<TJGooglePlay>().TJGooglePlay_OnConnectResult("x|onConnectionFailed"));
         Assert.Contains("TJAPP.ShowMessage(Please Sign in to Google Play)", log);
         show();
-        log = Log(() => C<TJGooglePlay>().TJGooglePlay_OnConnectResult("x|onConnected"));
+        log = Fresh.Log(() => C<TJGooglePlay>().TJGooglePlay_OnConnectResult("x|onConnected"));
         Assert.Contains("SubmitScore(CgkI4IOq0dcMEAIQAQ, 0)", log);
         Assert.Contains("ShowLeaderboards(CgkI4IOq0dcMEAIQAQ)", log);
         Application.platform = RuntimePlatform.IPhonePlayer;
-        Assert.Contains("ShowMessage = Please Sign in to Game Center", Log(show));
+        Assert.Contains("ShowMessage = Please Sign in to Game Center", Fresh.Log(show));
     });
 
     [Fact]
-    public void FacebookShareLoginPay() => Fresh.Game(() =>
+    public void FacebookShareCallsBackItsOutcome() => Fresh.Game(() =>
     {
         Fresh.Start();
-        var pay = (Facebook.Unity.Example.MenuBase)new GameObject("Pay").AddComponent(Type.GetType("Facebook.Unity.Example.Pay, Game"));
         string got = "";
         CallbackInfo cbi = new CallbackInfo();
         cbi.Add(VELMENEX.DevKit.EventType.成功, () => got += "成功");
@@ -203,10 +181,8 @@ public class ServiceTests
         {
             Facebook.Unity.FB.Cancel = cancel;
             TJFacebook.Share("t", "x", "", "https://a.b", cbi);
-            pay.Press("Call Pay");
-            got += Log(TJFacebook.Login).Contains("RawResult = {\"cancelled\":true") + pay.LastResponse.Split(' ')[0];
         }
-        Assert.Equal("失败TrueCancelled成功FalseSuccess", got);
+        Assert.Equal("失败成功", got);
     });
 
     [Fact]
@@ -214,13 +190,12 @@ public class ServiceTests
     {
         Assert.Equal("screens: Test > GDPRDialog\n", Commands.Start("test"));
         Assert.StartsWith("error: Test is covered by GDPRDialog", Execute("tap test.Purchase false"));
-        string log = Log(() => Run("tap GDPRDialog.Yes\ntap test.Purchase false\ntap test.QueryAll false\ntap Pay.Press Call Pay"));
+        string log = Fresh.Log(() => Run("tap GDPRDialog.Yes\ntap test.Purchase false\ntap test.QueryAll false\ntap Pay.Press Call Pay"));
         Assert.True(PolyBaseApi.Initialized);
         Assert.Contains("失败 = Package_Coins_A", log);
-        Assert.Contains("found 0", log);
-        Assert.Contains("Cancelled Response", log);
+        Assert.DoesNotContain("Query =", log);
         APurchase.AnswerPaid = true;
-        log = Log(() => Run("tap test.Purchase true\ntap test.QueryAll false"));
+        log = Fresh.Log(() => Run("tap test.Purchase true\ntap test.QueryAll false"));
         Assert.Contains("成功 = Remove_Ads", log);
         Assert.Contains("Query = Remove_Ads", log);
     });

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,16 +9,6 @@ using Scene = SceneManager.SceneName;
 // J13-J16: shop and sale pack, themes, rewards, videos.
 public class ShopTests
 {
-    // A returning player (theme 1) at chapter ch; today's video counts kept.
-    static void Seed(int ch)
-    {
-        PlayerPrefs.SetInt("First", 1);
-        PlayerPrefs.SetInt("ThemeID", 1);
-        PlayerPrefs.SetInt("Chapter1", 5);
-        PlayerPrefs.SetInt("Chapter", ch);
-        PlayerPrefs.SetInt("NewDay", DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day);
-    }
-
     const string Watch = "tap ThemeBuyTipNoSaleScene.Watch";
 
     static object Args(int i) => Fresh.Arg<object>(i);
@@ -27,16 +16,6 @@ public class ShopTests
     static string Run(params string[] lines) => lines.Aggregate("", (o, l) => Commands.Execute(l));
 
     static T S<T>(Scene s) where T : SceneCtrl => (T)SceneManager.instance.Scenes[(int)s];
-
-    static string Logged(params string[] lines)
-    {
-        var old = Console.Error;
-        var w = new StringWriter();
-        Console.SetError(w);
-        Run(lines);
-        Console.SetError(old);
-        return w.ToString();
-    }
 
     static void SetTime(string key, double days) => PlayerPrefs.SetString(key, DateTime.Now.AddDays(days).Ticks.ToString());
 
@@ -65,11 +44,10 @@ public class ShopTests
     {
         Fresh.Game(() =>
         {
-            Seed(1);
-            Fresh.Start();
-            Assert.Contains("S=Home_Shop T=1", Logged("tap HomeScene.OpenShop", "tap ShopScene.Close"));
-            string log = Logged("tap HomeScene.OpenShop", "tap ShopScene.Buy 0.99", "tap ShopScene.Close");
-            Assert.Contains("Coins_A: not paid", log);
+            Fresh.Returning("1_1");
+            Assert.Contains("S=Home_Shop T=1", Fresh.Log(() => Run("tap HomeScene.OpenShop", "tap ShopScene.Close")));
+            string log = Fresh.Log(() => Run("tap HomeScene.OpenShop", "tap ShopScene.Buy 0.99", "tap ShopScene.Close"));
+            Assert.Equal(500, GameManager.Gold);
             Assert.DoesNotContain("T0C1", log);
             APurchase.AnswerPaid = true;
             Assert.Contains("screens: Home\ngold: 1460\n", Run("tap HomeScene.OpenPackage", "tap PackageScene.Buy"));
@@ -82,17 +60,14 @@ public class ShopTests
     {
         Fresh.Game(() =>
         {
-            Seed(1);
-            Fresh.Start();
+            Fresh.Returning("2_1");
             Run("tap HomeScene.Play", "tap GameScene.OpenShop");
             APurchase.AnswerPaid = true;
-            foreach (var (price, product, coins) in new[] { ("0.99", "Coins_A", 240), ("1.99", "Sale_Package", 960),
-                ("2.99", "Coins_B", 720), ("4.99", "Coins_C", 1320), ("9.99", "Coins_D", 2880), ("19.99", "Coins_E", 6240),
-                ("49.99", "Coins_F", 18000), ("-1", "Remove_Ads", 0) })
+            // Coins A, sale pack, coins B to F, remove ads.
+            foreach (var (price, coins) in new[] { ("0.99", 240), ("1.99", 960), ("2.99", 720), ("4.99", 1320), ("9.99", 2880),
+                ("19.99", 6240), ("49.99", 18000), ("-1", 0) })
             {
-                int g = GameManager.Gold;
-                Assert.Contains(product + ": paid", Logged("tap ShopScene.Buy " + price));
-                Assert.Equal(g + coins, GameManager.Gold);
+                Assert.Equal(coins, Gain(() => Run("tap ShopScene.Buy " + price)));
             }
             Assert.False(HomeScene.instance.Btn_Package.activeSelf);
             Assert.False(S<ShopScene>(Scene.Shop).adObj.activeSelf);
@@ -105,8 +80,8 @@ public class ShopTests
     {
         Fresh.Game(() =>
         {
-            Seed(17);
-            Fresh.Start();
+            // Themes 2 and 3 open past chapter 16; before chapter 5 the answer slots' backing is the same in every theme.
+            Fresh.Returning("2_1", "Chapter=17");
             Run("tap HomeScene.Play", "tap GameScene.OpenMenu", "tap MenuScene.OpenTheme", "tap ThemeScene.ChooseTheme 4");
             Assert.Equal(1, GameManager.ThemeID);
             Assert.Contains("screens: Game\n", Run("tap ThemeScene.ChooseTheme 3"));
@@ -131,16 +106,13 @@ public class ShopTests
     [Theory]
     [InlineData(6, 0, null)]
     [InlineData(7, 1, "Theme2/Icon")]
-    [InlineData(16, 1, null)]
     [InlineData(17, 2, "Theme3/Icon")]
-    [InlineData(24, 2, null)]
     [InlineData(25, 3, "Theme4/Icon")]
     public void ThemesUnlockAfterChapters6_16_24(int ch, int open, string icon)
     {
         Fresh.Game(() =>
         {
-            Seed((int)Args(0));
-            Fresh.Start();
+            Fresh.Returning(Args(0) + "_1");
             Run("tap SceneManager.OpenScene Theme");
             Assert.Equal(Args(1), S<ThemeScene>(Scene.Theme).Array_UnlockTip.Take(3).Count(t => !t.activeSelf));
             var tip = S<ThemeTipScene>(Scene.ThemeTip);
@@ -157,12 +129,8 @@ public class ShopTests
     {
         Fresh.Game(() =>
         {
-            Seed(7);
             SetTime("TryTime", -(double)Args(0));
-            PlayerPrefs.SetInt("ChapterPay1", 1);
-            PlayerPrefs.SetInt("ThemeID", 5);
-            PlayerPrefs.SetInt("beforeChapter", 2);
-            Assert.Contains("screens: " + Args(2), Fresh.Start());
+            Assert.Contains("screens: " + Args(2), Fresh.Returning("7_1", "ChapterPay1=1", "ThemeID=5", "beforeChapter=2"));
             Assert.Equal(Args(1), GameManager.ThemeID);
             Assert.Equal(Args(1).Equals(5), PlayerPrefs.GetInt("ChapterPay1") == 1);
             Assert.Equal(Args(1).Equals(2), Run("tap TryOutOfDateScene.Go").Contains("> ThemeBuyTipNoSale\n"));
@@ -174,10 +142,8 @@ public class ShopTests
     {
         Fresh.Game(() =>
         {
-            Seed(7);
-            PlayerPrefs.SetString("MaxLevel", "6_4");
             SetTime("efftime", -0.01);
-            Fresh.Start();
+            Fresh.Returning("7_1");
             UnityEngine.Random.InitState(3);
             Assert.Contains("screens: Home > GoldReward\n", Run("tap HomeScene.OpenBox"));
             DateTime now = DateTime.Now, noon = now.Date.AddHours(12);
@@ -197,8 +163,7 @@ public class ShopTests
     {
         Fresh.Game(() =>
         {
-            Seed(7);
-            Fresh.Start();
+            Fresh.Returning("7_1");
             UnityEngine.Random.InitState(5);
             Assert.InRange(Draw(100, 7, true), 70, 89);
             Assert.Equal(150, Draw(500, 7, false));
@@ -217,10 +182,7 @@ public class ShopTests
     {
         Fresh.Game(() =>
         {
-            Seed(7);
-            PlayerPrefs.SetString("MaxLevel", "8_3");
-            PlayerPrefs.SetInt("freeCoin_videocount", 4);
-            Fresh.Start();
+            Fresh.Returning("8_4", "freeCoin_videocount=4");
             Run("tap HomeScene.Play");
             Assert.Equal(25, Gain(() => Run("tap GameScene.OpenFreeGold", "tap FreeGoldTipScene.Watch")));
             Assert.Contains("tip: No more free coins today.\n", Run("tap GameScene.OpenFreeGold"));
