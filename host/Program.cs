@@ -151,13 +151,13 @@ public static class Commands
         {
             Grid(sb);
         }
-        else if (scene == "test")
-        {
-            sb.Append("screens: Test").Append(Dialog() != null ? " > GDPRDialog" : string.Empty).Append('\n');
-        }
         else
         {
-            sb.Append("screens: ").Append(string.Join(" > ", SceneManager.SceneList)).Append(Dialog() != null ? " > GDPRDialog" : string.Empty).Append('\n');
+            sb.Append("screens: ").Append(scene == "test" ? "Test" : string.Join(" > ", SceneManager.SceneList))
+                .Append(Dialog() != null ? " > GDPRDialog" : string.Empty).Append('\n');
+        }
+        if (scene == null)
+        {
             sb.Append("gold: ").Append(GameManager.Gold).Append('\n');
             GameScene g = GameScene.instance;
             if (g != null && g.gameObject.activeSelf)
@@ -414,25 +414,24 @@ public static class Commands
     /// <summary>A button under the consent dialog, or on a screen under the top one, cannot be pressed: the one above takes the touch.</summary>
     static string Covered(Component c)
     {
-        GDPRDialog dialog = Dialog();
+        // The object c sits in: a screen under MainCanvas, or a root such as the dialog.
         Transform root = c.transform;
         while (root.parent != null && root.parent != SceneManager.instance?.MainCanvas)
         {
             root = root.parent;
         }
-        if (dialog != null && root != dialog.transform)
+        GDPRDialog dialog = Dialog();
+        if (dialog != null)
         {
-            return root.name + " is covered by GDPRDialog";
+            return root == dialog.transform ? null : root.name + " is covered by GDPRDialog";
         }
         SceneName top = SceneManager.CurrentScene;
-        for (Transform t = c.transform; t != null && top != SceneName.none; t = t.parent)
+        SceneCtrl screen = root.parent != null ? root.GetComponent<SceneCtrl>() : null;
+        if (screen == null || top == SceneName.none)
         {
-            if (t.parent == SceneManager.instance.MainCanvas && t.GetComponent<SceneCtrl>() != null)
-            {
-                return t.GetComponent<SceneCtrl>() == SceneManager.instance.Scenes[(int)top] ? null : t.name + " is covered by " + top;
-            }
+            return null;
         }
-        return null;
+        return screen == SceneManager.instance.Scenes[(int)top] ? null : root.name + " is covered by " + top;
     }
 
     /// <summary>Drags the named loop scroll view's content by pixels (towards later cells when positive).</summary>
@@ -450,9 +449,10 @@ public static class Commands
         {
             return "no scroll view " + name;
         }
-        if (Covered(list) != null)
+        string covered = Covered(list);
+        if (covered != null)
         {
-            return Covered(list);
+            return covered;
         }
         for (int i = 0; i < 5; i++)
         {

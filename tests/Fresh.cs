@@ -54,7 +54,7 @@ public static class Fresh
     {
         int chapter = int.Parse(level.Split('_')[0]);
         var all = Enumerable.Range(1, chapter - 1).Select(c => "Chapter" + c + "=20").Concat(new[] { "First=1", "ThemeID=1",
-            "NewDay=" + DateTime.Now.ToString("yyyyMMdd"), "Chapter=" + chapter, "Chapter" + level.Replace('_', '='),
+            "NewDay=" + Date(DateTime.Now), "Chapter=" + chapter, "Chapter" + level.Replace('_', '='),
             "CurrentLevel=" + level, "MaxLevel=" + level }).Concat(prefs);
         foreach (string[] p in all.Select(p => p.Split('=')))
         {
@@ -64,6 +64,9 @@ public static class Fresh
         UnityEngine.Random.InitState(7);
         return Start();
     }
+
+    /// <summary>A date as the game stores it: yyyymmdd.</summary>
+    public static int Date(DateTime d) => d.Year * 10000 + d.Month * 100 + d.Day;
 
     /// <summary>What the game logs (to standard error) while act runs.</summary>
     public static string Log(Action act)

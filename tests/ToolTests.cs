@@ -187,10 +187,9 @@ public class ToolTests
         True(shown.activeSelf);
     });
 
-    // Dates as the game stores them (yyyymmdd): today, and the same day a month ago.
-    static int Today => Date(DateTime.Now);
-    static int LastMonth => Date(DateTime.Now.AddMonths(-1));
-    static int Date(DateTime d) => d.Year * 10000 + d.Month * 100 + d.Day;
+    // Today, and the same day a month ago, as the game stores dates.
+    static int Today => Fresh.Date(DateTime.Now);
+    static int LastMonth => Fresh.Date(DateTime.Now.AddMonths(-1));
 
     static string[] Start(int newDay, int checkDay, int extraCount)
     {
