@@ -50,7 +50,7 @@ public class EmptyAnswer : MonoBehaviour
     void Recovery()
     {
         GameScene.GameRecovery -= Recovery;
-        transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
+        transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
         {
             Destroy(gameObject);
         });

@@ -150,7 +150,8 @@ public class ExplanationScene : SceneCtrl
             this.Img_Content.sprite = SpriteManager.Load(string.Format("Explanation/{0}.png", this.CurrentPage));
             this.Img_Content.SetNativeSize();
             this.Array_Points[this.CurrentPage - 1].overrideSprite = this.Sp_Point;
-            for (int i = 2; i < 4; i++)
+            // Dots 3 to 5 are hidden, as the Settings tour may have shown them.
+            for (int i = 2; i < 5; i++)
             {
                 this.Array_Points[i].gameObject.SetActive(false);
             }
@@ -165,9 +166,9 @@ public class ExplanationScene : SceneCtrl
         }
         else if (GameScene.CurrentLevel == "2_5" && PlayerPrefs.GetInt("Chapter2", 0) <= 5)
         {
-            this.MaxPage = 2;
-            // The offset of 4 maps page 1 to index 4 ("Daily Challenge") and image 5. Page 2 would
-            // map to index 5, one past the end of the five-entry arrays.
+            this.MaxPage = 1;
+            // The offset of 4 maps page 1 to index 4 ("Daily Challenge") and image 5, the last
+            // entry of the five-entry arrays, so this tour has one page.
             this.Text_Title.text = this.Array_Title[this.CurrentPage + 4 - 1];
             this.Text_Explanation.text = this.Array_Explanation[this.CurrentPage + 4 - 1];
             this.Img_Content.sprite = SpriteManager.Load(string.Format("Explanation/{0}.png", this.CurrentPage + 4));

@@ -600,9 +600,9 @@ public class GameScene : SceneCtrl {
 
     public static void CheckAnswer() {
 
-        // A single letter is treated as a tap, not a word; an empty string gets through to the
-        // answer lookup.
-        if (CurrentWords.Length == 1) {
+        // A single letter is treated as a tap, not a word; with no letters traced there is nothing
+        // to check.
+        if (string.IsNullOrEmpty(CurrentWords) || CurrentWords.Length == 1) {
             print("cancel");
             return;
         }
@@ -732,8 +732,6 @@ public class GameScene : SceneCtrl {
         TJGA.T09();
         //关掉跳过按钮
         gameGuide.skipBtn.SetActive(false);
-        // The fail event is sent just before the finish event each time a level completes.
-        TJGA.FailLevel(BuildLvid);
         TJGA.FinishLevel(BuildLvid);
 
         Bo_Playing = false;

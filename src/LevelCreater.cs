@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Xml;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// Design-time tool that lays a level's answer words onto a crossing grid and spawns one letter
@@ -244,19 +245,9 @@ public class LevelCreater : MonoBehaviour
             XmlElement root = xml.CreateElement("objects");
            
 
-            // Adding 0–4 to each level before comparing roughly keeps level order while jittering
-            // nearby levels; the comparer never returns 0 and is not consistent between calls.
-            canCrossData.Sort((x,y)=> { 
-
-                if(int.Parse(x.level) + Random.Range(0,5) < int.Parse(y.level) + Random.Range(0, 5))
-                {
-                    return -1;
-                }
-                else
-                {
-                    return 1;
-                }
-            });
+            // Each level gets 0–4 added once before ordering, which roughly keeps level order while
+            // jittering nearby levels.
+            canCrossData = canCrossData.OrderBy(x => int.Parse(x.level) + Random.Range(0, 5)).ToList();
             int index = 1;
             foreach (var obj in canCrossData)
             {

@@ -38,6 +38,8 @@ public class MainButtonEffect : MonoBehaviour {
 		}
 		click = false;
 		button.DOKill ();
+		// The press tween still running would stop the bubbles after the release restarts them.
+		bubbleEffect.transform.DOKill ();
 		button.DOScale (oriScale * 1.05f, 0.16f).OnComplete (()=>{
 			button.DOScale (oriScale * 1f, 0.04f);
 		});

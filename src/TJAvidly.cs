@@ -40,12 +40,13 @@ public class TJAvidly : MonoBehaviour {
 			}
 
 			_id = id;
-			closeLastBanner += RemoveBannerAdAt;
+			// One remover at a time, for the edge the banner was shown at.
+			closeLastBanner = top ? (Action)PolyBaseApi.hideBannerAdAtTop : RemoveBannerAdAt;
 			Debug.Log ("showBanner = " + id);
 		} else {
 			if (closeLastBanner != null) {
 				closeLastBanner ();
-				closeLastBanner -= RemoveBannerAdAt;
+				closeLastBanner = null;
 				Debug.Log ("removeBanner = " + id);
 			}
 		}

@@ -32,6 +32,7 @@ public class TJFacebook : MonoBehaviour {
 				else
 				{
 					Debug.Log ("TJFacebook ShareError = " + result.Error);
+					cbi.Run(VELMENEX.DevKit.EventType.失败);
 				}
 			}
 		);

@@ -67,6 +67,8 @@ public class GameFlowTests
             PlayerPrefs.SetInt("Extrabye", 1);
             Fresh.Returning("2_3");
             Commands.Execute("tap HomeScene.Play");
+            // Going to the background with no letters traced checks no word.
+            TJAppReceiver.ApplicationDidEnterBackground();
             Engine.Frame += WatchShake;
             string o = Commands.Execute("swipe be");
             Assert.Contains("tip: Please find the words which match the required word length!\n", o);
@@ -74,6 +76,8 @@ public class GameFlowTests
             Assert.True(shook);
             shook = false;
             Assert.DoesNotContain("tip:", Commands.Execute("swipe b"));
+            TJAppReceiver.ApplicationDidEnterBackground();
+            WatchShake();
             Assert.False(shook);
             Assert.DoesNotContain("tip:", Commands.Execute("swipe bye"));
             Assert.Contains("tip: You've already discovered this bonus word!\n", Commands.Execute("swipe bye"));

@@ -47,6 +47,7 @@ public class ServiceTests
     [InlineData("1_3", null, "Shuffle")]
     [InlineData("3_2", null, "Words")]
     [InlineData("2_5", "tap HomeScene.OpenSettings\ntap SettingsScene.OpenExplanation", "word!|blocks|Shuffle|Words|Challenge")]
+    [InlineData("2_5", null, "Challenge")]
     [InlineData("2_5", "tap HomeScene.ToDailyScene", "Challenge")]
     [InlineData("3_3", "tap HomeScene.Play\ntap GameScene.OpenExtraWords\ntap ExtraWordsScene.Help", "Words")]
     public void HowToPlayPagesByOpener(string level, string open, string pages) => Fresh.Game(() =>
@@ -144,6 +145,15 @@ public class ServiceTests
     }, chapter, shown, noAds, shows);
 
     [Fact]
+    public void TopBannerIsRemovedFromTheTop() => Fresh.Game(() =>
+    {
+        Fresh.Start();
+        TJAvidly.ShowBanner(true, "b", true);
+        TJAvidly.ShowBanner(false);
+        Assert.False(PolyBaseApi.BannerShown);
+    });
+
+    [Fact]
     public void AnalyticsReachTheService() => Fresh.Game(() =>
     {
         string log = Fresh.Log(() => Execute(Fresh.Start() != null ? "tap HomeScene.Play" : ""));
@@ -183,6 +193,9 @@ public class ServiceTests
             TJFacebook.Share("t", "x", "", "https://a.b", cbi);
         }
         Assert.Equal("失败成功", got);
+        Facebook.Unity.FB.Error = "network";
+        TJFacebook.Share("t", "x", "", "https://a.b", cbi);
+        Assert.Equal("失败成功失败", got);
     });
 
     [Fact]

@@ -160,6 +160,12 @@ public class ToolTests
         Steps(35);
         Equal(Vector3.one, face.localScale);
         Equal(1, bubbles.childCount);
+        // A quick tap: the bubbles go on after the release.
+        button.gameObject.SendMessage("OnMouseDown");
+        Steps(5);
+        button.gameObject.SendMessage("OnMouseUp");
+        Steps(100);
+        True(bubbles.childCount > 0);
     });
 
     // Underline, ToggleShow, TestInput.

@@ -26,10 +26,10 @@ namespace Facebook.Unity
     {
     }
 
-    // The one answer the stand-in gives: no error, cancelled by the user (unless a test sets FB.Cancel false).
+    // The one answer the stand-in gives: no error, cancelled by the user (unless a test sets FB.Cancel false or FB.Error).
     internal class CancelledResult : IShareResult, ILoginResult, IPayResult
     {
-        public string Error { get { return null; } }
+        public string Error { get { return FB.Error; } }
         public string RawResult { get { return "{\"cancelled\":" + (Cancelled ? "true}" : "false}"); } }
         public bool Cancelled { get { return FB.Cancel; } }
     }
@@ -38,6 +38,8 @@ namespace Facebook.Unity
     {
         // Test-only switch: the player cancels every dialog.
         public static bool Cancel = true;
+        // Test-only switch: every dialog fails with this error.
+        public static string Error;
 
         public static void Init()
         {

@@ -12,6 +12,7 @@ namespace Polymer
         // Recorded state: SDK started, banner shown, interstitials shown so far.
         public static bool Initialized;
         public static bool BannerShown;
+        public static bool BannerTop;
         public static string BannerPlaceId;
         public static int InterstitialShows;
         // The SDK keeps the consent on the device: here in PlayerPrefs.
@@ -34,27 +35,38 @@ namespace Polymer
 
         public static void showBannerAdAtTop(string placeId)
         {
-            ShowBanner(placeId);
+            ShowBanner(placeId, true);
         }
 
         public static void showBannerAdAtBottom(string placeId)
         {
-            ShowBanner(placeId);
+            ShowBanner(placeId, false);
         }
 
-        static void ShowBanner(string placeId)
+        static void ShowBanner(string placeId, bool top)
         {
             BannerShown = true;
+            BannerTop = top;
             BannerPlaceId = placeId;
             Report(PolyADSDK.AvidlyBannerDidShowCallback, placeId, "banner shown");
         }
 
+        public static void hideBannerAdAtTop()
+        {
+            HideBanner(true);
+        }
+
         public static void hideBannerAdAtBottom()
         {
-            bool wasShown = BannerShown;
-            BannerShown = false;
-            if (wasShown)
+            HideBanner(false);
+        }
+
+        // Each hide removes only a banner shown at its own edge.
+        static void HideBanner(bool top)
+        {
+            if (BannerShown && BannerTop == top)
             {
+                BannerShown = false;
                 Report(PolyADSDK.AvidlyBannerDidRemoveCallback, BannerPlaceId, "banner removed");
             }
         }
